@@ -1,0 +1,13 @@
+using FastReport.Utils.Json.Serialization;
+
+namespace FastReport.Cloud.FastReport.Models.DataSourceModels
+{
+	class UserSettingsVM
+	{
+		/// <summary>
+		/// Compared with subscription ids to pick the default subscription.
+		/// </summary>
+		[JsonProperty("defaultSubscription", true)]
+		public string DefaultSubscription { get; set; }
+	}
+}

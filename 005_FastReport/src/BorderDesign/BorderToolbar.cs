@@ -1,0 +1,217 @@
+using System;
+using System.Drawing;
+using System.Runtime.CompilerServices;
+using FastReport;
+using FastReport.Design;
+using FastReport.Design.StandardDesigner;
+using FastReport.Utils;
+using DevComponents.DotNetBar;
+using mV1AypFFZWx8GwmXJj9;
+using r7c4o5FoGitngy04W8c;
+using wWZaWWFZrmdBd9Tf9Gh;
+
+namespace BorderDesign;
+
+internal class BorderToolbar : ToolbarBase
+{
+	public ButtonItem TopItem;
+
+	public ButtonItem BottomItem;
+
+	public ButtonItem LeftItem;
+
+	public ButtonItem RightItem;
+
+	public ButtonItem AllItem;
+
+	public ButtonItem NoneItem;
+
+	public ButtonItem BorderEditorItem;
+
+	public ColorItem FillColorItem;
+
+	public ButtonItem FillItem;
+
+	public ColorItem LineColorItem;
+
+	public WidthItem LineWidthItem;
+
+	public LineStyleItem LineStyleSelector;
+
+	public BorderToolbar(Designer designer)
+		: base(designer)
+	{
+		base.Name = StringDecoder.iy("QgBvAHIAZABlAHIAVABvAG8AbABiAGEAcgA=");
+		TopItem = CreateButton(StringDecoder.iy(""), Res.GetImage(32), TopClick);
+		BottomItem = CreateButton(StringDecoder.iy(""), Res.GetImage(33), BottomClick);
+		LeftItem = CreateButton(StringDecoder.iy("YgB0AG4AQgBvAHIAZABlAHIATABlAGYAdAA="), Res.GetImage(34), LeftClick);
+		RightItem = CreateButton(StringDecoder.iy(""), Res.GetImage(35), RightClick);
+		AllItem = CreateButton(StringDecoder.iy(""), Res.GetImage(36), AllClick);
+		AllItem.BeginGroup = true;
+		NoneItem = CreateButton(StringDecoder.iy(""), Res.GetImage(37), NoneClick);
+		FillColorItem = new ColorItem(38, Color.Transparent);
+		FillColorItem.Name = StringDecoder.iy("");
+		FillColorItem.Click += FillColorClick;
+		FillColorItem.BeginGroup = true;
+		FillItem = CreateButton(StringDecoder.iy(""), Res.GetImage(141), FillClick);
+		LineColorItem = new ColorItem(39, Color.Black);
+		LineColorItem.Name = StringDecoder.iy("YgB0AG4AQgBvAHIAZABlAHIATABpAG4AZQBDAG8AbABvAHIA");
+		LineColorItem.Click += LineColorClick;
+		LineWidthItem = new WidthItem();
+		LineWidthItem.Name = StringDecoder.iy("");
+		LineWidthItem.Image = Res.GetImage(71);
+		LineWidthItem.bpo += new EventHandler(LineWidthChanged);
+		LineStyleSelector = new LineStyleItem();
+		LineStyleSelector.Name = StringDecoder.iy("");
+		LineStyleSelector.Image = Res.GetImage(85);
+		LineStyleSelector.bpm += new EventHandler(LineStyleChanged);
+		BorderEditorItem = CreateButton(StringDecoder.iy(""), Res.GetImage(40), BorderEditorClick);
+		base.Items.AddRange(new BaseItem[13]
+		{
+			TopItem, BottomItem, LeftItem, RightItem, AllItem, NoneItem, BorderEditorItem, FillColorItem, FillItem,
+			LineColorItem, LineWidthItem, LineStyleSelector, oINRr4g96()
+		});
+		Localize();
+	}
+
+	static BorderToolbar()
+	{
+	}
+
+	private void UpdateControls()
+	{
+		bool enabled = Designer.SelectedReportComponents.Enabled;
+		bool simpleBorder = Designer.SelectedReportComponents.SimpleBorder;
+		bool borderEnabled = Designer.SelectedReportComponents.BorderEnabled;
+		bool flag = enabled && !simpleBorder && borderEnabled;
+		TopItem.Enabled = flag;
+		BottomItem.Enabled = flag;
+		LeftItem.Enabled = flag;
+		RightItem.Enabled = flag;
+		AllItem.Enabled = flag;
+		NoneItem.Enabled = flag;
+		FillColorItem.Enabled = enabled && Designer.SelectedReportComponents.FillEnabled;
+		FillItem.Enabled = enabled && Designer.SelectedReportComponents.FillEnabled;
+		LineColorItem.Enabled = enabled && borderEnabled;
+		LineWidthItem.Enabled = enabled && borderEnabled;
+		LineStyleSelector.Enabled = enabled && borderEnabled;
+		BorderEditorItem.Enabled = flag;
+		if (enabled)
+		{
+			Border border = Designer.SelectedReportComponents.First.Border;
+			TopItem.Checked = (border.Lines & BorderLines.Top) != 0;
+			BottomItem.Checked = (border.Lines & BorderLines.Bottom) != 0;
+			LeftItem.Checked = (border.Lines & BorderLines.Left) != 0;
+			RightItem.Checked = (border.Lines & BorderLines.Right) != 0;
+			LineColorItem.WrYlEdG0k(border.Color);
+			if (Designer.SelectedReportComponents.First.Fill is SolidFill)
+			{
+				FillColorItem.WrYlEdG0k((Designer.SelectedReportComponents.First.Fill as SolidFill).Color);
+			}
+			LineWidthItem.JS3ekD6pk(border.Width);
+			LineStyleSelector.JS3ekD6pk(border.Style);
+		}
+	}
+
+	private void TopClick(object sender, EventArgs e)
+	{
+		TopItem.Checked = !TopItem.Checked;
+		Designer.SelectedReportComponents.ToggleLine(BorderLines.Top, TopItem.Checked);
+	}
+
+	private void BottomClick(object sender, EventArgs e)
+	{
+		BottomItem.Checked = !BottomItem.Checked;
+		Designer.SelectedReportComponents.ToggleLine(BorderLines.Bottom, BottomItem.Checked);
+	}
+
+	private void LeftClick(object sender, EventArgs e)
+	{
+		LeftItem.Checked = !LeftItem.Checked;
+		Designer.SelectedReportComponents.ToggleLine(BorderLines.Left, LeftItem.Checked);
+	}
+
+	private void RightClick(object sender, EventArgs e)
+	{
+		RightItem.Checked = !RightItem.Checked;
+		Designer.SelectedReportComponents.ToggleLine(BorderLines.Right, RightItem.Checked);
+	}
+
+	private void AllClick(object sender, EventArgs e)
+	{
+		Designer.SelectedReportComponents.ToggleLine(BorderLines.All, true);
+	}
+
+	private void NoneClick(object sender, EventArgs e)
+	{
+		Designer.SelectedReportComponents.ToggleLine(BorderLines.All, false);
+	}
+
+	private void LineColorClick(object sender, EventArgs e)
+	{
+		Designer.SelectedReportComponents.SetLineColor(LineColorItem.itkSEOps4());
+	}
+
+	private void FillColorClick(object sender, EventArgs e)
+	{
+		Designer.SelectedReportComponents.SetColor(FillColorItem.itkSEOps4());
+	}
+
+	private void FillClick(object sender, EventArgs e)
+	{
+		Designer.SelectedReportComponents.InvokeFillEditor();
+	}
+
+	private void LineWidthChanged(object sender, EventArgs e)
+	{
+		Designer.SelectedReportComponents.SetWidth(LineWidthItem.siFMQKDPB());
+	}
+
+	private void LineStyleChanged(object sender, EventArgs e)
+	{
+		Designer.SelectedReportComponents.SetLineStyle(LineStyleSelector.siFMQKDPB());
+	}
+
+	private void BorderEditorClick(object sender, EventArgs e)
+	{
+		Designer.SelectedReportComponents.InvokeBorderEditor();
+	}
+
+	public override void SelectionChanged()
+	{
+		base.SelectionChanged();
+		UpdateControls();
+	}
+
+	public override void UpdateContent()
+	{
+		base.UpdateContent();
+		UpdateControls();
+	}
+
+	public override void Localize()
+	{
+		base.Localize();
+		MyRes myRes = new MyRes(StringDecoder.iy("RABlAHMAaQBnAG4AZQByACwAVABvAG8AbABiAGEAcgAsAEIAbwByAGQAZQByAA=="));
+		base.Text = myRes.Get("");
+		M6rFMRphB(TopItem, myRes.Get(StringDecoder.iy("VABvAHAA")));
+		M6rFMRphB(BottomItem, myRes.Get(StringDecoder.iy("")));
+		M6rFMRphB(LeftItem, myRes.Get(StringDecoder.iy("TABlAGYAdAA=")));
+		M6rFMRphB(RightItem, myRes.Get(StringDecoder.iy("")));
+		M6rFMRphB(AllItem, myRes.Get(StringDecoder.iy("")));
+		M6rFMRphB(NoneItem, myRes.Get(StringDecoder.iy("TgBvAG4AZQA=")));
+		M6rFMRphB(FillColorItem, myRes.Get(StringDecoder.iy("")));
+		M6rFMRphB(FillItem, myRes.Get(StringDecoder.iy("")));
+		M6rFMRphB(LineColorItem, myRes.Get(StringDecoder.iy("TABpAG4AZQBDAG8AbABvAHIA")));
+		M6rFMRphB(LineWidthItem, myRes.Get(StringDecoder.iy("")));
+		M6rFMRphB(LineStyleSelector, myRes.Get(StringDecoder.iy("")));
+		M6rFMRphB(BorderEditorItem, myRes.Get(StringDecoder.iy("UAByAG8AcABzAA==")));
+	}
+
+	public override void UpdateUIStyle()
+	{
+		base.UpdateUIStyle();
+		FillColorItem.hOBF8i2DI(Designer.UIStyle);
+		LineColorItem.hOBF8i2DI(Designer.UIStyle);
+	}
+}

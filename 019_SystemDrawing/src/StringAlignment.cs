@@ -1,0 +1,12 @@
+namespace System.Drawing
+{
+    /// <summary>
+    /// Placement of text along an axis within its layout box.
+    /// </summary>
+    public enum StringAlignment
+    {
+        Near,
+        Center,
+        Far
+    }
+}

@@ -1,0 +1,13 @@
+namespace System.Drawing
+{
+    /// <summary>
+    /// How digits in drawn strings are substituted.
+    /// </summary>
+    public enum StringDigitSubstitute
+    {
+        User,
+        None,
+        National,
+        Traditional
+    }
+}
