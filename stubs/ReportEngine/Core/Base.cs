@@ -1,0 +1,107 @@
+// Stand-in for the missing report engine: the object model's roots (Base, ComponentBase,
+// ReportComponentBase) and the collections that hold report objects. Written from the project's
+// callers; it holds only what they use.
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Linq;
+
+namespace FastReport
+{
+    /// <summary>Horizontal alignment of text.</summary>
+    public enum HorzAlign { Left, Center, Right, Justify }
+
+    /// <summary>Vertical alignment of text.</summary>
+    public enum VertAlign { Top, Center, Bottom }
+
+    /// <summary>Root of every report object: a name, a parent and child objects.</summary>
+    public abstract partial class Base
+    {
+        private string name = "";
+
+        public string Name { get => name; set => name = value ?? ""; }
+
+        public Base Parent { get; set; }
+
+        /// <summary>The report this object belongs to.</summary>
+        public Report Report
+        {
+            get
+            {
+                for (Base b = this; b != null; b = b.Parent)
+                    if (b is Report r)
+                        return r;
+                return null;
+            }
+        }
+
+        /// <summary>Adds a child read from a file or created in code; false when this object holds no such child.</summary>
+        public virtual bool AddChild(Base child) => false;
+
+        /// <summary>The children that are saved with this object, in order.</summary>
+        public virtual IEnumerable<Base> GetChildObjects() => Enumerable.Empty<Base>();
+
+        /// <summary>This object and all objects below it.</summary>
+        public IEnumerable<Base> AllObjects
+        {
+            get
+            {
+                foreach (Base c in GetChildObjects())
+                {
+                    yield return c;
+                    foreach (Base d in c.AllObjects)
+                        yield return d;
+                }
+            }
+        }
+
+        /// <summary>Finds an object below this one by name.</summary>
+        public Base FindObject(string name) => AllObjects.FirstOrDefault(o => o.Name == name);
+
+        public override string ToString() => Name;
+    }
+
+    /// <summary>An object with a position and a size (in screen pixels, 96 per inch).</summary>
+    public abstract partial class ComponentBase : Base
+    {
+        public float Left { get; set; }
+        public float Top { get; set; }
+        public float Width { get; set; }
+        public float Height { get; set; }
+        public bool Visible { get; set; } = true;
+
+        public float Right => Left + Width;
+        public float Bottom => Top + Height;
+        public RectangleF Bounds => new RectangleF(Left, Top, Width, Height);
+    }
+
+    /// <summary>A visible report object.</summary>
+    public abstract partial class ReportComponentBase : ComponentBase
+    {
+        public Color FillColor { get; set; } = Color.Transparent;
+    }
+
+    /// <summary>A list of report objects owned by one parent.</summary>
+    public class ObjectCollection<T> : List<T> where T : Base
+    {
+        private readonly Base owner;
+
+        public ObjectCollection(Base owner) { this.owner = owner; }
+
+        public new void Add(T item)
+        {
+            item.Parent = owner;
+            base.Add(item);
+        }
+
+        public T this[string name] => this.FirstOrDefault(o => string.Equals(o.Name, name, StringComparison.OrdinalIgnoreCase));
+    }
+
+    /// <summary>Units the report's sizes are given in, for converting to pixels.</summary>
+    public static class Units
+    {
+        public const float Millimeters = 3.78f;
+        public const float Centimeters = 37.8f;
+        public const float Inches = 96f;
+    }
+}

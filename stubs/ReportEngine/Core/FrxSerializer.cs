@@ -1,0 +1,174 @@
+// Stand-in for the missing report engine: reads and writes report files (.frx) and prepared pages
+// (.fpx). An XML element is an object of the model, named by its class; its attributes are the
+// object's properties; child elements are its child objects.
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Xml;
+
+namespace FastReport
+{
+    internal static class FrxSerializer
+    {
+        private static Dictionary<string, Type> types;
+
+        /// <summary>The model's classes by name; where two share a name, the one in a FastReport namespace wins.</summary>
+        private static Dictionary<string, Type> Types
+        {
+            get
+            {
+                if (types == null)
+                {
+                    Dictionary<string, Type> t = new Dictionary<string, Type>();
+                    foreach (Type type in GetLoadableTypes(typeof(Base).Assembly)
+                        .Where(x => typeof(Base).IsAssignableFrom(x) && !x.IsAbstract && x.GetConstructor(Type.EmptyTypes) != null)
+                        .OrderBy(x => (x.Namespace ?? "").StartsWith("FastReport") ? 0 : 1))
+                        if (!t.ContainsKey(type.Name))
+                            t[type.Name] = type;
+                    types = t;
+                }
+                return types;
+            }
+        }
+
+        private static IEnumerable<Type> GetLoadableTypes(Assembly a)
+        {
+            try { return a.GetTypes(); }
+            catch (ReflectionTypeLoadException e) { return e.Types.Where(x => x != null); }
+        }
+
+        public static void Load(Report report, Stream stream)
+        {
+            XmlDocument doc = new XmlDocument();
+            doc.Load(stream);
+            if (doc.DocumentElement.Name != nameof(Report))
+                throw new FormatException("Not a report file: the root element is " + doc.DocumentElement.Name);
+            List<Action> fixups = new List<Action>();
+            Read(report, doc.DocumentElement, fixups);
+            foreach (Action a in fixups)
+                a();
+        }
+
+        /// <summary>Reads an element into an existing object: its attributes, then its children.</summary>
+        public static void Read(Base obj, XmlElement element, List<Action> fixups)
+        {
+            foreach (XmlAttribute a in element.Attributes)
+                SetProperty(obj, a.Name, a.Value, fixups);
+            foreach (XmlElement child in element.ChildNodes.OfType<XmlElement>())
+            {
+                if (obj is Report && child.Name == "ReportInfo")
+                {
+                    foreach (XmlAttribute a in child.Attributes)
+                        typeof(ReportInfo).GetProperty(a.Name)?.SetValue(((Report)obj).ReportInfo, a.Value);
+                    continue;
+                }
+                if (!Types.TryGetValue(child.Name, out Type type))
+                    throw new FormatException("Unknown object type in report file: " + child.Name);
+                Base c = (Base)Activator.CreateInstance(type);
+                if (!obj.AddChild(c))
+                    throw new FormatException(child.Name + " cannot stand inside " + element.Name);
+                Read(c, child, fixups);
+            }
+        }
+
+        private static void SetProperty(Base obj, string name, string value, List<Action> fixups)
+        {
+            PropertyInfo p = obj.GetType().GetProperty(name, BindingFlags.Public | BindingFlags.Instance);
+            if (p == null || !p.CanWrite)
+                return;
+            if (obj is DataBand band && p.Name == nameof(DataBand.DataSource))
+            {
+                // the data source may only come to be when the data are read
+                band.DataSourceReference = value;
+                return;
+            }
+            if (typeof(Base).IsAssignableFrom(p.PropertyType))
+            {
+                // a reference to another object by name: found once the whole file is read
+                fixups.Add(() =>
+                {
+                    Report r = obj.Report;
+                    Base target = r?.Dictionary.FindDataSource(value) ?? r?.FindObject(value);
+                    if (target != null && p.PropertyType.IsInstanceOfType(target))
+                        p.SetValue(obj, target);
+                });
+                return;
+            }
+            p.SetValue(obj, FromString(value, p.PropertyType));
+        }
+
+        /// <summary>Converts an attribute's text to a property's type.</summary>
+        public static object FromString(string value, Type type)
+        {
+            if (type == typeof(string) || type == typeof(object))
+                return value;
+            if (type.IsEnum)
+                return Enum.Parse(type, value);
+            if (type == typeof(Color))
+            {
+                if (value.StartsWith("#") && value.Length == 9)
+                    return Color.FromArgb(int.Parse(value.Substring(1), NumberStyles.HexNumber));
+                return ColorTranslator.FromHtml(value);
+            }
+            if (type == typeof(Type))
+                return Type.GetType(value, true);
+            return Convert.ChangeType(value, Nullable.GetUnderlyingType(type) ?? type, CultureInfo.InvariantCulture);
+        }
+
+        public static string ToString(object value)
+        {
+            switch (value)
+            {
+                case null: return "";
+                case Color c: return c.IsNamedColor ? c.Name : "#" + c.ToArgb().ToString("X8");
+                case Type t: return t.FullName;
+                case Base b: return b.Name;
+                case IFormattable f: return f.ToString(null, CultureInfo.InvariantCulture);
+                default: return value.ToString();
+            }
+        }
+
+        private static bool IsSaved(PropertyInfo p)
+        {
+            Type t = p.PropertyType;
+            return p.CanRead && p.CanWrite && p.GetSetMethod() != null && p.GetIndexParameters().Length == 0 &&
+                p.Name != nameof(Base.Parent) &&
+                (t.IsPrimitive || t.IsEnum || t == typeof(string) || t == typeof(decimal) || t == typeof(Color) ||
+                 t == typeof(Type) || t == typeof(DateTime) || typeof(Base).IsAssignableFrom(t) ||
+                 (t == typeof(object) && p.DeclaringType.Name == "Parameter"));
+        }
+
+        public static void Save(Report report, Stream stream)
+        {
+            XmlDocument doc = new XmlDocument();
+            XmlElement root = Write(report, doc);
+            XmlElement info = doc.CreateElement("ReportInfo");
+            foreach (PropertyInfo p in typeof(ReportInfo).GetProperties())
+                if ((string)p.GetValue(report.ReportInfo) != "")
+                    info.SetAttribute(p.Name, (string)p.GetValue(report.ReportInfo));
+            root.PrependChild(info);
+            doc.AppendChild(root);
+            doc.Save(stream);
+        }
+
+        /// <summary>Writes an object as an element: each property that differs from a new object's, then its children.</summary>
+        public static XmlElement Write(Base obj, XmlDocument doc)
+        {
+            XmlElement e = doc.CreateElement(obj.GetType().Name);
+            Base defaults = (Base)Activator.CreateInstance(obj.GetType());
+            foreach (PropertyInfo p in obj.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance).Where(IsSaved))
+            {
+                object v = p.GetValue(obj);
+                if (v != null && !Equals(v, p.GetValue(defaults)))
+                    e.SetAttribute(p.Name, ToString(v));
+            }
+            foreach (Base child in obj.GetChildObjects())
+                e.AppendChild(Write(child, doc));
+            return e;
+        }
+    }
+}
