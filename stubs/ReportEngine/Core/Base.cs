@@ -38,6 +38,46 @@ namespace FastReport
         /// <summary>Adds a child read from a file or created in code; false when this object holds no such child.</summary>
         public virtual bool AddChild(Base child) => false;
 
+        /// <summary>Takes a child out of this object.</summary>
+        public virtual void RemoveChild(Base child) { }
+
+        /// <summary>Takes this object out of its parent.</summary>
+        public virtual void Delete() => Parent?.RemoveChild(this);
+
+        /// <summary>Sets the properties a new object gets in the designer.</summary>
+        public virtual void SetDefaults() { }
+
+        /// <summary>Makes this object a copy of another, with copies of its children.</summary>
+        public void AssignAll(Base source)
+        {
+            System.Xml.XmlDocument doc = new System.Xml.XmlDocument();
+            FrxSerializer.Read(this, FrxSerializer.Write(source, doc), new List<Action>());
+        }
+
+        /// <summary>The first part of the names of objects of this type, such as "Text" for TextObject.</summary>
+        protected virtual string BaseName
+        {
+            get
+            {
+                string n = GetType().Name;
+                foreach (string suffix in new[] { "Object", "Band" })
+                    if (n.EndsWith(suffix) && n.Length > suffix.Length)
+                        return n.Substring(0, n.Length - suffix.Length);
+                return n;
+            }
+        }
+
+        /// <summary>Names this object with its base name and the first number no other object of the report has.</summary>
+        public void CreateUniqueName()
+        {
+            Base root = Report ?? (Base)this;
+            HashSet<string> names = new HashSet<string>(root.AllObjects.Where(o => o != this).Select(o => o.Name));
+            int i = 1;
+            while (names.Contains(BaseName + i))
+                i++;
+            Name = BaseName + i;
+        }
+
         /// <summary>The children that are saved with this object, in order.</summary>
         public virtual IEnumerable<Base> GetChildObjects() => Enumerable.Empty<Base>();
 

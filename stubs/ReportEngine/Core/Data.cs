@@ -7,19 +7,23 @@ using System.Linq;
 
 namespace FastReport.Data
 {
-    /// <summary>A column of a data source.</summary>
-    public partial class Column : Base
+    /// <summary>A named item of the dictionary that can be switched off.</summary>
+    public abstract partial class DataComponentBase : Base
     {
         public string Alias { get; set; } = "";
+        public bool Enabled { get; set; } = true;
+    }
+
+    /// <summary>A column of a data source.</summary>
+    public partial class Column : DataComponentBase
+    {
         public Type DataType { get; set; } = typeof(string);
     }
 
     /// <summary>A data source: named rows that data bands print.</summary>
-    public abstract partial class DataSourceBase : Base
+    public abstract partial class DataSourceBase : DataComponentBase
     {
         private int rowIndex = -1;
-
-        public string Alias { get; set; } = "";
 
         public ObjectCollection<Column> Columns { get; }
 
@@ -192,6 +196,14 @@ namespace FastReport.Data
             AllDataSources.FirstOrDefault(d => string.Equals(d.Alias, name, StringComparison.OrdinalIgnoreCase)) ??
             AllDataSources.FirstOrDefault(d => string.Equals(d.Name, name, StringComparison.OrdinalIgnoreCase));
 
+        /// <summary>Registers again the data registered with the report, after the dictionary was loaded or cleared.</summary>
+        public void ReRegisterData()
+        {
+            if (Report != null)
+                foreach (KeyValuePair<string, DataTable> r in Report.RegisteredData)
+                    RegisterData(r.Value, r.Key);
+        }
+
         /// <summary>Registers a table under a name; a table registered again replaces its data.</summary>
         public TableDataSource RegisterData(DataTable table, string name)
         {
@@ -203,6 +215,13 @@ namespace FastReport.Data
             }
             ds.Table = table;
             return ds;
+        }
+
+        public override void RemoveChild(Base child)
+        {
+            Connections.Remove(child as DataConnectionBase);
+            DataSources.Remove(child as DataSourceBase);
+            Parameters.Remove(child as Parameter);
         }
 
         public override bool AddChild(Base child)

@@ -63,7 +63,8 @@ namespace FastReport
                 if (obj is Report && child.Name == "ReportInfo")
                 {
                     foreach (XmlAttribute a in child.Attributes)
-                        typeof(ReportInfo).GetProperty(a.Name)?.SetValue(((Report)obj).ReportInfo, a.Value);
+                        if (typeof(ReportInfo).GetProperty(a.Name)?.PropertyType == typeof(string))
+                            typeof(ReportInfo).GetProperty(a.Name).SetValue(((Report)obj).ReportInfo, a.Value);
                     continue;
                 }
                 if (!Types.TryGetValue(child.Name, out Type type))
@@ -147,7 +148,7 @@ namespace FastReport
             XmlDocument doc = new XmlDocument();
             XmlElement root = Write(report, doc);
             XmlElement info = doc.CreateElement("ReportInfo");
-            foreach (PropertyInfo p in typeof(ReportInfo).GetProperties())
+            foreach (PropertyInfo p in typeof(ReportInfo).GetProperties().Where(x => x.PropertyType == typeof(string)))
                 if ((string)p.GetValue(report.ReportInfo) != "")
                     info.SetAttribute(p.Name, (string)p.GetValue(report.ReportInfo));
             root.PrependChild(info);

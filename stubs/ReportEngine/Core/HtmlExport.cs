@@ -22,6 +22,11 @@ namespace FastReport.Export.Html
 
         protected override void Write(PreparedPages pages, Stream stream)
         {
+            if (SaveStreams && stream == null)
+            {
+                SaveToGeneratedStreams(pages);
+                return;
+            }
             StringBuilder sb = new StringBuilder();
             sb.Append("<!DOCTYPE html>\n<html><head><meta charset=\"utf-8\"><title>")
                 .Append(WebUtility.HtmlEncode(Report?.ReportInfo.Name ?? ""))

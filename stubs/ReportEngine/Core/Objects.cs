@@ -9,6 +9,8 @@ namespace FastReport
     /// <summary>Base of report pages.</summary>
     public abstract partial class PageBase : ComponentBase
     {
+        /// <summary>The page's name as its tab shows it.</summary>
+        public string PageName => Name;
     }
 
     /// <summary>A report page: paper size and margins in millimeters, and its bands.</summary>
@@ -40,6 +42,23 @@ namespace FastReport
         }
 
         public override IEnumerable<Base> GetChildObjects() => Bands;
+
+        public override void RemoveChild(Base child) => Bands.Remove(child as BandBase);
+
+        protected override string BaseName => "Page";
+
+        /// <summary>A new page gets a report title, a page header, a data band and a page footer.</summary>
+        public override void SetDefaults()
+        {
+            float width = (PaperWidth - LeftMargin - RightMargin) * Units.Millimeters;
+            foreach (BandBase band in new BandBase[] { new ReportTitleBand { Height = 37.8f }, new PageHeaderBand { Height = 28.35f },
+                new DataBand { Height = 75.6f }, new PageFooterBand { Height = 18.9f } })
+            {
+                band.Width = width;
+                Bands.Add(band);
+                band.CreateUniqueName();
+            }
+        }
     }
 
     /// <summary>A band: a strip of the page that holds report objects.</summary>
@@ -61,6 +80,8 @@ namespace FastReport
         }
 
         public override IEnumerable<Base> GetChildObjects() => Objects;
+
+        public override void RemoveChild(Base child) => Objects.Remove(child as ReportComponentBase);
     }
 
     public partial class ReportTitleBand : BandBase { }

@@ -78,7 +78,7 @@ namespace FastReport.Export.Pdf
             string claim = "";
             string s = PdfCompliance.ToString();
             if (s.StartsWith("PdfA_"))
-                claim = $"<pdfaid:part>{s[5]}</pdfaid:part><pdfaid:conformance>{char.ToUpperInvariant(s[7])}</pdfaid:conformance>";
+                claim = $"<pdfaid:part>{s[5]}</pdfaid:part><pdfaid:conformance>{char.ToUpperInvariant(s[6])}</pdfaid:conformance>";
             else if (PdfCompliance == PdfStandard.PdfUA)
                 claim = "<pdfuaid:part>1</pdfuaid:part>";
             return "<?xpacket begin=\"\" id=\"W5M0MpCehiHzreSzNTczkc9d\"?><x:xmpmeta xmlns:x=\"adobe:ns:meta/\"><rdf:RDF xmlns:rdf=\"http://www.w3.org/1999/02/22-rdf-syntax-ns#\">" +
@@ -94,7 +94,7 @@ namespace FastReport.Export.Pdf
             {
                 float x = obj.Left * PixelsToPoints, w = obj.Width * PixelsToPoints, hh = obj.Height * PixelsToPoints;
                 float top = pageHeight - obj.Top * PixelsToPoints;
-                if (obj.FillColor.A > 0)
+                if (Background && obj.FillColor.A > 0)
                     sb.AppendFormat(CultureInfo.InvariantCulture, "{0} rg {1:0.##} {2:0.##} {3:0.##} {4:0.##} re f\n", Rgb(obj.FillColor), x, top - hh, w, hh);
                 if (obj is TextObject t && !string.IsNullOrEmpty(t.Text))
                     WriteText(sb, t, x, top, w, hh);

@@ -58,6 +58,11 @@ namespace FastReport
 
         public override IEnumerable<Base> GetChildObjects() => new Base[] { Dictionary }.Concat(Pages);
 
+        public override void RemoveChild(Base child) => Pages.Remove(child as PageBase);
+
+        /// <summary>The report's script; the stand-in keeps it as text and runs none.</summary>
+        public string ScriptText { get; set; } = "";
+
         /// <summary>Empties the report.</summary>
         public void Clear()
         {
@@ -77,6 +82,7 @@ namespace FastReport
         {
             Clear();
             FrxSerializer.Load(this, stream);
+            Dictionary.ReRegisterData();
         }
 
         public void LoadFromString(string text)
@@ -120,6 +126,11 @@ namespace FastReport
             return PreparedPages.Count > 0;
         }
 
+        /// <summary>Prepares in two calls, as server code does: the first builds the prepared pages, which the stand-in's engine finishes in the same pass.</summary>
+        public void PreparePhase1() => Prepare();
+
+        public void PreparePhase2() { }
+
         public void Export(ExportBase export, Stream stream) => export.Export(this, stream);
 
         public void Export(ExportBase export, string fileName)
@@ -144,14 +155,24 @@ namespace FastReport
         /// <summary>Finds a data source by alias or name.</summary>
         public DataSourceBase GetDataSource(string alias) => Dictionary.FindDataSource(alias);
 
-        public void RegisterData(DataTable table, string name) => Dictionary.RegisterData(table, name);
+        /// <summary>The data registered in code, by name: it stays with the report when a file is loaded.</summary>
+        internal List<KeyValuePair<string, DataTable>> RegisteredData { get; } = new List<KeyValuePair<string, DataTable>>();
+
+        public void RegisterData(DataTable table, string name)
+        {
+            RegisteredData.RemoveAll(r => r.Key == name);
+            RegisteredData.Add(new KeyValuePair<string, DataTable>(name, table));
+            Dictionary.RegisterData(table, name);
+        }
 
         /// <summary>Registers each table of a DataSet under its table name.</summary>
-        public void RegisterData(DataSet data, string name)
+        public void RegisterData(DataSet data)
         {
             foreach (DataTable t in data.Tables)
-                Dictionary.RegisterData(t, t.TableName);
+                RegisterData(t, t.TableName);
         }
+
+        public void RegisterData(DataSet data, string name) => RegisterData(data);
 
         public void Dispose() => PreparedPages.Clear();
     }

@@ -1,19 +1,10 @@
 using System.Windows.Forms;
-using FastReport.Design.Designer;
 using FastReport.Forms;
-using FastReport.TypeEditors;
 using FastReport.Data;
 using FastReport.Utils;
 using FastReport.Design.ToolWindows;
-using FastReport.Layout;
-using FastReport.Design.InlineEditors;
 using FastReport.Design.StandardDesigner;
-using FastReport.Wizards;
-using FastReport.Code;
 using System.Linq;
-using FastReport.Design.Toolbox;
-using FastReport.Forms.ElementVisibility;
-using FastReport.Forms.Layers;
 
 namespace FastReport.Design.StandardDesigner
 {
