@@ -24,6 +24,7 @@ namespace FastReport.Design
         private Report report;
         private int lockCount;
         private readonly ToolStrip toolbar = new ToolStrip();
+        private readonly FlowLayoutPanel toolbarArea = new FlowLayoutPanel { Dock = DockStyle.Top, AutoSize = true };
         private readonly Panel documentArea = new Panel { Dock = DockStyle.Fill };
         private readonly TabControl toolTabs = new TabControl();
         private ReportPagesDesigner document;
@@ -54,6 +55,7 @@ namespace FastReport.Design
             Controls.Add(documentArea);
             Controls.Add(new Splitter { Dock = DockStyle.Right });
             Controls.Add(toolTabs);
+            Controls.Add(toolbarArea);
             Controls.Add(toolbar);
 
             PropertiesWindow = new PropertiesWindow(this);
@@ -75,7 +77,33 @@ namespace FastReport.Design
             AddButton("Validate", cmdReportValidation);
             AddButton("Start page", cmdViewStartPage);
             Size = new Size(900, 600);
+
+            // the parts of the designer that the project's files give, each joined in a file of its own
+            InitToolbars();
+            InitDialogs();
+            InitDataWindow();
+            InitChart();
+            InitCloud();
         }
+
+        partial void InitToolbars();
+        partial void InitDialogs();
+        partial void InitDataWindow();
+        partial void InitChart();
+        partial void InitCloud();
+
+        /// <summary>Opens the context menu of an object that was right-clicked in a page view.</summary>
+        internal void ShowContextMenu(Base obj, Control control, Point location) => ContextMenuFor(obj, control, location);
+
+        partial void ContextMenuFor(Base obj, Control control, Point location);
+
+        /// <summary>Edits an object that was double-clicked in a page view.</summary>
+        internal void EditObject(Base obj) => EditObjectFor(obj);
+
+        partial void EditObjectFor(Base obj);
+
+        /// <summary>The area above the document where toolbars go.</summary>
+        internal Control ToolbarArea => toolbarArea;
 
         private void AddButton(string text, DesignerCommand command)
         {
@@ -85,7 +113,7 @@ namespace FastReport.Design
             toolbar.Items.Add(b);
         }
 
-        private void AddToolWindow(ToolWindowBase window)
+        internal void AddToolWindow(ToolWindowBase window)
         {
             TabPage page = new TabPage(window.Text) { Name = window.Name };
             window.ParentControl.Dock = DockStyle.Fill;

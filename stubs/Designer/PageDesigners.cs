@@ -145,6 +145,16 @@ namespace ReportDesigner.ScriptPages
             if (hit != null)
                 Designer.SelectedObjects.Add(hit);
             Designer.SelectionChanged(null);
+            if (e.Button == MouseButtons.Right && hit != null)
+                Designer.ShowContextMenu(hit, this, e.Location);
+        }
+
+        protected override void OnMouseDoubleClick(MouseEventArgs e)
+        {
+            base.OnMouseDoubleClick(e);
+            Base hit = HitTest(new PointF(e.X - AutoScrollPosition.X - 10, e.Y - AutoScrollPosition.Y - 10));
+            if (hit != null)
+                Designer.EditObject(hit);
         }
     }
 
