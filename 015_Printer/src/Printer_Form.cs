@@ -3,6 +3,7 @@ using System.ComponentModel;
 using System.Data;
 using System.Drawing;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using FastReport;
 using FastReport.Data;
@@ -24,7 +25,7 @@ namespace Printer
         private void Printer_Form_Load(object sender, EventArgs e)
         {
             // Aufrufparameter runterladen
-            string[] args = Environment.GetCommandLineArgs();
+            string[] args = Environment.GetCommandLineArgs().Skip(1).ToArray();
             // Keys are read from the process arguments, e.g. "--job=pdf --rep=a.frx --out=a.pdf".
             // Any key not given reads as null.
             IConfigurationRoot configuration = new ConfigurationBuilder()

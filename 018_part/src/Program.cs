@@ -1,6 +1,4 @@
 using Анкета;
-using DevExpress.LookAndFeel;
-using DevExpress.XtraSplashScreen;
 using System;
 using System.Windows.Forms;
 

@@ -63,6 +63,9 @@ namespace FastReport
             rowNo = 1;
             for (source.First(); source.HasMoreRows; source.Next(), rowNo++)
                 PrintBand(band);
+            // the last row stays current, for code that reads the data source after preparing
+            if (source.RowCount > 0)
+                source.CurrentRowNo = source.RowCount - 1;
             currentSource = null;
         }
 

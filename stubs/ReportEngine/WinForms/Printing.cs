@@ -138,7 +138,7 @@ namespace FastReport.Print
 
         public override Graphics OnStartPage(PrintDocument document, PrintPageEventArgs e)
         {
-            bitmap = new Bitmap(Math.Max(1, e.PageBounds.Width * 96 / 100), Math.Max(1, e.PageBounds.Height * 96 / 100));
+            bitmap = new Bitmap(Math.Max(1, (int)Math.Round(e.PageBounds.Width * 0.96)), Math.Max(1, (int)Math.Round(e.PageBounds.Height * 0.96)));
             bitmap.SetResolution(96, 96);
             graphics = Graphics.FromImage(bitmap);
             graphics.Clear(Color.White);
