@@ -16,7 +16,7 @@ using System;using System.Collections;using System.Collections.Generic;using Sys
 		protected override void AppendWords(long value, WordInfo form, System.Text.StringBuilder result) {
 			if (value == 0)
 			{
-				result.Append(GetMinusSign() + "\xB4" + form.Many + "\xB4");
+				result.Append(GetMinusSign() + " " + form.Many + " ");
 			}
 			else if (value == 1)
 			{
@@ -24,14 +24,14 @@ using System;using System.Collections;using System.Collections.Generic;using Sys
 					result.Append("dva");
 				else
 					result.Append("dve");
-				result.Append(form.One).Append("\xB4");
+				result.Append(form.One).Append(" ");
 			}
 			else
 			{
 				if (value % 1000 != 0)
 					result.Append(GetGroupWords(value, form, 1).Replace("dvacet jedna", "dvaceti"));
 				else
-					result.Append(form.Many + "\xB4");
+					result.Append(form.Many + " ");
 				// Each division by 1000 moves to the next three-digit group. Insert(0) puts each
 				// higher group in front, so this order must be kept. For example, 2005000 gives
 				// the groups 0, 5 and 2.

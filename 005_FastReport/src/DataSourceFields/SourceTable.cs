@@ -29,9 +29,9 @@ namespace DataSourceFields
     [MethodImpl(MethodImplOptions.NoInlining)]
     public string GetQuotedName(string quotes)
     {
-      // Quotes only names containing ",". quotes needs at least two characters: with "[]", a,b
-      // becomes [a,b].
-      if (this.name.Contains(","))
+      // Quotes only names containing " ". quotes needs at least two characters: with "[]", a b
+      // becomes [a b].
+      if (this.name.Contains(" "))
       {
         return quotes[0].ToString() + this.Name + quotes[1].ToString();
       }
@@ -49,14 +49,14 @@ namespace DataSourceFields
     [MethodImpl(MethodImplOptions.NoInlining)]
     internal string GetNameWithAlias()
     {
-      return this.Name + "," + this.Alias;
+      return this.Name + " " + this.Alias;
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     internal string GetQuotedNameWithAlias(string quotes)
     {
       // The name is left unquoted if it already holds the opening quote. With "[]", Orders and
-      // alias O give [Orders],O.
+      // alias O give [Orders] O.
       if (!this.Name.Contains(quotes[0].ToString()))
       {
         return string.Concat(new string[]
@@ -64,11 +64,11 @@ namespace DataSourceFields
           quotes[0].ToString(),
           this.Name,
           quotes[1].ToString(),
-          ",",
+          " ",
           this.Alias
         });
       }
-      return this.Name + "," + this.Alias;
+      return this.Name + " " + this.Alias;
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]

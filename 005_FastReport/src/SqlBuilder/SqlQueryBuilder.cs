@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using FastReport.Data;
+using QueryTable = DataSourceFields.SourceTable;
 
 namespace SqlBuilder
 {
@@ -86,7 +87,7 @@ namespace SqlBuilder
         {
             string s;
 
-            s = StringDecoder.hu("SQBOAE4ARQBSACAASgBPAEkATgAgAA==") + join.Target.Table.GetJoinName(prefix, !usedTables.Contains(join.Target.Table)) +
+            s = StringDecoder.hu("SQBOAE4ARQBSACAASgBPAEkATgAgAA==") + join.Target.Table.GetNameOrAlias(prefix, !usedTables.Contains(join.Target.Table)) +
                 StringDecoder.hu("IABPAE4AIAA=") + join.Source.GetQualifiedName(prefix, !usedTables.Contains(join.Source.Table)) +
                 StringDecoder.hu("IAA9ACAA") + join.Target.GetQualifiedName(prefix, !usedTables.Contains(join.Target.Table)) +
                 StringDecoder.hu("DQAKAA==");
@@ -100,7 +101,7 @@ namespace SqlBuilder
             if (query.Tables.Count == 0)
                 return string.Empty;
 
-            string s = query.Tables[0].GetSourceName(prefix) + StringDecoder.hu("IAA=");
+            string s = query.Tables[0].GetQuotedNameWithAlias(prefix) + StringDecoder.hu("IAA=");
             usedTables.Add(query.Tables[0]);
 
             foreach (JoinDefinition join in query.Joins)
@@ -108,7 +109,7 @@ namespace SqlBuilder
                 if (join.JoinType != JoinType.Where)
                     s += BuildJoin(join);
                 else
-                    s += StringDecoder.hu("LAAgAA==") + join.Target.Table.GetSourceName(prefix);
+                    s += StringDecoder.hu("LAAgAA==") + join.Target.Table.GetQuotedNameWithAlias(prefix);
             }
             return StringDecoder.hu("RgBSAE8ATQAgAA==") + s + StringDecoder.hu("DQAKAA==");
         }

@@ -2,7 +2,6 @@ using System;
 using System.Data.Common;
 using System.Windows.Forms;
 using FastReport.Utils;
-using FastReport.StaticClasses;
 
 namespace FastReport.Functions
 {

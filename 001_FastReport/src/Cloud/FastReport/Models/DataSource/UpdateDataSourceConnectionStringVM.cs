@@ -1,6 +1,6 @@
 using FastReport.Utils.Json.Serialization;
 
-namespace FastReport.Cloud.FastReport.Models.DataSourceModels
+namespace FastReport.Cloud.FastReport.Models.DataSource
 {
     /// <summary>
     /// Request body carrying only the replacement connection string.

@@ -1,6 +1,6 @@
 using FastReport.Utils.Json.Serialization;
 
-namespace FastReport.Cloud.FastReport.Models.DataSourceModels
+namespace FastReport.Cloud.FastReport.Models.DataSource
 {
     /// <summary>
     /// Request body for creating a data source. Each property maps to the JSON name in its

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using FastReport.Utils.Json.Serialization;
 
-namespace FastReport.Cloud.FastReport.Models.DataSourceModels
+namespace FastReport.Cloud.FastReport.Models.DataSource
 {
     /// <summary>
     /// Paged list of data sources, returned with its count, skip and take values.

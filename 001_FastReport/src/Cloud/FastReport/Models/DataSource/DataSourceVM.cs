@@ -1,6 +1,6 @@
 using FastReport.Utils.Json.Serialization;
 
-namespace FastReport.Cloud.FastReport.Models.DataSourceModels
+namespace FastReport.Cloud.FastReport.Models.DataSource
 {
     /// <summary>
     /// Data source as read from the service.
@@ -20,7 +20,7 @@ namespace FastReport.Cloud.FastReport.Models.DataSourceModels
         /// Bound through the JSON name "dataStructure", not the property name.
         /// </summary>
         [JsonProperty("dataStructure", true)]
-        public string DataStructre { get; set; }
+        public string DataStructure { get; set; }
         [JsonProperty("status", true)]
         public DataSourceStatus Status { get; set; }
     }

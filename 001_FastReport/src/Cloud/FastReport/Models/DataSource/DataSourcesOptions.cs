@@ -1,4 +1,4 @@
-namespace FastReport.Cloud.FastReport.Models.DataSourceModels
+namespace FastReport.Cloud.FastReport.Models.DataSource
 {
     /// <summary>
     /// Nullable paging values let Skip and Take stay unset.
