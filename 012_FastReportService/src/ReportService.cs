@@ -1040,7 +1040,7 @@ namespace FastReport.Service
             exp.SubFolder = false;
             exp.SaveStreams = true;
 
-            r.Export(exp, null);
+            r.Export(exp, (Stream)null);
 
             archive = new ZipArchive();
             for (int i = 0; i < exp.GeneratedStreams.Count; i++)
@@ -1137,6 +1137,9 @@ namespace FastReport.Service
                         break;
                     case "MHT":
                         list.Add(RegisterMHT());
+                        break;
+                    case "CSV":
+                        list.Add(RegisterCSV());
                         break;
                     case "DBF":
                         list.Add(RegisterDBF());
@@ -1477,7 +1480,7 @@ namespace FastReport.Service
                 files.Sort();      // Сортируем список файлов, полученных в папке, чтобы каждый раз выводить список в одном и том же порядке отчетов.
                 foreach (string item in Directory.GetDirectories(path))
                 {
-                    List<string> subfolders = GetReportFiles(Path.Combine(path, item));
+                    List<string> subfolders = GetReportFiles(item);
                     subfolders.Sort(); //  сортируем на каждом новом уровне вложенности
                     files.AddRange(subfolders);
                 }
