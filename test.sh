@@ -2,9 +2,9 @@
 # Builds everything and runs all tests. Window tests need a display: without one, Xvfb is started.
 set -eo pipefail
 cd "$(dirname "$0")"
-export MONO_IOMAP=all
+export MONO_IOMAP=all LANG=${LANG:-C.UTF-8}
 if [ -z "${DISPLAY:-}" ] && command -v Xvfb >/dev/null; then
-  Xvfb :97 -screen 0 1280x1024x24 -nolisten tcp >/dev/null 2>&1 &
+  Xvfb :97 -screen 0 1280x1024x24 -nolisten tcp -noreset >/dev/null 2>&1 &
   xvfb=$!
   trap 'kill $xvfb 2>/dev/null' EXIT
   export DISPLAY=:97

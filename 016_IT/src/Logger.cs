@@ -117,6 +117,7 @@ namespace IT
         {
             try
             {
+#if NLOG_WINDOWS_FORMS // RichTextBoxTarget is in NLog.Windows.Forms, which is not to be had here
                 var target = new RichTextBoxTarget()
                 {
                     AutoScroll = false,
@@ -132,6 +133,9 @@ namespace IT
                 target.RowColoringRules.Add(new RichTextBoxRowColoringRule("level == LogLevel.Error", "Red", "Empty"));
                 target.RowColoringRules.Add(new RichTextBoxRowColoringRule("level == LogLevel.Warn", "Fuchsia", "Empty"));
                 return AppendTarget(target, level);
+#else
+                throw new NotSupportedException("RichTextBoxTarget needs NLog.Windows.Forms");
+#endif
             }
             catch( Exception ex )
             {

@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using IT.Logger;
 using IT.Address.Common;
 using IT.Address.Common.DTO;
-using IT.Address.Common.Enum;
 
 namespace IT.Address {
     class AddressManager : StreetManager {

@@ -9,6 +9,7 @@ using IT.Address.Common;
 using IT.Address.Common.DTO;
 using IT.Logger;
 using IT.Address.UC;
+using DataState = IT.Data.DataState;
 
 namespace IT.Address
 {

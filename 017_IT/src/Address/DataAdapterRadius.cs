@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Collections;
 using IT.Server;
+using IT.Data;
 using IT.Address.Common;
 using IT.Address.Common.DTO;
 

@@ -46,7 +46,7 @@ namespace IT.Address
         public IAddressDataAdapter Create_DA(string login, string paswword)
         {
             // The password argument is not used; the login is sent upper-cased.
-            var client = new ItClientBase<IAddrService>(login.ToUpper(), "PASSWORD_PLACEHOLDER", new string[] { "net.tcp://address-server.example:9000/Address" });
+            var client = new ItClientBase<IAddrService>(login.ToUpper(), "PASSWORD_PLACEHOLDER", new string[] { System.Configuration.ConfigurationManager.AppSettings["AddressServerUri"] ?? "net.tcp://address-server.example:9000/Address" });
             return new DataAdapterRadius(client);
         }
 

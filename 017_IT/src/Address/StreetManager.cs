@@ -63,7 +63,7 @@ namespace IT.Address
                 // With no area selected, the old Street_List is kept but Streets_Ready still
                 // fires.
                 if (Area_Selected != null)
-                    Street_List = DA.Get_Streets(Area_Selected.ID).ToArray();
+                    Street_List = DA.Get_Streets(Area_Selected.ID, 0, null).ToArray();
 
                 OnStreets_Ready();
             }

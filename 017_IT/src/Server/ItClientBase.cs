@@ -3,6 +3,7 @@ using System.Security.Cryptography;
 using System.ComponentModel;
 using System.ServiceModel;
 using System.ServiceModel.Channels;
+using IT.Logger;
 
 namespace IT.Server
 {
@@ -109,7 +110,8 @@ namespace IT.Server
                 MaxReceivedMessageSize = maxBufferAndMessageSize,
                 TransferMode = transfer,
             };
-            ret.ReliableSession.InactivityTimeout = TimeSpan.FromMinutes(inactivityTimeoutMin);
+            // Mono's NetTcpBinding has no ReliableSession (null)
+            ret.ReliableSession?.InactivityTimeout = TimeSpan.FromMinutes(inactivityTimeoutMin);
             return ret;
         }
 

@@ -3,7 +3,6 @@ using System;
 using System.Data.Common;
 using System.ServiceModel;
 using IT.Server;
-using IT.SQL;
 
 namespace IT.Address.Common
 {
@@ -17,6 +16,7 @@ namespace IT.Address.Common
 		RU = 2
 	}
 
+#if OWN_COPIES // 016's IT.Data.DataState and IT.Data.IDto_Reader are built instead
 	/// <summary>
 	/// Powers of two, so states can be combined and tested with bitwise masks.
 	/// </summary>
@@ -28,6 +28,7 @@ namespace IT.Address.Common
 		Modified = 4,
 		Deleted = 8
 	}
+#endif
 
 	/// <summary>
 	/// Сервер адресов
@@ -82,6 +83,7 @@ namespace IT.Address.Common
 		#endregion ---- LT_ADDRESS ----
 	}
 
+#if OWN_COPIES
 	/// <summary>
 	/// Lets a DTO fill its own fields from the current row of an open reader.
 	/// </summary>
@@ -89,4 +91,5 @@ namespace IT.Address.Common
 	{
 		void Init(DbDataReader dr);
 	}
+#endif
 }

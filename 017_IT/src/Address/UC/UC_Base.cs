@@ -16,8 +16,8 @@ namespace IT.Address.UC
             if (!string.IsNullOrEmpty(src)) {
                 // Only space, comma, period and hyphen separate words; for "12-3 Main St." the
                 // result is "St".
-                string[] ss = src.Split(StringSplitOptions.RemoveEmptyEntries,
-                    new char[] { ' ', ',', '.', '-' });
+                string[] ss = src.Split(new char[] { ' ', ',', '.', '-' },
+                    StringSplitOptions.RemoveEmptyEntries);
                 // A text made only of separators, such as " ,-", splits to nothing and yields null
                 // like an empty input.
                 if (ss.Length == 0) {

@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 
-using IT.Address.Common.DBAccess;
 
 namespace IT.Address.UC
 {

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Windows.Forms;
 using IT.Address.Common.DTO;
 using IT.Address.Common;
+using IT.Data;
 using IT.Address.Properties;
 
 
@@ -168,7 +169,7 @@ namespace IT.Address.UC {
                 if (checkBox_NoStreet.Checked) {
                     var s = am.Street_GetOrCreateEmpty();
 
-                    FillList(listBox_Streets, s);
+                    FillList(listBox_Streets, new[] { s });
 
                 }
             } catch(Exception ex) {

@@ -1,0 +1,9 @@
+namespace IT.Logger
+{
+    /// <summary>
+    /// Marks a class whose log lines go through the LogExtentions methods to LocalLogger.
+    /// </summary>
+    internal interface ILogger
+    {
+    }
+}
