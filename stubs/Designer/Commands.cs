@@ -97,7 +97,7 @@ namespace FastReport.Design
     }
 
     /// <summary>The list of recently opened files, kept in the settings.</summary>
-    public class RecentFilesCommand : DesignerCommand
+    public partial class RecentFilesCommand : DesignerCommand
     {
         internal RecentFilesCommand(Designer designer) : base(designer) { }
 

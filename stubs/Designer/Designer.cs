@@ -31,7 +31,7 @@ namespace FastReport.Design
 
         public Designer()
         {
-            SelectedObjects = new List<Base>();
+            SelectedObjects = new SelectedObjectCollection();
             Objects = new List<Base>();
             Restrictions = new DesignerRestrictions();
             Plugins = new PluginCollection(this);
@@ -158,7 +158,7 @@ namespace FastReport.Design
         /// <summary>The objects of the active page.</summary>
         public List<Base> Objects { get; }
 
-        public List<Base> SelectedObjects { get; }
+        public SelectedObjectCollection SelectedObjects { get; }
 
         public bool AskSave { get; set; } = true;
         public bool MdiMode { get; set; }
@@ -178,6 +178,8 @@ namespace FastReport.Design
             set
             {
                 report = value;
+                if (report != null)
+                    report.Designer = this;
                 if (document != null)
                 {
                     documentArea.Controls.Remove(document);
@@ -186,6 +188,7 @@ namespace FastReport.Design
                 }
                 if (report != null)
                 {
+                    report.Designer = this;
                     document = new ReportPagesDesigner(this, report) { Dock = DockStyle.Fill };
                     documentArea.Controls.Add(document);
                 }

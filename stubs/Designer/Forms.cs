@@ -9,7 +9,7 @@ using FastReport.Utils;
 
 namespace FastReport.Forms
 {
-    public class BaseForm : Form
+    public partial class BaseForm : Form
     {
         public BaseForm()
         {

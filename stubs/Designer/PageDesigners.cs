@@ -59,7 +59,7 @@ namespace ReportDesigner.ScriptPages
     }
 
     /// <summary>Shows a report page on paper: its bands one under another, each with its objects; a click selects.</summary>
-    public class ReportPageDesigner : PageDesigner
+    public partial class ReportPageDesigner : PageDesigner
     {
         private const int CaptionHeight = 16;
         private readonly Dictionary<Base, RectangleF> places = new Dictionary<Base, RectangleF>();
@@ -99,8 +99,9 @@ namespace ReportDesigner.ScriptPages
             Layout(page);
             Graphics g = e.Graphics;
             g.TranslateTransform(AutoScrollPosition.X + 10, AutoScrollPosition.Y + 10);
+            g.ScaleTransform(Zoom, Zoom);
             RectangleF paper = places[page];
-            AutoScrollMinSize = new Size((int)paper.Width + 20, (int)paper.Height + 20);
+            AutoScrollMinSize = new Size((int)(paper.Width * Zoom) + 20, (int)(paper.Height * Zoom) + 20);
             g.FillRectangle(Brushes.White, paper);
             g.DrawRectangle(Pens.Gray, paper.X, paper.Y, paper.Width, paper.Height);
             foreach (BandBase band in page.Bands)
@@ -115,6 +116,7 @@ namespace ReportDesigner.ScriptPages
                     System.Drawing.Drawing2D.GraphicsState state = g.Save();
                     g.TranslateTransform(o.X - obj.Left, o.Y - obj.Top);
                     obj.Draw(g);
+                    obj.DrawBorder(g);
                     g.Restore(state);
                     g.DrawRectangle(Pens.LightGray, o.X, o.Y, o.Width, o.Height);
                 }
@@ -140,7 +142,7 @@ namespace ReportDesigner.ScriptPages
         protected override void OnMouseDown(MouseEventArgs e)
         {
             base.OnMouseDown(e);
-            Base hit = HitTest(new PointF(e.X - AutoScrollPosition.X - 10, e.Y - AutoScrollPosition.Y - 10));
+            Base hit = HitTest(new PointF((e.X - AutoScrollPosition.X - 10) / Zoom, (e.Y - AutoScrollPosition.Y - 10) / Zoom));
             Designer.SelectedObjects.Clear();
             if (hit != null)
                 Designer.SelectedObjects.Add(hit);
@@ -152,7 +154,7 @@ namespace ReportDesigner.ScriptPages
         protected override void OnMouseDoubleClick(MouseEventArgs e)
         {
             base.OnMouseDoubleClick(e);
-            Base hit = HitTest(new PointF(e.X - AutoScrollPosition.X - 10, e.Y - AutoScrollPosition.Y - 10));
+            Base hit = HitTest(new PointF((e.X - AutoScrollPosition.X - 10) / Zoom, (e.Y - AutoScrollPosition.Y - 10) / Zoom));
             if (hit != null)
                 Designer.EditObject(hit);
         }

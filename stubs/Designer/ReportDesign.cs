@@ -17,7 +17,6 @@ namespace FastReport
         {
             DesignerForm form = new DesignerForm();
             form.Designer.Report = this;
-            Designer = form.Designer;
             form.FormClosed += (s, e) => Designer = null;
             if (!modal)
             {

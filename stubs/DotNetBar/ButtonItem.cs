@@ -15,7 +15,7 @@ namespace FastReport.DevComponents.DotNetBar
     public enum eButtonStyle { Default, TextOnlyAlways, ImageAndText }
 
     /// <summary>An item of a bar: shown on the bar by a ToolStrip item.</summary>
-    public abstract class BaseItem : Component
+    public abstract partial class BaseItem : Component
     {
         private string text = "";
         private bool enabled = true;
@@ -69,7 +69,7 @@ namespace FastReport.DevComponents.DotNetBar
     }
 
     /// <summary>A button of a bar: text, an image, or both.</summary>
-    public class ButtonItem : BaseItem
+    public partial class ButtonItem : BaseItem
     {
         private Image image;
         private Size imageFixedSize = Size.Empty;
@@ -132,12 +132,16 @@ namespace FastReport.DevComponents.DotNetBar
         }
     }
 
-    /// <summary>The items of a bar, in the order they are shown.</summary>
-    public class SubItemsCollection : Collection<BaseItem>
+    /// <summary>The items of a bar or of a button's drop-down, in the order they are shown.</summary>
+    public class SubItemsCollection : System.Collections.CollectionBase
     {
         private readonly Bar owner;
 
         public SubItemsCollection(Bar owner) { this.owner = owner; }
+
+        public BaseItem this[int index] => (BaseItem)List[index];
+
+        public void Add(BaseItem item) => List.Add(item);
 
         public void AddRange(BaseItem[] items)
         {
@@ -145,29 +149,26 @@ namespace FastReport.DevComponents.DotNetBar
                 Add(item);
         }
 
-        protected override void InsertItem(int index, BaseItem item)
+        public void Insert(int index, BaseItem item) => List.Insert(index, item);
+
+        public int IndexOf(BaseItem item) => List.IndexOf(item);
+
+        public bool Contains(BaseItem item) => List.Contains(item);
+
+        public void Remove(BaseItem item) => List.Remove(item);
+
+        // a button's drop-down has no bar: its items are shown when it pops up
+        protected override void OnInsertComplete(int index, object value) => owner?.Strip.Items.Insert(index, ((BaseItem)value).Host);
+
+        protected override void OnRemoveComplete(int index, object value) => owner?.Strip.Items.Remove(((BaseItem)value).Host);
+
+        protected override void OnSetComplete(int index, object oldValue, object newValue)
         {
-            base.InsertItem(index, item);
-            owner.Strip.Items.Insert(index, item.Host);
+            OnRemoveComplete(index, oldValue);
+            OnInsertComplete(index, newValue);
         }
 
-        protected override void RemoveItem(int index)
-        {
-            owner.Strip.Items.Remove(this[index].Host);
-            base.RemoveItem(index);
-        }
-
-        protected override void SetItem(int index, BaseItem item)
-        {
-            RemoveItem(index);
-            InsertItem(index, item);
-        }
-
-        protected override void ClearItems()
-        {
-            owner.Strip.Items.Clear();
-            base.ClearItems();
-        }
+        protected override void OnClear() => owner?.Strip.Items.Clear();
     }
 
     /// <summary>A toolbar: a row of items.</summary>

@@ -183,7 +183,7 @@ namespace FastReport.Design
         {
             CheckAndSetReportProvider();
 
-            return FastReport.Cloud.FastReport.FileManager.SaveResaveCommand(report.CloudFileInfo.FolderId, report, report.FileName) != null;
+            return FileManager.Resave(report.CloudFileInfo.FileId, report);
         }
 
         public static Stream LoadPreviewFile()
@@ -208,8 +208,8 @@ namespace FastReport.Design
             {
                 CheckAndSetReportProvider();
 
-                var report = FastReport.Cloud.FastReport.FileManager.DownloadFileCommand(id);
-                var fileInfo = FastReport.Cloud.FastReport.FileManager.GetFileCommand(id);
+                var report = FileManager.DownloadFile(id);
+                var fileInfo = FileManager.GetFile(id);
                 return new OpeningInstance(report.Stream, key, id, null, fileInfo.EditedTime);
             });
         }
@@ -273,7 +273,7 @@ namespace FastReport.Design
                     {
                         DataSourceManager.FetchDataCommand(data.CloudId);
 
-                        DataSourceManager.UpdateDataSourceSubscriptionCommand(data.CloudId, new UpdateDataSourceSubcriptionVM { SubscriptionId = Cloud.FastReport.ProviderManager.Subscription.Id });
+                        DataSourceManager.UpdateDataSourceSubscriptionCommand(data.CloudId, new UpdateDataSourceSubcriptionVM { SubscriptionId = ProviderManager.Subscription.Id });
 
                         // Rename and connection string updates are sent only for values that
                         // differ from the stored cloud copy.

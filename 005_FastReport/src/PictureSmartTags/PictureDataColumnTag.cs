@@ -1,7 +1,6 @@
 #region Using
 using System.Drawing.Drawing2D;
 using FastReport;
-using FastReport.IO;
 using System.Data;
 using FastReport.Data;
 using FastReport.Design;

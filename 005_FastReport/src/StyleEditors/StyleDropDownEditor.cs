@@ -25,11 +25,11 @@ namespace StyleEditors
                 Base b = context.Instance is Base ? context.Instance as Base : (context.Instance as object[])[0] as Base;
                 editorService = (IWindowsFormsEditorService)provider.GetService(typeof(IWindowsFormsEditorService));
 
-                JuZ4f7WcWCqMIPTSHrv.StyleListBox listBox = new JuZ4f7WcWCqMIPTSHrv.StyleListBox();
+                App.Designer.StyleList.StyleListBox listBox = new App.Designer.StyleList.StyleListBox();
                 listBox.BorderStyle = BorderStyle.None;
-                listBox.Styles = b.Report.Styles;
-                listBox.Style = (String)value;
-                listBox.AWIWs5U60ZE(StyleListBox_StyleSelected);
+                listBox.SetStyleRegistry(b.Report.Styles);
+                listBox.SetSelectedName((String)value);
+                listBox.SelectionChanged += StyleListBox_StyleSelected;
                 // Shows at most 8 rows without scrolling; 3 styles gives 3 * ItemHeight, 20 styles
                 // gives 8 * ItemHeight.
                 listBox.Height = (listBox.Items.Count < 8 ? listBox.Items.Count : 8) * listBox.ItemHeight;
@@ -37,7 +37,7 @@ namespace StyleEditors
                 // Blocks until the drop-down closes, so Style read below holds the user's choice.
                 editorService.DropDownControl(listBox);
 
-                return listBox.Style;
+                return listBox.GetSelectedName();
             }
             else
                 return value;

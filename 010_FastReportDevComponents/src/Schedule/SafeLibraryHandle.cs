@@ -16,6 +16,7 @@ namespace FastReport.DevComponents.Schedule
   [HostProtection(SecurityAction.LinkDemand, MayLeakOnAbort=true)]
   internal sealed class SafeLibraryHandle : SafeHandleZeroOrMinusOneIsInvalid
   {
+    private SafeLibraryHandle() : base(true) { }
     protected override bool ReleaseHandle()
     {
       // Called once by the runtime when the handle is disposed or finalized; zero and minus one

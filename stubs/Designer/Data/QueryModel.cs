@@ -54,7 +54,7 @@ namespace SqlBuilder
 
         public string GetFullName(string quotes) => Field.GetFullName(quotes);
         public string GetAlias() => Alias;
-        public SqlFunc? GetFunction() => Function;
+        public string GetFunction() => Function?.ToString();
         public string GetSortOrder() => SortOrder;
         public string GetFilter() => Filter;
     }

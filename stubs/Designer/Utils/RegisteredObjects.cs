@@ -16,9 +16,11 @@ namespace FastReport.Utils
     {
         /// <summary>The registry's entry of an object's type.</summary>
         public static ObjectInfo mLjobWau5MV(Base obj) => new ObjectInfo(obj.GetType());
+
+        public static ObjectInfo FindObject(Base obj) => mLjobWau5MV(obj);
     }
 
-    public static class UIUtils
+    public static partial class UIUtils
     {
         public static Image GetImage(Design.Designer designer, int index) => Res.GetImage(index);
     }

@@ -6,7 +6,7 @@ using System.Windows.Forms;
 
 namespace FastReport.Utils
 {
-    public static class Res
+    public static partial class Res
     {
         private static readonly Dictionary<int, Bitmap> images = new Dictionary<int, Bitmap>();
 

@@ -10,7 +10,7 @@ namespace FastReport.Utils
         Office2010Black, VisualStudio2005, VisualStudio2010, VisualStudio2012Light, Office2013, VistaGlass
     }
 
-    public static class UIStyleUtils
+    public static partial class UIStyleUtils
     {
         /// <summary>The background color of controls in a style.</summary>
         public static Color GetControlColor(UIStyle style)

@@ -8,7 +8,7 @@ using System.Xml;
 
 namespace FastReport.Utils
 {
-    public class XmlItem
+    public partial class XmlItem
     {
         private readonly Dictionary<string, string> props = new Dictionary<string, string>();
 

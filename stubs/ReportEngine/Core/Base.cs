@@ -3,6 +3,7 @@
 // callers; it holds only what they use.
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Drawing;
 using System.Linq;
 
@@ -21,9 +22,11 @@ namespace FastReport
 
         public string Name { get => name; set => name = value ?? ""; }
 
+        [Browsable(false)]
         public Base Parent { get; set; }
 
         /// <summary>The report this object belongs to.</summary>
+        [Browsable(false)]
         public Report Report
         {
             get
@@ -81,7 +84,8 @@ namespace FastReport
         /// <summary>The children that are saved with this object, in order.</summary>
         public virtual IEnumerable<Base> GetChildObjects() => Enumerable.Empty<Base>();
 
-        /// <summary>This object and all objects below it.</summary>
+        /// <summary>All objects below this one.</summary>
+        [Browsable(false)]
         public IEnumerable<Base> AllObjects
         {
             get
@@ -110,8 +114,11 @@ namespace FastReport
         public float Height { get; set; }
         public bool Visible { get; set; } = true;
 
+        [Browsable(false)]
         public float Right => Left + Width;
+        [Browsable(false)]
         public float Bottom => Top + Height;
+        [Browsable(false)]
         public RectangleF Bounds => new RectangleF(Left, Top, Width, Height);
     }
 

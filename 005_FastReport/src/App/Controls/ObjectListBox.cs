@@ -40,7 +40,7 @@ namespace App.Controls
                     obj == null ? Res.Get("Misc,None") : obj.Name,
                     e.Font,
                     brush,
-                    e.Bounds.X + 24, e.Bounds.Y + (e.Bounds.Height - TextMeasurement.TextMetrics.DefaultFontHeight()) / 2);
+                    e.Bounds.X + 24, e.Bounds.Y + (e.Bounds.Height - TextMeasurement.TextMetrics.DefaultFontHeight) / 2);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -49,7 +49,7 @@ namespace App.Controls
             Items.Clear();
             // Placeholder for "no object"; SelectedObject relies on it being at index zero.
             Items.Add(0);
-            FastReport.ObjectCollection allObjects = root.AllObjects;
+            System.Collections.Generic.IEnumerable<FastReport.Base> allObjects = root.AllObjects;
             foreach (FastReport.Base obj in allObjects)
             {
                 // Matched by reference, so only that exact instance is left out.

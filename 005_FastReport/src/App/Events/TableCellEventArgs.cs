@@ -11,10 +11,10 @@ namespace App.Events
     internal class TableCellEventArgs : EventArgs
     {
 #pragma warning disable CS1591,1572,1573
-        public N2CkxgTipWDsoeFwpWb.TableModel Table;
+        public FastReport.Table.TableBase Table;
         public Point Location;
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public TableCellEventArgs(N2CkxgTipWDsoeFwpWb.TableModel table, Point location)
+        public TableCellEventArgs(FastReport.Table.TableBase table, Point location)
         {
             if (table == null)
             {

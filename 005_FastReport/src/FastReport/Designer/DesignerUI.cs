@@ -3,10 +3,7 @@ using FastReport;
 using FastReport.Barcode;
 using FastReport.Utils;
 using FastReport.Format;
-using FastReport.EditorControls;
 using FastReport.Data;
-using FastReport.TextLayout;
-using FastReport.Data.ConnectionEditors;
 
 namespace FastReport.Designer
 {

@@ -2,8 +2,6 @@ using FastReport;
 using FastReport.Barcode;
 using FastReport.Format;
 using FastReport.Data;
-using FastReport.TextLayout;
-using FastReport.Data.ConnectionEditors;
 using System.Windows.Forms;
 
 namespace FastReport.Designer

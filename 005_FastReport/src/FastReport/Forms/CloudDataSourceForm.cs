@@ -122,7 +122,7 @@ namespace FastReport.Forms
         {
             try
             {
-                FastReport.Cloud.FastReport.ProviderManager.SetProvider(
+                ProviderManager.SetProvider(
                     new FRCloudProvider(FastReport.Auth.AuthService.Instance), FilesModeItem.FilesMode);
                 return true;
             }
@@ -249,10 +249,10 @@ namespace FastReport.Forms
             MemoryStream stream =
                 new MemoryStream(Encoding.UTF8.GetBytes(
                     "<?xml version=\"1.0\" encoding=\"UTF-8\"?>\n" + dataSource.DataStructure));
-            XmlDocument structure = new XmlDocument();
+            System.Xml.XmlDocument structure = new System.Xml.XmlDocument();
             structure.Load(stream);
             // Only the root's top-level items are returned.
-            return structure.Root.Items;
+            return XmlItem.Read(structure.DocumentElement).Items;
         }
 
         private static DataConnectionBase GetInstance(string strFullyQualifiedName)
@@ -331,7 +331,7 @@ namespace FastReport.Forms
                     // Restores the subscription held before the switch, re-selects its entry in
                     // the combo box and reloads its list, so the dialog never stays on an unpaid
                     // subscription.
-                    FastReport.Cloud.FastReport.ProviderManager.Subscription = curSubscriptionVm;
+                    ProviderManager.Subscription = curSubscriptionVm;
                     subscriptionsCmbx.Text = curSubscriptionVm.Name;
                     FillListView();
                 }

@@ -7,7 +7,7 @@ namespace App.Designer.StyleList
 	{
 		private bool updating;
 
-		private W7n7bVfD8xCHT3cfXng.StyleRegistry styles;
+		private FastReport.StyleCollection styles;
 
 		private EventHandler selectionChanged;
 
@@ -50,12 +50,12 @@ namespace App.Designer.StyleList
 			this.updating = false;
 		}
 
-		public W7n7bVfD8xCHT3cfXng.StyleRegistry GetStyleRegistry()
+		public FastReport.StyleCollection GetStyleRegistry()
 		{
 			return this.styles;
 		}
 
-		public void SetStyleRegistry(W7n7bVfD8xCHT3cfXng.StyleRegistry registry)
+		public void SetStyleRegistry(FastReport.StyleCollection registry)
 		{
 			this.styles = registry;
 			if (registry != null)
@@ -76,12 +76,12 @@ namespace App.Designer.StyleList
 				{
 					text = FastReport.Utils.Res.Get(EncodedStrings.gv("") + text);
 				}
-				System.Drawing.Image image = ((num == -1) ? FastReport.Utils.Res.GetImage(76) : this.GetStyleRegistry().V8rPLJ6fQ(num));
+				System.Drawing.Image image = ((num == -1) ? FastReport.Utils.Res.GetImage(76) : this.GetStyleRegistry().GetImage(num));
 				e.Graphics.DrawImage(image, e.Bounds.X + 2, e.Bounds.Y + 1);
 				System.Drawing.Brush brush = new System.Drawing.SolidBrush(e.ForeColor);
 				try
 				{
-					e.Graphics.DrawString(text, e.Font, brush, (float)(e.Bounds.X + 24), (float)(e.Bounds.Y + (e.Bounds.Height - DefaultSettings.FontHelper.FvLDW1sZV()) / 2));
+					e.Graphics.DrawString(text, e.Font, brush, (float)(e.Bounds.X + 24), (float)(e.Bounds.Y + (e.Bounds.Height - TextMeasurement.TextMetrics.DefaultFontHeight) / 2));
 				}
 				finally
 				{
@@ -106,7 +106,7 @@ namespace App.Designer.StyleList
 		{
 			base.Items.Clear();
 			base.Items.Add(FastReport.Utils.Res.Get(EncodedStrings.gv("RABlAHMAaQBnAG4AZQByACwAVABvAG8AbABiAGEAcgAsAFMAdAB5AGwAZQAsAE4AbwBTAHQAeQBsAGUA")));
-			foreach (FastReport.StyleCollection item in this.styles)
+			foreach (FastReport.Style item in this.styles)
 			{
 				base.Items.Add(item.Name);
 			}

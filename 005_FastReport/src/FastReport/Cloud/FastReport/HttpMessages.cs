@@ -16,6 +16,10 @@ namespace FastReport.Cloud.FastReport
     /// </summary>
     abstract class HttpMessages
     {
+        protected const string APPLICATION_JSON = "application/json";
+        protected const string XMULTIPART_FORM_DATA = "multipart/form-data";
+        protected const string TEXT_PLAIN = "text/plain";
+
         /// <summary>
         /// A single IdnMapping instance, shared by all derived clients and used to convert the
         /// backend host name.
@@ -66,6 +70,14 @@ namespace FastReport.Cloud.FastReport
             {
                 // No scheme prefix was given, so UriBuilder's default scheme, http, applies.
                 builder.Host = backendHost.Trim('/');
+            }
+
+            // A port written into the host ("127.0.0.1:5000") goes to the port.
+            int portStart = builder.Host.LastIndexOf(':');
+            if (portStart > 0)
+            {
+                builder.Port = int.Parse(builder.Host.Substring(portStart + 1));
+                builder.Host = builder.Host.Substring(0, portStart);
             }
 
             // A Unicode host name becomes its ASCII (punycode) form. GetAscii throws on an empty

@@ -3,7 +3,7 @@ using FastReport.Utils;
 
 namespace FastReport.Cloud.FastReport.ListViewCloud
 {
-    partial class EnterFolderNameForm : FastReport.Forms.BaseForm
+    partial class EnterFolderNameForm : global::FastReport.Forms.BaseForm
     {
         public EnterFolderNameForm(Mode mode)
         {

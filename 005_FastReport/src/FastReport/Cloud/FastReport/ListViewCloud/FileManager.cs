@@ -13,7 +13,7 @@ namespace FastReport.Cloud.FastReport.ListViewCloud
     {
         public static FileVM CreateFile(string folderId, FileCreateVM file)
         {
-            return ProviderManager.FilesProvider.Create(folderId, file);
+            return ProviderManager.FilesProvider.Create(folderId, file.Report, file.Name);
         }
 
         public static FilesVM GetFolderAndFiles(string folderId, SearchOptions options = null)
@@ -93,7 +93,7 @@ namespace FastReport.Cloud.FastReport.ListViewCloud
             // stored on the cloud instance.
             ProviderManager.FilesProvider.Resave(
                 cloudReportId,
-                new TemplateCreateVM() { Report = report }
+                report
             );
             return true;
         }

@@ -8,7 +8,6 @@ using System.Net;
 using System.Windows.Forms;
 using FastReport.Cloud.FastReport.Models;
 using FastReport.Forms;
-using FastReport.Table;
 using FastReport.Utils;
 using ButtonX = FastReport.DevComponents.DotNetBar.ButtonX;
 using ComboBoxEx = FastReport.DevComponents.DotNetBar.Controls.ComboBoxEx;
@@ -677,7 +676,7 @@ namespace FastReport.Cloud.FastReport.ListViewCloud
                     //conversion is made on frontend to make things easier
                     FileVM fileVM = new FileVM();
                     fileVM.Id = fileEntry.Id;
-                    fileVM.Type = fileEntry.FileType == "File Directory" ? FileType.Folder : FileType.Report;
+                    fileVM.Type = fileEntry.FileType == "File Directory" ? FileType.Folder : FileType.File;
 
                     var renameVM = new RenameVM();
                     renameVM.Name = enterFolderNameForm.folderName;
@@ -819,7 +818,7 @@ namespace FastReport.Cloud.FastReport.ListViewCloud
                     {
                         Name = fileEntry.FileName,
                         Id = fileEntry.Id,
-                        Type = fileEntry.FileType == "File Directory" ? FileType.Folder : FileType.Report
+                        Type = fileEntry.FileType == "File Directory" ? FileType.Folder : FileType.File
                     });
                     rename.Click += (o, args) => RenameFile(fileEntry);
 

@@ -1,0 +1,19 @@
+// Stand-in for the missing node class of the export's float index tree (FloatTreeIndex2): a value,
+// its two subtrees with their node counts, and the node's index in the flattened order.
+namespace bj
+{
+    internal class TreeNode
+    {
+        internal float OXVnPd21J;
+        internal TreeNode CMvF2h4Uk;
+        internal TreeNode Dx5R3pWoa;
+        internal int Zkt1XNQMO;
+        internal int op;
+        internal int GNasBAlQT;
+
+        internal TreeNode(float value)
+        {
+            OXVnPd21J = value;
+        }
+    }
+}
