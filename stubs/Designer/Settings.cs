@@ -67,7 +67,7 @@ namespace FastReport.Utils
     }
 
     /// <summary>The designer's settings and its open, save and preview actions.</summary>
-    public class DesignerSettings
+    public partial class DesignerSettings
     {
         /// <summary>The start of the designer window's title; empty gives the default one.</summary>
         public string Text { get; set; } = "";

@@ -2,6 +2,7 @@ using FastReport;
 using FastReport.Design.StandardDesigner;
 using FastReport.Utils;
 using System;
+using DevComponents = FastReport.DevComponents;
 
 namespace BandMenus
 {

@@ -5,7 +5,7 @@ using FastReport;
 using FastReport.Design;
 using FastReport.Design.StandardDesigner;
 using FastReport.Utils;
-using DevComponents.DotNetBar;
+using FastReport.DevComponents.DotNetBar;
 using mV1AypFFZWx8GwmXJj9;
 using r7c4o5FoGitngy04W8c;
 using wWZaWWFZrmdBd9Tf9Gh;

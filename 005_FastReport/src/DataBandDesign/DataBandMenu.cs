@@ -5,17 +5,15 @@ using System.Drawing.Drawing2D;
 using FastReport;
 using FastReport.Data;
 using FastReport.Utils;
-using DevComponents.DotNetBar;
+using FastReport.DevComponents.DotNetBar;
 using FastReport.Design;
 using FastReport.Forms;
 using FastReport.Design.StandardDesigner;
-using FastReport.Design.PageDesigners;
-using FastReport.Design.PageDesigners.Page;
 using FastReport.Design.ToolWindows;
 #endregion // Using
 namespace DataBandDesign
 {
-class DataBandMenu : DesignerMenuBase 
+class DataBandMenu : BandMenus.BandContextMenu 
 {
 private SelectedObjectCollection selection;
 public ButtonItem AddBandItem;
@@ -31,10 +29,10 @@ KeepTogetherItem.BeginGroup = true;
 KeepTogetherItem.AutoCheckOnClick = true;
 KeepDetailItem = CreateMenuItem(Res.Get(StringDecoder.ia(@"QwBvAG0AcABvAG4AZQBuAHQATQBlAG4AdQAsAEQAYQB0AGEAQgBhAG4AZAAsAEsAZQBlAHAARABlAHQAYQBpAGwA")), new EventHandler(KeepDetailItem_Click));
 KeepDetailItem.AutoCheckOnClick = true;
-EgfdhoCAp.BeginGroup = false;
-int i = Items.IndexOf(p5YFha1mP);
+StartNewPageItem.BeginGroup = false;
+int i = Items.IndexOf(AddChildBandItem);
 Items.Insert(i + 1, AddBandItem);
-i = Items.IndexOf(EgfdhoCAp);
+i = Items.IndexOf(StartNewPageItem);
 Items.Insert(i, KeepTogetherItem);
 Items.Insert(i + 1, KeepDetailItem);
 DataBand band = selection[0] as DataBand;

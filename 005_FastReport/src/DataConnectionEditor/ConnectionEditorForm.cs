@@ -9,6 +9,8 @@ using FastReport.Controls;
 using FastReport.Data;
 using FastReport.Utils;
 using Utils = FastReport.Utils;
+using App.Data.Connections;
+using DrawUtils = TextMeasurement.TextMetrics;
 
 namespace DataConnectionEditor
 {
@@ -235,7 +237,7 @@ namespace DataConnectionEditor
       TableDataSource table = new TableDataSource();
       table.Name = report.Dictionary.CreateUniqueName(StringLiterals.StringTable.GetString(159626));
       table.Alias = report.Dictionary.CreateUniqueAlias(table.Alias);
-      table.Connection = Connection;
+      Connection.Tables.Add(table);
       using (TableWizardForm form = new TableWizardForm(table))
       {
         // A cancelled table is disposed. An accepted one is kept, and the tree is rebuilt to show
@@ -816,7 +818,7 @@ namespace DataConnectionEditor
             // An entry whose type cannot be created is skipped. A type that is not a
             // DataConnectionBase gives null, and the null reference exception is caught by the
             // same handler.
-            DataConnectionBase i = Activator.CreateInstance(c.ConnectionType) as DataConnectionBase;
+            DataConnectionBase i = Activator.CreateInstance(c.ProviderType) as DataConnectionBase;
             i.ConnectionString = c.ConnectionString;
             list.Add(i);
           }

@@ -6,7 +6,7 @@ using System.Runtime.CompilerServices;
 
 namespace Fabb21redUBsPF0kNQ8;
 
-internal class DesignerGrid
+internal partial class DesignerGrid
 {
 	private PageUnits units;
 

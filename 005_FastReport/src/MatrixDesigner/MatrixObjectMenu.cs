@@ -1,6 +1,6 @@
 namespace MatrixDesigner
 {
-    using DevComponents.DotNetBar;
+    using FastReport.DevComponents.DotNetBar;
     using FastReport.Controls;
     using FastReport.Design;
     using FastReport.Matrix;

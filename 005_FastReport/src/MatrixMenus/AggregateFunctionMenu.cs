@@ -4,7 +4,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using FastReport;
 using FastReport.Utils;
-using DevComponents.DotNetBar;
+using FastReport.DevComponents.DotNetBar;
 using FastReport.Matrix;
 using FastReport.Dialog;
 

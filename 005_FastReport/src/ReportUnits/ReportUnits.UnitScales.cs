@@ -1,6 +1,7 @@
 namespace ReportUnits
 {
     using FastReport.Utils;
+    using FastReport;
 
     internal static class UnitScales
     {

@@ -1,6 +1,7 @@
 // Stand-in for the missing report engine: exports the prepared pages to a dBase III table (.dbf):
-// a record for each row of text objects, a character field (FIELD1, FIELD2, ...) for each column
-// their left edges make, as wide as its longest text (at most 254); text in Latin-1.
+// a record for each row of text objects (with DataOnly, only those of data bands), a character
+// field for each column their left edges make, as wide as its longest text (at most 254 bytes);
+// the fields are FIELD1, FIELD2, ... or the names a file lists one a line; text in Encoding.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -14,14 +15,30 @@ namespace FastReport.Export.Dbf
     {
         private static readonly Encoding Latin1 = Encoding.GetEncoding("ISO-8859-1");
 
+        /// <summary>The encoding of the records' text.</summary>
+        public Encoding Encoding { get; set; } = Encoding.Default;
+
+        /// <summary>Only the objects of data bands make records.</summary>
+        public bool DataOnly { get; set; }
+
+        /// <summary>The fields are named as the file FieldNamesFileName lists them, one a line.</summary>
+        public bool LoadFieldNamesFromFile { get; set; }
+
+        public string FieldNamesFileName { get; set; } = "";
+
         protected override void Write(PreparedPages pages, Stream stream)
         {
-            List<string[]> grid = ExportLayout.Grid(ExportLayout.Rows(pages));
+            List<List<TextObject>> rows = ExportLayout.Rows(pages);
+            if (DataOnly && Report != null)
+                rows = rows.Select(r => r.Where(t => Report.FindObject(t.Name)?.Parent is DataBand).ToList()).Where(r => r.Count > 0).ToList();
+            List<string[]> grid = ExportLayout.Grid(rows);
             int fields = grid.Count > 0 ? grid[0].Length : 0;
+            string[] names = LoadFieldNamesFromFile && File.Exists(FieldNamesFileName)
+                ? File.ReadAllLines(FieldNamesFileName).Select(n => n.Trim()).Where(n => n != "").ToArray() : new string[0];
             int[] widths = new int[fields];
             foreach (string[] row in grid)
                 for (int i = 0; i < fields; i++)
-                    widths[i] = Math.Min(254, Math.Max(Math.Max(widths[i], 1), Clean(row[i]).Length));
+                    widths[i] = Math.Min(254, Math.Max(Math.Max(widths[i], 1), Encoding.GetByteCount(Clean(row[i]))));
             short headerLength = (short)(32 + 32 * fields + 1);
             short recordLength = (short)(1 + widths.Sum());
             DateTime today = DateTime.Today;
@@ -38,7 +55,8 @@ namespace FastReport.Export.Dbf
             for (int i = 0; i < fields; i++)
             {
                 byte[] name = new byte[11];
-                Latin1.GetBytes("FIELD" + (i + 1), 0, ("FIELD" + (i + 1)).Length, name, 0);
+                string fieldName = i < names.Length ? names[i].Substring(0, Math.Min(10, names[i].Length)) : "FIELD" + (i + 1);
+                Latin1.GetBytes(fieldName, 0, fieldName.Length, name, 0);
                 w.Write(name);
                 w.Write((byte)'C');
                 w.Write(new byte[4]);
@@ -52,9 +70,10 @@ namespace FastReport.Export.Dbf
                 w.Write((byte)' ');
                 for (int i = 0; i < fields; i++)
                 {
-                    string value = Clean(row[i]);
-                    value = value.Length > widths[i] ? value.Substring(0, widths[i]) : value.PadRight(widths[i]);
-                    w.Write(Latin1.GetBytes(value));
+                    byte[] value = Encoding.GetBytes(Clean(row[i]));
+                    byte[] field = Enumerable.Repeat((byte)' ', widths[i]).ToArray();
+                    Array.Copy(value, field, Math.Min(value.Length, widths[i]));
+                    w.Write(field);
                 }
             }
             w.Write((byte)0x1A);

@@ -1,6 +1,6 @@
 using System;
 using System.Windows.Forms;
-using DevComponents.DotNetBar;
+using FastReport.DevComponents.DotNetBar;
 using FastReport;
 using FastReport.Design;
 using FastReport.Utils;
