@@ -80,7 +80,7 @@ namespace ReportDesigner.ScriptPages
             float left = page.LeftMargin * Units.Millimeters, y = page.TopMargin * Units.Millimeters;
             float width = (page.PaperWidth - page.LeftMargin - page.RightMargin) * Units.Millimeters;
             places[page] = new RectangleF(0, 0, page.PaperWidth * Units.Millimeters, Math.Max(page.PaperHeight * Units.Millimeters, y));
-            foreach (BandBase band in page.Bands.OrderBy(Rank))
+            foreach (BandBase band in page.Bands.Where(b => !(b is ChildBand)).OrderBy(Rank).SelectMany(WithSubBands))
             {
                 y += CaptionHeight;
                 places[band] = new RectangleF(left, y, width, band.Height);
@@ -104,12 +104,13 @@ namespace ReportDesigner.ScriptPages
             AutoScrollMinSize = new Size((int)(paper.Width * Zoom) + 20, (int)(paper.Height * Zoom) + 20);
             g.FillRectangle(Brushes.White, paper);
             g.DrawRectangle(Pens.Gray, paper.X, paper.Y, paper.Width, paper.Height);
-            foreach (BandBase band in page.Bands)
+            foreach (BandBase band in page.Bands.SelectMany(WithSubBands).Distinct())
             {
                 RectangleF r = places[band];
                 g.FillRectangle(Brushes.Gainsboro, r.X, r.Y - CaptionHeight, r.Width, CaptionHeight);
                 g.DrawString(band.Name + " (" + band.GetType().Name + ")", Font, Brushes.Black, r.X + 2, r.Y - CaptionHeight + 1);
                 g.DrawRectangle(Pens.Silver, r.X, r.Y, r.Width, r.Height);
+                DrawGrid(g, r);
                 foreach (ReportComponentBase obj in band.Objects)
                 {
                     RectangleF o = places[obj];

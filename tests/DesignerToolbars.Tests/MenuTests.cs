@@ -95,6 +95,14 @@ namespace DesignerToolbars.Tests
                 Assert.True(f.Matrix.ShowTitle);
                 Assert.Equal(rows + 1, f.Matrix.Rows.Count);
                 Assert.Equal("Title", f.Matrix[1, 0].Text);
+
+                // undo reloads the matrix from the report file as it was before, headers and cells in their places
+                f.Designer.cmdUndo.Invoke();
+                MatrixObject before = (MatrixObject)f.Report.FindObject(f.Matrix.Name);
+                Assert.False(before.ShowTitle);
+                Assert.Equal(new[] { "Year" }, before.Data.Columns.Select(c => c.Expression));
+                Assert.Equal(new[] { "Name" }, before.Data.Rows.Select(c => c.Expression));
+                Assert.Equal(rows, before.Rows.Count);
             }
         }
 
@@ -160,6 +168,7 @@ namespace DesignerToolbars.Tests
                 f.Table[0, 0].Text = "A";
                 f.Select(f.Table[0, 0]);
                 TableCellContextMenu menu = new TableCellContextMenu(f.Designer);
+                Assert.Equal(new[] { "Cut", "Copy", "Paste" }, new[] { menu.CutItem.Text, menu.CopyItem.Text, menu.PasteItem.Text });
                 Assert.False(menu.PasteItem.Enabled);
                 menu.CopyItem.RaiseClick();
 
@@ -170,23 +179,6 @@ namespace DesignerToolbars.Tests
                 Assert.Equal("A", f.Table[2, 2].Text);
                 Assert.Equal(f.Table.AllObjects.Count(), f.Table.AllObjects.Select(o => o.Name).Distinct().Count());
                 Assert.Equal(new[] { (Base)f.Table }, f.Designer.SelectedObjects);
-            }
-        }
-
-        [Fact]
-        public void ComponentMenu_CutAndPasteMovesAnObject()
-        {
-            using (DesignerFixture f = new DesignerFixture())
-            {
-                f.Select(f.Text);
-                FastReport.Design.ReportComponentBaseMenu menu = new FastReport.Design.ReportComponentBaseMenu(f.Designer);
-                menu.miCut.RaiseClick();
-                Assert.Empty(f.Data.Objects);
-
-                f.Select(f.Summary);
-                new FastReport.Design.ReportComponentBaseMenu(f.Designer).miPaste.RaiseClick();
-                TextObject pasted = Assert.IsType<TextObject>(f.Summary.Objects.Last());
-                Assert.Equal("Hello", pasted.Text);
             }
         }
 

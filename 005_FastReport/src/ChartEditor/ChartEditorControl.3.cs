@@ -742,9 +742,9 @@ namespace ChartEditor
             // The label goes into the axis collection and the list box together, keeping the two
             // aligned.
             Axis.CustomLabels.Add(label);
-            customLabelListBox.Items.Add(Res.Get("ChartEditor,Labels,Custom"));
+            customLabelList.Items.Add(Res.Get("ChartEditor,Labels,Custom"));
             // Selecting the new entry makes it the target of the custom label field editors.
-            customLabelListBox.SelectedIndex = customLabelListBox.Items.Count - 1;
+            customLabelList.SelectedIndex = customLabelList.Items.Count - 1;
             RaiseChanged();
         }
 
@@ -754,15 +754,15 @@ namespace ChartEditor
             // The list box and Axis.CustomLabels are kept index-aligned, so the same index is
             // removed from both. The list is removed first, and the selection is moved only after
             // both collections have shrunk.
-            int index = customLabelListBox.SelectedIndex;
-            customLabelListBox.Items.RemoveAt(index);
+            int index = customLabelList.SelectedIndex;
+            customLabelList.Items.RemoveAt(index);
             Axis.CustomLabels.RemoveAt(index);
             // When the last item is removed, the selection steps back one. When the list becomes
             // empty, index goes to -1 and no selection is set.
-            if (index >= customLabelListBox.Items.Count)
+            if (index >= customLabelList.Items.Count)
                 index--;
             if (index >= 0)
-                customLabelListBox.SelectedIndex = index;
+                customLabelList.SelectedIndex = index;
             RaiseChanged();
         }
 

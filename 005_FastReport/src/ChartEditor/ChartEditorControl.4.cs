@@ -50,7 +50,7 @@ namespace ChartEditor
 
                 return;
 
-            Grid.LineColor = p86kkie2EAP.Color;
+            Grid.LineColor = gridColorBox.Color;
 
             RaiseChanged();
 
@@ -226,7 +226,7 @@ namespace ChartEditor
 
                 return;
 
-            GetTickMark().LineWidth = (int)AoJkk4DUAK1.Value;
+            GetTickMark().LineWidth = (int)tickLineWidthUpDown.Value;
 
             RaiseChanged();
 
@@ -725,7 +725,7 @@ namespace ChartEditor
 
                 return;
 
-            Legend.LegendStyle = (global::System.Windows.Forms.DataVisualization.Charting.LegendStyle)stokGpessoR.SelectedIndex;
+            Legend.LegendStyle = (global::System.Windows.Forms.DataVisualization.Charting.LegendStyle)legendStyleBox.SelectedIndex;
 
             RaiseChanged();
 
@@ -1169,7 +1169,7 @@ namespace ChartEditor
 
                 return;
 
-            Title.BackColor = helkQl5XpYR.Color;
+            Title.BackColor = titleBackColorBox.Color;
 
             RaiseChanged();
 
@@ -1382,7 +1382,7 @@ namespace ChartEditor
 
             // This handler has no isUpdating check, so setting this check box while values are
             // being loaded also writes AutoSeriesForce and raises a change.
-            Chart.AutoSeriesForce = Lunk3PoU8LQ.Checked;
+            Chart.AutoSeriesForce = autoSeriesForceCheck.Checked;
 
             RaiseChanged();
 
@@ -1397,11 +1397,11 @@ namespace ChartEditor
 
             // Owned components are released only when disposing is true, which is the standard
             // Dispose pattern. The base call still runs in both cases.
-            if (disposing && (lYJkp3aBtee != null))
+            if (disposing && (components != null))
 
             {
 
-                lYJkp3aBtee.Dispose();
+                components.Dispose();
 
             }
 

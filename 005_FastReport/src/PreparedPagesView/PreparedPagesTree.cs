@@ -1,11 +1,12 @@
-using DevComponents.AdvTree;
-using DevComponents.DotNetBar;
+using FastReport.DevComponents.AdvTree;
+using FastReport.DevComponents.DotNetBar;
 using FastReport;
 using FastReport.Preview;
 using FastReport.Utils;
 using System;
 using System.Drawing;
 using System.Windows.Forms;
+using DevComponents = FastReport.DevComponents;
 
 namespace PreparedPagesView
 {
@@ -28,7 +29,7 @@ namespace PreparedPagesView
       this.tree = new AdvTree();
       this.tree.LicenseKey = StringDecoder.ig("");
       this.tree.AntiAlias = false;
-      this.tree.Font = AppFonts.HALDQvTGx();
+      this.tree.Font = TextMeasurement.TextMetrics.DefaultFont;
       this.tree.BackColor = SystemColors.Window;
       this.tree.Dock = DockStyle.Fill;
       this.tree.HideSelection = false;

@@ -121,10 +121,10 @@ namespace TableMenus
             MergeCellsItem = CreateButton(Res.GetImage(217), Res.Get(string.Intern("Buttons,Merge")), MergeClick);
             MergeCellsItem.AutoCheckOnClick = true;
             ClearTextItem = CreateButton(Res.GetImage(82), Res.Get(string.Intern("Buttons,ClearText")), ClearTextClick);
-            CutItem = CreateButton(Res.GetImage(5), Res.Get(string.Intern("CopyFormat")), CutClick);
+            CutItem = CreateButton(Res.GetImage(5), Res.Get(string.Intern("Designer,Menu,Edit,Cut")), CutClick);
             CutItem.BeginGroup = true;
-            CopyItem = CreateButton(Res.GetImage(6), Res.Get(string.Intern("Paste")), CopyClick);
-            PasteItem = CreateButton(Res.GetImage(7), Res.Get(string.Intern("PasteFormat")), PasteClick);
+            CopyItem = CreateButton(Res.GetImage(6), Res.Get(string.Intern("Designer,Menu,Edit,Copy")), CopyClick);
+            PasteItem = CreateButton(Res.GetImage(7), Res.Get(string.Intern("Designer,Menu,Edit,Paste")), PasteClick);
             bool bIsSelectionMode = selection.Count > 1;
             // A single cell counts as merged when it spans more than one row or column. Merge is
             // enabled for a multi-object selection, or to unmerge such a cell.

@@ -114,9 +114,9 @@ namespace TextSearchDialogs
             bool found = false;
             // No active page means the script code editor is showing, so the search runs in the
             // editor instead of over report objects.
-            if (designer.GetActiveReportTab().GetActivePage() == null)
+            if (designer.Document.GetActivePage() == null)
             {
-                SyntaxEdit edit = (designer.GetActiveReportTab().GetEditor() as EditorHost).Edit;
+                SyntaxEdit edit = (designer.Document.GetEditor() as EditorHost).Edit;
                 // Only the first search of this dialog's life tells the editor to start a new
                 // search; later calls continue from its current position.
                 if (firstSearch)
@@ -154,7 +154,7 @@ namespace TextSearchDialogs
             }
             else
             {
-                FastReport.ObjectCollection allObjects = designer.GetActiveReportTab().GetActivePage().AllObjects;
+                List<FastReport.Base> allObjects = new List<FastReport.Base>(designer.Document.GetActivePage().AllObjects);
                 // objectIndex persists between calls, so Find Next continues with the object after
                 // the last hit instead of rescanning the page; it is reset only in Init, so once
                 // the end is passed later searches find nothing.

@@ -1,6 +1,7 @@
 // Stand-in for the missing report designer's controls: a container that shows one of its pages at a
 // time, with the pages' captions as a list on the left (hidden when there is only one page).
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 
@@ -10,6 +11,7 @@ namespace FastReport.Controls
     {
         private readonly ListBox selector = new ListBox { Dock = DockStyle.Left, Width = 120, IntegralHeight = false };
         private int activePageIndex = -1;
+        private readonly List<PageControlPage> pages = new List<PageControlPage>();
 
         public event EventHandler PageSelected;
 
@@ -20,7 +22,7 @@ namespace FastReport.Controls
         }
 
         /// <summary>The pages, in the order they were added.</summary>
-        public PageControlPage[] Pages => Controls.OfType<PageControlPage>().Reverse().ToArray();
+        public PageControlPage[] Pages => pages.ToArray();
 
         public int ActivePageIndex
         {
@@ -47,6 +49,7 @@ namespace FastReport.Controls
             base.OnControlAdded(e);
             if (!(e.Control is PageControlPage))
                 return;
+            pages.Add((PageControlPage)e.Control);
             e.Control.TextChanged += (s, a) => UpdateSelector();
             UpdateSelector();
             if (activePageIndex < 0)

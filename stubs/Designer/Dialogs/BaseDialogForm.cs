@@ -35,6 +35,8 @@ namespace FastReport.Forms
         protected override void OnLayout(LayoutEventArgs e)
         {
             base.OnLayout(e);
+            if (btnCancel == null)
+                return;
             btnCancel.Location = new Point(ClientSize.Width - btnCancel.Width - 8, ClientSize.Height - btnCancel.Height - 8);
             btnOk.Location = new Point(btnCancel.Left - btnOk.Width - 6, btnCancel.Top);
         }

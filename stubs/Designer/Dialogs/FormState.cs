@@ -37,7 +37,7 @@ namespace FastReport.Utils
     }
 
     /// <summary>The designer's pictures by name; the pictures are not here: each is a blank placeholder.</summary>
-    public static class ResourceLoader
+    public static partial class ResourceLoader
     {
         public static Bitmap GetBitmap(string name) => new Bitmap(16, 16);
     }

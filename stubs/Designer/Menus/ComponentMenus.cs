@@ -17,8 +17,8 @@ namespace FastReport.Design
     /// <summary>The context menu of report objects: the items every object has.</summary>
     internal class ReportComponentBaseMenu
     {
-        // the designer's clipboard: the copied objects as report-file elements
-        private static readonly List<XmlElement> clipboard = new List<XmlElement>();
+        // the designer's clipboard: the copied objects, each its type and its report-file element
+        private static readonly List<Tuple<Type, XmlElement>> clipboard = new List<Tuple<Type, XmlElement>>();
 
         public ButtonItem miCut;
         public ButtonItem miCopy;
@@ -118,7 +118,7 @@ namespace FastReport.Design
         {
             XmlDocument doc = new XmlDocument();
             clipboard.Clear();
-            clipboard.AddRange(Copyable.Select(c => FrxSerializer.Write(c, doc)));
+            clipboard.AddRange(Copyable.Select(c => Tuple.Create(c.GetType(), FrxSerializer.Write(c, doc))));
         }
 
         private void OnCut(object sender, EventArgs e)
@@ -131,10 +131,10 @@ namespace FastReport.Design
         {
             BandBase band = PasteTarget;
             Designer.SelectedObjects.Clear();
-            foreach (XmlElement element in clipboard)
+            foreach (Tuple<Type, XmlElement> copied in clipboard)
             {
-                ReportComponentBase c = (ReportComponentBase)Activator.CreateInstance(typeof(Base).Assembly.GetTypes().First(t => t.Name == element.Name && typeof(ReportComponentBase).IsAssignableFrom(t)));
-                FrxSerializer.Read(c, element, new List<Action>());
+                ReportComponentBase c = (ReportComponentBase)Activator.CreateInstance(copied.Item1);
+                FrxSerializer.Read(c, copied.Item2, new List<Action>());
                 band.Objects.Add(c);
                 c.CreateUniqueName();
                 if (c is TableBase table)

@@ -119,7 +119,7 @@ namespace FastReport
         [Browsable(false)]
         public float Bottom => Top + Height;
         [Browsable(false)]
-        public RectangleF Bounds => new RectangleF(Left, Top, Width, Height);
+        public RectangleF Bounds { get => new RectangleF(Left, Top, Width, Height); set { Left = value.Left; Top = value.Top; Width = value.Width; Height = value.Height; } }
     }
 
     /// <summary>A visible report object.</summary>

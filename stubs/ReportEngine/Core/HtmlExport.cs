@@ -50,6 +50,9 @@ namespace FastReport.Export.Html
         {
             sb.AppendFormat(CultureInfo.InvariantCulture, "<div style=\"left:{0}px;top:{1}px;width:{2}px;height:{3}px;background:{4}",
                 obj.Left, obj.Top, obj.Width, obj.Height, Css(obj.FillColor));
+            foreach (BorderLines side in new[] { BorderLines.Left, BorderLines.Right, BorderLines.Top, BorderLines.Bottom })
+                if ((obj.Border.Lines & side) != 0)
+                    sb.AppendFormat(CultureInfo.InvariantCulture, ";border-{0}:{1}px solid {2}", side.ToString().ToLowerInvariant(), obj.Border.Width, Css(obj.Border.Color));
             if (obj is TextObject t)
             {
                 sb.AppendFormat(CultureInfo.InvariantCulture, ";font-family:'{0}';font-size:{1}pt;color:{2};text-align:{3}",

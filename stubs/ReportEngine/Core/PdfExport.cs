@@ -98,6 +98,20 @@ namespace FastReport.Export.Pdf
                     sb.AppendFormat(CultureInfo.InvariantCulture, "{0} rg {1:0.##} {2:0.##} {3:0.##} {4:0.##} re f\n", Rgb(obj.FillColor), x, top - hh, w, hh);
                 if (obj is TextObject t && !string.IsNullOrEmpty(t.Text))
                     WriteText(sb, t, x, top, w, hh);
+                Border b = obj.Border;
+                if (b.Lines != BorderLines.None)
+                {
+                    sb.AppendFormat(CultureInfo.InvariantCulture, "{0} RG {1:0.##} w\n", Rgb(b.Color), b.Width * PixelsToPoints);
+                    float bottom = top - hh, right = x + w;
+                    if ((b.Lines & BorderLines.Left) != 0)
+                        sb.AppendFormat(CultureInfo.InvariantCulture, "{0:0.##} {1:0.##} m {0:0.##} {2:0.##} l S\n", x, top, bottom);
+                    if ((b.Lines & BorderLines.Right) != 0)
+                        sb.AppendFormat(CultureInfo.InvariantCulture, "{0:0.##} {1:0.##} m {0:0.##} {2:0.##} l S\n", right, top, bottom);
+                    if ((b.Lines & BorderLines.Top) != 0)
+                        sb.AppendFormat(CultureInfo.InvariantCulture, "{0:0.##} {1:0.##} m {2:0.##} {1:0.##} l S\n", x, top, right);
+                    if ((b.Lines & BorderLines.Bottom) != 0)
+                        sb.AppendFormat(CultureInfo.InvariantCulture, "{0:0.##} {1:0.##} m {2:0.##} {1:0.##} l S\n", x, bottom, right);
+                }
             }
             return sb.ToString();
         }
@@ -118,10 +132,12 @@ namespace FastReport.Export.Pdf
             foreach (string line in lines)
             {
                 float lx = x + 2;
+                // bold faces run about a tenth wider
+                float width = Measure(line, size) * (t.Bold ? 1.1f : 1f);
                 if (t.HorzAlign == HorzAlign.Right)
-                    lx = x + w - 2 - Measure(line, size);
+                    lx = x + w - 2 - width;
                 else if (t.HorzAlign == HorzAlign.Center)
-                    lx = x + (w - Measure(line, size)) / 2;
+                    lx = x + (w - width) / 2;
                 sb.AppendFormat(CultureInfo.InvariantCulture, "1 0 0 1 {0:0.##} {1:0.##} Tm {2} Tj\n", lx, y, Str(line));
                 y -= leading;
             }

@@ -12,7 +12,7 @@ using FastReport.Preview;
 
 namespace FastReport
 {
-    internal class ReportEngine
+    internal partial class ReportEngine
     {
         private const string TotalPagesMark = "[TotalPages]";
         private readonly Report report;
@@ -126,6 +126,7 @@ namespace FastReport
                     text.Text = Calc(text.Text);
                 current.Objects.Add(copy);
             }
+            OutputMarks(band, curY);
             curY += band.Height;
         }
 

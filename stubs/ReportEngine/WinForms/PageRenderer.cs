@@ -15,7 +15,10 @@ namespace FastReport.Preview
             g.ScaleTransform(scale, scale);
             g.TextRenderingHint = TextRenderingHint.AntiAlias;
             foreach (ReportComponentBase obj in Objects)
+            {
                 obj.Draw(g);
+                obj.DrawBorder(g);
+            }
             g.Restore(state);
         }
     }

@@ -1,21 +1,28 @@
-// Stand-in for the missing report engine (Windows Forms side): the preview control, which shows a
-// report's prepared pages one at a time with a toolbar (print, pages, zoom), the preview window, and
-// Report.Show / ShowPrepared.
+// Stand-in for the missing report engine (Windows Forms side): the preview control, which shows each
+// prepared report on a tab of its own (the project's preview tab, Preview2.PreviewTab) beside the
+// outline of the report (PreparedPagesView.PreparedPagesTree), with a toolbar (print, open, save,
+// export, find, pages, zoom, page setup, outline), the preview window, and Report.Show / ShowPrepared.
 using System;
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 using FastReport.DevComponents.DotNetBar;
+using FastReport.Export;
+using PreparedPagesView;
+using Preview2;
 
 namespace FastReport.Preview
 {
     /// <summary>Shows the prepared pages of a report, page by page, at a zoom.</summary>
     public partial class PreviewControl : UserControl
     {
-        private readonly PageView view = new PageView();
+        private readonly TabControl tabs = new TabControl { Dock = DockStyle.Fill };
+        private readonly PreparedPagesTree outline = new PreparedPagesTree { Dock = DockStyle.Left, Width = 180, Visible = false };
+        private readonly Splitter splitter = new Splitter { Dock = DockStyle.Left, Visible = false };
         private readonly Label status = new Label { Dock = DockStyle.Bottom, Height = 20, TextAlign = ContentAlignment.MiddleLeft };
         private Report report;
-        private int pageNo;
         private float zoom = 1;
+        private int pageNo, pageCount;
 
         /// <summary>The toolbar: the preview's own buttons; callers may add theirs.</summary>
         public Bar ToolBar { get; } = new Bar { Dock = DockStyle.Top };
@@ -23,20 +30,33 @@ namespace FastReport.Preview
         /// <summary>The report whose prepared pages are shown.</summary>
         public Report Report => report;
 
+        /// <summary>The border color of the current page, and of the other pages.</summary>
+        public Color ActivePageBorderColor { get; set; } = Color.FromArgb(255, 199, 60);
+        public Color PageBorderColor { get; set; } = Color.Gray;
+
         public PreviewControl()
         {
-            view.Dock = DockStyle.Fill;
-            view.Owner = this;
-            Controls.Add(view);
+            BackColor = SystemColors.AppWorkspace;
+            outline.SetPreviewControl(this);
+            Controls.Add(tabs);
+            Controls.Add(splitter);
+            Controls.Add(outline);
             Controls.Add(status);
             Controls.Add(ToolBar);
-            AddButton("Print", () => { report?.Print(); });
+            tabs.SelectedIndexChanged += (s, e) => OnTabChanged();
+            AddButton("Print", () => { if (report != null) report.PrintSettings.CurPage = PageNo; report?.Print(); });
+            AddButton("Open", () => CurrentTab?.ShowOpenDialog());
+            AddButton("Save", () => CurrentTab?.ShowSaveDialog());
+            AddButton("Export", ShowExportMenu);
+            AddButton("Find", () => CurrentTab?.ShowFindForm());
             AddButton("|<", First);
             AddButton("<", Prior);
             AddButton(">", Next);
             AddButton(">|", Last);
-            AddButton("Zoom in", () => Zoom = zoom * 1.25f);
-            AddButton("Zoom out", () => Zoom = zoom / 1.25f);
+            AddButton("Zoom in", () => CurrentTab?.ZoomIn());
+            AddButton("Zoom out", () => CurrentTab?.ZoomOut());
+            AddButton("Page setup", () => CurrentTab?.EditPageSettings());
+            AddButton("Outline", () => ShowOutline(!outline.Visible));
             ShowStatus();
         }
 
@@ -47,20 +67,17 @@ namespace FastReport.Preview
             ToolBar.Items.Add(b);
         }
 
+        /// <summary>The tab shown.</summary>
+        internal PreviewTab CurrentTab => tabs.SelectedTab?.Controls.OfType<PreviewTab>().FirstOrDefault();
+
         /// <summary>The page shown, from 1.</summary>
         public int PageNo
         {
-            get => pageNo + 1;
-            set
-            {
-                int count = report?.PreparedPages.Count ?? 0;
-                pageNo = Math.Max(0, Math.Min(value - 1, count - 1));
-                view.AutoScrollPosition = Point.Empty;
-                UpdateView();
-            }
+            get => CurrentTab?.GetCurrentPage() ?? 1;
+            set => CurrentTab?.GoToPage(value);
         }
 
-        public int PageCount => report?.PreparedPages.Count ?? 0;
+        public int PageCount => CurrentTab?.GetPageCount() ?? 0;
 
         /// <summary>The scale pages are drawn at: 1 is their size on paper.</summary>
         public float Zoom
@@ -68,72 +85,118 @@ namespace FastReport.Preview
             get => zoom;
             set
             {
-                zoom = Math.Max(0.1f, Math.Min(value, 8));
-                UpdateView();
+                if (CurrentTab != null)
+                    CurrentTab.SetZoom(value);
+                else
+                    zoom = value;
             }
         }
 
-        public void First() => PageNo = 1;
-        public void Prior() => PageNo = PageNo - 1;
-        public void Next() => PageNo = PageNo + 1;
-        public void Last() => PageNo = PageCount;
+        public void First() => CurrentTab?.GoToFirstPage();
+        public void Prior() => CurrentTab?.GoToPreviousPage();
+        public void Next() => CurrentTab?.GoToNextPage();
+        public void Last() => CurrentTab?.GoToLastPage();
 
-        /// <summary>Shows a report's prepared pages from the first.</summary>
+        /// <summary>Goes to a place of a page (from 1): the offset below its top margin.</summary>
+        public void PositionTo(int pageNo, PointF point) => CurrentTab?.ScrollToPageOffset(pageNo, point);
+
+        /// <summary>Shows a report's prepared pages, on a tab that replaces all others.</summary>
         internal void SetReport(Report value)
         {
+            foreach (TabPage page in tabs.TabPages.Cast<TabPage>().ToArray())
+            {
+                tabs.TabPages.Remove(page);
+                // a tab clears its pages when disposed: keep the pages of the reports (the one shown and the one shown before)
+                foreach (PreviewTab tab in page.Controls.OfType<PreviewTab>().Where(t => t.GetPreparedPages() == report?.PreparedPages || t.GetPreparedPages() == value.PreparedPages).ToArray())
+                    page.Controls.Remove(tab);
+                page.Dispose();
+            }
             report = value;
-            PageNo = 1;
+            string name = report.ReportInfo.Name != "" ? report.ReportInfo.Name : report.FileName != "" ? System.IO.Path.GetFileNameWithoutExtension(report.FileName) : "Report";
+            VcC0ej0hi(report.PreparedPages, name);
         }
 
-        internal PreparedPage CurrentPage => PageCount > 0 ? report.PreparedPages[pageNo] : null;
+        internal PreparedPage CurrentPage => PageCount > 0 ? CurrentTab.GetPreparedPages()[PageNo - 1] : null;
 
-        private void UpdateView()
+        /// <summary>Adds a tab showing prepared pages, and shows it.</summary>
+        internal void VcC0ej0hi(PreparedPages pages, string text)
         {
-            PreparedPage page = CurrentPage;
-            view.AutoScrollMinSize = page == null ? Size.Empty :
-                new Size((int)(page.WidthInPixels * zoom) + 2 * PageView.Gap, (int)(page.HeightInPixels * zoom) + 2 * PageView.Gap);
-            view.Invalidate();
+            TabPage page = new TabPage(text);
+            PreviewTab tab = new PreviewTab(this, pages, text) { Dock = DockStyle.Fill };
+            tab.Resize += (s, e) => tab.RebuildLayout();
+            page.Controls.Add(tab);
+            tabs.TabPages.Add(page);
+            tabs.SelectedTab = page;
+            OnTabChanged();
+        }
+
+        /// <summary>The tab that shows the report's own prepared pages is not disposed: it would clear them, and the report keeps them.</summary>
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+                foreach (PreviewTab tab in tabs.TabPages.Cast<TabPage>().SelectMany(p => p.Controls.OfType<PreviewTab>()).ToArray())
+                    if (tab.GetPreparedPages() == report?.PreparedPages)
+                        tab.Parent.Controls.Remove(tab);
+            base.Dispose(disposing);
+        }
+
+        private void OnTabChanged()
+        {
+            PreviewTab tab = CurrentTab;
+            outline.PreparedPages = tab?.GetPreparedPages();
+            ShowOutline(tab != null && tab.GetPreparedPages().Outline.Items.Any());
+            if (tab != null)
+            {
+                zoom = tab.GetZoom();
+                x3Vymr45y(tab.GetCurrentPage(), tab.GetPageCount());
+            }
+        }
+
+        private void ShowOutline(bool visible) => outline.Visible = splitter.Visible = visible;
+
+        /// <summary>The zoom a new tab starts with.</summary>
+        internal float ahx() => zoom;
+
+        /// <summary>A tab changed its zoom.</summary>
+        internal void XQ5ShbfAk(float value)
+        {
+            zoom = value;
             ShowStatus();
         }
 
-        private void ShowStatus() =>
-            status.Text = PageCount == 0 ? "No pages" : $"Page {PageNo} of {PageCount}   Zoom {Math.Round(zoom * 100)}%";
-
-        /// <summary>The area the page is drawn in, scrolled where the page is larger.</summary>
-        private class PageView : Panel
+        /// <summary>A tab changed its page or page count.</summary>
+        internal void x3Vymr45y(int page, int count)
         {
-            public const int Gap = 10;
+            pageNo = page;
+            pageCount = count;
+            ShowStatus();
+        }
 
-            public PreviewControl Owner { get; set; }
+        /// <summary>Shows the link under the pointer; an empty one shows the page again.</summary>
+        internal void aid(string link)
+        {
+            if (string.IsNullOrEmpty(link))
+                ShowStatus();
+            else
+                status.Text = link;
+        }
 
-            public PageView()
+        private void ShowStatus() =>
+            status.Text = pageCount == 0 ? "No pages" : $"Page {pageNo} of {pageCount}   Zoom {Math.Round(zoom * 100)}%";
+
+        /// <summary>Offers the exports; the one chosen asks for its options and the file.</summary>
+        private void ShowExportMenu()
+        {
+            if (report == null)
+                return;
+            ContextMenuStrip menu = new ContextMenuStrip();
+            foreach (Func<ExportBase> make in new Func<ExportBase>[] { () => new Export.Pdf.PDFExport(), () => new Export.Html.HTMLExport(),
+                () => new Export.RichText.RTFExport(), () => new Export.Csv.CSVExport(), () => new Export.Dbf.DBFExport(), () => new Export.Image.ImageExport() })
             {
-                AutoScroll = true;
-                BackColor = SystemColors.AppWorkspace;
-                DoubleBuffered = true;
+                Func<ExportBase> m = make;
+                menu.Items.Add(m().GetType().Name, null, (s, e) => { using (ExportBase export = m()) { export.CurPage = PageNo; export.Export(report); } });
             }
-
-            protected override void OnScroll(ScrollEventArgs se)
-            {
-                base.OnScroll(se);
-                Invalidate();
-            }
-
-            protected override void OnPaint(PaintEventArgs e)
-            {
-                base.OnPaint(e);
-                PreparedPage page = Owner?.CurrentPage;
-                if (page == null)
-                    return;
-                float zoom = Owner.Zoom;
-                float w = page.WidthInPixels * zoom, h = page.HeightInPixels * zoom;
-                float x = Math.Max(Gap, (ClientSize.Width - w) / 2) + AutoScrollPosition.X;
-                float y = Gap + AutoScrollPosition.Y;
-                e.Graphics.FillRectangle(Brushes.Gray, x + 3, y + 3, w, h);
-                e.Graphics.FillRectangle(Brushes.White, x, y, w, h);
-                e.Graphics.TranslateTransform(x, y);
-                page.Draw(e.Graphics, zoom);
-            }
+            menu.Show(this, PointToClient(Cursor.Position));
         }
     }
 

@@ -1,7 +1,9 @@
 // Stand-in for the missing report engine (Windows Forms side): printing. There is no printer here:
 // the stand-in printer takes the pages of a PrintDocument through a print controller that writes each
 // page as a PNG file into a folder named by the setting "PrinterFolder" (one subfolder per printer).
+// The print dialog is the project's (PrintSettingsDialogs/PrinterSettingsForm).
 using System;
+using System.Collections.Generic;
 using System.Configuration;
 using System.Drawing;
 using System.Drawing.Imaging;
@@ -10,6 +12,7 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using FastReport.Preview;
+using PrintSettingsDialogs;
 
 namespace FastReport.Utils
 {
@@ -44,23 +47,56 @@ namespace FastReport
             if (PreparedPages.Count == 0)
                 Prepare();
             if (PrintSettings.ShowDialog)
-                using (PrintDialogForm dialog = new PrintDialogForm(PrintSettings))
+                using (PrinterSettingsForm dialog = new PrinterSettingsForm())
+                {
+                    dialog.SetReport(this);
+                    dialog.SetPrintOnly(true);
                     if (dialog.ShowDialog() != DialogResult.OK)
                         return;
+                }
             PrintPrepared();
         }
 
-        /// <summary>Prints the prepared pages on the printer PrintSettings names.</summary>
+        /// <summary>Prints the prepared pages that PrintSettings chooses, in its order and copies, on the printer it names.</summary>
         public void PrintPrepared()
         {
-            if (PreparedPages.Count == 0)
+            List<PreparedPage> pages = PagesToPrint();
+            if (pages.Count == 0)
                 return;
             string name = ReportInfo.Name != "" ? ReportInfo.Name : FileName != "" ? Path.GetFileNameWithoutExtension(FileName) : "Report";
-            using (ReportPrintDocument doc = new ReportPrintDocument(PreparedPages) { DocumentName = name })
+            using (ReportPrintDocument doc = new ReportPrintDocument(pages) { DocumentName = name })
             {
                 doc.PrintController = new FilePrintController(PrintSettings.Printer);
                 doc.Spool();
             }
+        }
+
+        /// <summary>The pages of the page range (odd or even ones only, when so set), reversed when so set, each copy in turn (collated) or each page's copies together.</summary>
+        private List<PreparedPage> PagesToPrint()
+        {
+            PrintSettings s = PrintSettings;
+            HashSet<int> numbers = new HashSet<int>();
+            if (s.PageRange == PageRange.Current)
+                numbers.Add(s.CurPage);
+            else if (s.PageRange == PageRange.PageNumbers)
+                foreach (string part in s.PageNumbers.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
+                {
+                    string[] ends = part.Split('-');
+                    if (!int.TryParse(ends[0].Trim(), out int from))
+                        continue;
+                    int to = ends.Length == 1 ? from : int.TryParse(ends[1].Trim(), out int last) ? last : PreparedPages.Count;
+                    for (int i = from; i <= to; i++)
+                        numbers.Add(i);
+                }
+            List<PreparedPage> pages = PreparedPages.Where((p, i) =>
+                (s.PageRange == PageRange.All || numbers.Contains(i + 1)) &&
+                (s.PrintPages == PrintPages.All || (s.PrintPages == PrintPages.Odd) == ((i + 1) % 2 == 1))).ToList();
+            if (s.Reverse)
+                pages.Reverse();
+            int copies = Math.Max(1, s.Copies);
+            return s.Collate
+                ? Enumerable.Range(0, copies).SelectMany(c => pages).ToList()
+                : pages.SelectMany(p => Enumerable.Repeat(p, copies)).ToList();
         }
     }
 }
@@ -70,10 +106,10 @@ namespace FastReport.Print
     /// <summary>A print job of prepared pages: each page is drawn on the graphics the print controller gives.</summary>
     internal class ReportPrintDocument : PrintDocument
     {
-        private readonly PreparedPages pages;
+        private readonly List<PreparedPage> pages;
         private int index;
 
-        public ReportPrintDocument(PreparedPages pages) { this.pages = pages; }
+        public ReportPrintDocument(List<PreparedPage> pages) { this.pages = pages; }
 
         protected override void OnPrintPage(PrintPageEventArgs e)
         {
@@ -152,41 +188,6 @@ namespace FastReport.Print
             pageNo++;
             bitmap.Save(Path.Combine(folder, prefix + " p" + pageNo + ".png"), ImageFormat.Png);
             bitmap.Dispose();
-        }
-    }
-
-    /// <summary>A plain print dialog: the printer to print on. The stand-in printer's folder lists the printers used so far.</summary>
-    internal class PrintDialogForm : Form
-    {
-        private readonly PrintSettings settings;
-        private readonly ComboBox printer = new ComboBox { Left = 80, Top = 16, Width = 240 };
-
-        public PrintDialogForm(PrintSettings settings)
-        {
-            this.settings = settings;
-            Text = "Print";
-            FormBorderStyle = FormBorderStyle.FixedDialog;
-            MinimizeBox = MaximizeBox = false;
-            StartPosition = FormStartPosition.CenterScreen;
-            ClientSize = new Size(340, 90);
-            Controls.Add(new Label { Text = "Printer:", Left = 12, Top = 19, Width = 64 });
-            if (Directory.Exists(Utils.Config.PrinterFolder))
-                printer.Items.AddRange(Directory.GetDirectories(Utils.Config.PrinterFolder).Select(Path.GetFileName).ToArray());
-            printer.Text = settings.Printer != "" ? settings.Printer : "Default";
-            Controls.Add(printer);
-            Button ok = new Button { Text = "OK", Left = 164, Top = 54, DialogResult = DialogResult.OK };
-            Button cancel = new Button { Text = "Cancel", Left = 245, Top = 54, DialogResult = DialogResult.Cancel };
-            Controls.Add(ok);
-            Controls.Add(cancel);
-            AcceptButton = ok;
-            CancelButton = cancel;
-        }
-
-        protected override void OnFormClosed(FormClosedEventArgs e)
-        {
-            if (DialogResult == DialogResult.OK)
-                settings.Printer = printer.Text == "Default" ? "" : printer.Text;
-            base.OnFormClosed(e);
         }
     }
 }

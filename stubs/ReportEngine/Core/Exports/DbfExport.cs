@@ -30,7 +30,10 @@ namespace FastReport.Export.Dbf
         {
             List<List<TextObject>> rows = ExportLayout.Rows(pages);
             if (DataOnly && Report != null)
-                rows = rows.Select(r => r.Where(t => Report.FindObject(t.Name)?.Parent is DataBand).ToList()).Where(r => r.Count > 0).ToList();
+            {
+                HashSet<string> data = new HashSet<string>(Report.Pages.SelectMany(p => p.AllObjects).OfType<DataBand>().SelectMany(b => b.Objects).Select(o => o.Name));
+                rows = rows.Select(r => r.Where(t => data.Contains(t.Name)).ToList()).Where(r => r.Count > 0).ToList();
+            }
             List<string[]> grid = ExportLayout.Grid(rows);
             int fields = grid.Count > 0 ? grid[0].Length : 0;
             string[] names = LoadFieldNamesFromFile && File.Exists(FieldNamesFileName)

@@ -34,8 +34,22 @@ namespace FastReport.Matrix
     /// <summary>The descriptors of a matrix.</summary>
     public class MatrixData
     {
-        public List<MatrixHeaderDescriptor> Columns { get; } = new List<MatrixHeaderDescriptor>();
-        public List<MatrixHeaderDescriptor> Rows { get; } = new List<MatrixHeaderDescriptor>();
+        private readonly List<MatrixHeaderDescriptor> columns = new List<MatrixHeaderDescriptor>();
+        private readonly List<MatrixHeaderDescriptor> rows = new List<MatrixHeaderDescriptor>();
+
+        /// <summary>Headers read from a report file: a header is added before its properties are read, so they are sorted when first asked for.</summary>
+        internal List<MatrixHeaderDescriptor> ReadHeaders { get; } = new List<MatrixHeaderDescriptor>();
+
+        public List<MatrixHeaderDescriptor> Columns { get { SortRead(); return columns; } }
+        public List<MatrixHeaderDescriptor> Rows { get { SortRead(); return rows; } }
+
+        private void SortRead()
+        {
+            foreach (MatrixHeaderDescriptor h in ReadHeaders)
+                (h.IsColumn ? columns : rows).Add(h);
+            ReadHeaders.Clear();
+        }
+
         public List<MatrixCellDescriptor> Cells { get; } = new List<MatrixCellDescriptor>();
     }
 
@@ -69,7 +83,7 @@ namespace FastReport.Matrix
         {
             switch (child)
             {
-                case MatrixHeaderDescriptor h: h.Parent = this; (h.IsColumn ? Data.Columns : Data.Rows).Add(h); return true;
+                case MatrixHeaderDescriptor h: h.Parent = this; Data.ReadHeaders.Add(h); return true;
                 case MatrixCellDescriptor c: c.Parent = this; Data.Cells.Add(c); return true;
             }
             return base.AddChild(child);

@@ -126,7 +126,7 @@ namespace FastReport.Table
             }
         }
 
-        private bool IsPart(Base o) => o is TableColumn || o is TableRow || (o is TableCell && o.Parent?.Parent == this);
+        private bool IsPart(Base o) => (o is TableColumn || o is TableRow) && o.Parent == this || o is TableCell && o.Parent?.Parent == this;
 
         public override bool AddChild(Base child)
         {

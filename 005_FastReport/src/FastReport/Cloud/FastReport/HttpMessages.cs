@@ -72,12 +72,14 @@ namespace FastReport.Cloud.FastReport
                 builder.Host = backendHost.Trim('/');
             }
 
-            // A port written into the host ("127.0.0.1:5000") goes to the port.
-            int portStart = builder.Host.LastIndexOf(':');
+            // A port written into the host ("127.0.0.1:5000", which UriBuilder has put in brackets)
+            // goes to the port.
+            string hostAndPort = builder.Host.Trim('[', ']');
+            int portStart = hostAndPort.LastIndexOf(':');
             if (portStart > 0)
             {
-                builder.Port = int.Parse(builder.Host.Substring(portStart + 1));
-                builder.Host = builder.Host.Substring(0, portStart);
+                builder.Port = int.Parse(hostAndPort.Substring(portStart + 1));
+                builder.Host = hostAndPort.Substring(0, portStart);
             }
 
             // A Unicode host name becomes its ASCII (punycode) form. GetAscii throws on an empty
