@@ -241,13 +241,14 @@ namespace Cloud.Tests
         }
 
         [Fact]
-        public void Resave_ReplacesTheCloudCopy_AndAsksWhenItWasEditedSince()
+        public async System.Threading.Tasks.Task Resave_ReplacesTheCloudCopy_AndAsksWhenItWasEditedSince()
         {
             FileVM folder = NewFolder();
             FileVM file = ProviderManager.FilesProvider.Create(folder.Id, NewReport("First"), "Sales.frx");
+            OpeningInstance opened = await CloudCommands.LoadFile("Sales.frx", file.Id);
             using (Designer designer = new Designer())
             {
-                OpenViaCloudCommand open = new OpenViaCloudCommand(designer) { OpeningInstance = CloudCommands.LoadFile("Sales.frx", file.Id).Result };
+                OpenViaCloudCommand open = new OpenViaCloudCommand(designer) { OpeningInstance = opened };
                 open.RefreshDesignerPage();
                 Assert.Equal(file.Id, designer.Report.CloudFileInfo.FileId);
 

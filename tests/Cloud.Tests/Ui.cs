@@ -25,7 +25,8 @@ namespace Cloud.Tests
             {
                 foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name.Contains("MessageBox")).ToArray())
                 {
-                    texts += string.Join(" ", f.Controls.Cast<Control>().Select(c => c.Text)) + f.Text + "\n";
+                    // the box's text and caption (the toolkit may keep the text in a field of the box)
+                    texts += string.Join(" ", f.GetType().GetFields(All).Where(x => x.FieldType == typeof(string)).Select(x => x.GetValue(f))) + " " + f.Text + "\n";
                     Button b = f.Controls.OfType<Button>().FirstOrDefault(x => x.Text.Replace("&", "") == button);
                     if (b != null)
                         b.PerformClick();

@@ -123,6 +123,16 @@ namespace DesignerDialogs.Tests
             TableDataSource table = connection.Tables.Single();
             Assert.Equal(new[] { "Name", "City" }, table.Columns.Select(c => c.Name));
             Assert.True(designer.Modified);
+
+            // the wizard remembers the connection: the settings keep it, and the next wizard offers it first
+            Config.SaveConfig();
+            WhenShown<ConnectionEditorForm>(wizard =>
+            {
+                Assert.Equal(csv, ((CsvDataConnection)Get<ComboBox>(wizard, "cbxConnections").Items[0]).CsvFile);
+                Get<Button>(wizard, "btnCancel").PerformClick();
+            });
+            designer.cmdAddData.Invoke();
+            Assert.Same(connection, report.Dictionary.Connections.Single());
         }
 
         [Fact]

@@ -40,16 +40,20 @@ namespace FastReport.Design
         }
     }
 
-    /// <summary>Opens the new-connection wizard; the connection it makes joins the report's dictionary.</summary>
+    /// <summary>Opens the new-connection wizard; the connection it makes joins the report's dictionary. The
+    /// wizard puts the connection it shows into the dictionary at once: on cancel, the dictionary is as before.</summary>
     public class AddDataCommand : DesignerCommand
     {
         internal AddDataCommand(Designer designer) : base(designer) { }
 
         public override void Invoke()
         {
+            List<Data.DataConnectionBase> before = ActiveReport.Dictionary.Connections.ToList();
             using (ConnectionEditorForm form = new ConnectionEditorForm(ActiveReport))
                 if (form.ShowDialog() == DialogResult.OK)
                     Designer.SetModified(null, "AddData");
+                else
+                    ActiveReport.Dictionary.Connections.RemoveAll(c => !before.Contains(c));
         }
     }
 

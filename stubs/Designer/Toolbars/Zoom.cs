@@ -23,12 +23,12 @@ namespace FastReport.Utils
 {
     public static partial class Converter
     {
-        /// <summary>A number from a text; with removeNonDigit, what is not part of a number (such as "%") is left out. 0 when there is none.</summary>
+        /// <summary>A number from a text; with removeNonDigit, the first number in it is taken and the rest (such as "%" or a unit name) left out. 0 when there is none.</summary>
         public static float StringToFloat(string value, bool removeNonDigit)
         {
             string decimalSeparator = CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator;
             if (removeNonDigit)
-                value = new string(value.Where(c => char.IsDigit(c) || c == '-' || c == '.' || c == ',').ToArray());
+                value = System.Text.RegularExpressions.Regex.Match(value, @"-?\d+([.,]\d+)?").Value;
             value = value.Replace(",", decimalSeparator).Replace(".", decimalSeparator);
             return float.TryParse(value, NumberStyles.Float, CultureInfo.CurrentCulture, out float result) ? result : 0;
         }

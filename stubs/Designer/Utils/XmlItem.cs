@@ -32,7 +32,7 @@ namespace FastReport.Utils
 
         internal XmlElement Write(XmlDocument doc)
         {
-            XmlElement e = doc.CreateElement(Name);
+            XmlElement e = doc.CreateElement(XmlConvert.EncodeLocalName(Name));
             foreach (KeyValuePair<string, string> p in props)
                 e.SetAttribute(p.Key, p.Value);
             foreach (XmlItem i in Items)
@@ -42,7 +42,7 @@ namespace FastReport.Utils
 
         internal static XmlItem Read(XmlElement e)
         {
-            XmlItem item = new XmlItem { Name = e.Name };
+            XmlItem item = new XmlItem { Name = XmlConvert.DecodeName(e.Name) };
             foreach (XmlAttribute a in e.Attributes)
                 item.props[a.Name] = a.Value;
             foreach (XmlElement c in e.ChildNodes.OfType<XmlElement>())
