@@ -1,4 +1,4 @@
-// Issue 7's parts of the designer: the data window, the property grid's editors and converters,
+// The designer's data parts: the data window, the property grid's editors and converters,
 // and the controller of the project's designer dialogs.
 using System.Runtime.CompilerServices;
 using FastReport.Design.ToolWindows;
