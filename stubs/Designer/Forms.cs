@@ -1,6 +1,7 @@
 // Stand-in for the missing designer's windows: the base of its forms, the designer window's half
 // that the project does not hold, the embeddable designer control, and the welcome window.
 using System;
+using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using FastReport.Design;
@@ -47,6 +48,7 @@ namespace FastReport.Forms
 namespace FastReport.Design.StandardDesigner
 {
     /// <summary>The designer as a control that a program's own form holds.</summary>
+    [ToolboxItem(true)]
     public class DesignerControl : Designer
     {
     }

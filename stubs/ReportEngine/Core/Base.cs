@@ -15,8 +15,8 @@ namespace FastReport
     /// <summary>Vertical alignment of text.</summary>
     public enum VertAlign { Top, Center, Bottom }
 
-    /// <summary>Root of every report object: a name, a parent and child objects.</summary>
-    public abstract partial class Base
+    /// <summary>Root of every report object, a component: a name, a parent and child objects.</summary>
+    public abstract partial class Base : Component
     {
         private string name = "";
 
