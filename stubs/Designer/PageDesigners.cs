@@ -8,6 +8,7 @@ using System.Linq;
 using System.Windows.Forms;
 using FastReport;
 using FastReport.Design;
+using FastReport.Designer;
 
 namespace ReportDesigner.ScriptPages
 {
@@ -150,6 +151,23 @@ namespace ReportDesigner.ScriptPages
             Designer.SelectionChanged(null);
             if (e.Button == MouseButtons.Right && hit != null)
                 Designer.ShowContextMenu(hit, this, e.Location);
+        }
+
+        /// <summary>Pastes the clipboard into a band of the page: the pasted objects go into the band, at its top left, and become the selection.</summary>
+        internal void Paste(BandBase band)
+        {
+            Designer.SelectedObjects.Clear();
+            DesignerOperations.Paste(Page, (page, parent, obj) =>
+            {
+                // an object's children came with it: only the object itself is put into the band
+                if (parent == null && obj is ReportComponentBase c)
+                {
+                    band.Objects.Add(c);
+                    Designer.SelectedObjects.Add(c);
+                }
+                return true;
+            });
+            FillObjects(false);
         }
 
         protected override void OnMouseDoubleClick(MouseEventArgs e)

@@ -182,6 +182,33 @@ namespace DesignerToolbars.Tests
             }
         }
 
+        [Fact]
+        public void ObjectMenu_CopyAndPasteOnAnotherBand_GoesThroughTheClipboardIntoTheSavedReport()
+        {
+            using (DesignerFixture f = new DesignerFixture())
+            {
+                f.Select(f.Text);
+                new FastReport.Design.ReportComponentBaseMenu(f.Designer).miCopy.RaiseClick();
+
+                f.Select(f.Page.ReportTitle);
+                BandContextMenu menu = new BandContextMenu(f.Designer);
+                Assert.True(menu.miPaste.Enabled);
+                menu.miPaste.RaiseClick();
+
+                TextObject pasted = Assert.IsType<TextObject>(Assert.Single(f.Page.ReportTitle.Objects.OfType<TextObject>()));
+                Assert.Equal(new Base[] { pasted }, f.Designer.SelectedObjects);
+                Assert.NotEqual(f.Text.Name, pasted.Name);
+                Assert.Equal(new[] { 0f, 0f, 200f }, new[] { pasted.Left, pasted.Top, pasted.Width });
+                Assert.Equal(10, f.Text.Left);
+
+                System.Xml.XmlDocument frx = new System.Xml.XmlDocument();
+                frx.LoadXml(f.Report.SaveToString());
+                System.Xml.XmlElement saved = (System.Xml.XmlElement)frx.SelectSingleNode("//ReportTitleBand/TextObject");
+                Assert.Equal(new[] { pasted.Name, "Hello" }, new[] { saved.GetAttribute("Name"), saved.GetAttribute("Text") });
+                Assert.True(f.Designer.Modified);
+            }
+        }
+
         [Theory]
         [InlineData("title", typeof(BandContextMenu))]
         [InlineData("data", typeof(DataBandMenu))]

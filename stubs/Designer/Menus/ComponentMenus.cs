@@ -7,7 +7,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
-using System.Xml;
+using FastReport.Designer;
 using FastReport.DevComponents.DotNetBar;
 using FastReport.Table;
 using FastReport.Utils;
@@ -17,9 +17,6 @@ namespace FastReport.Design
     /// <summary>The context menu of report objects: the items every object has.</summary>
     internal class ReportComponentBaseMenu
     {
-        // the designer's clipboard: the copied objects, each its type and its report-file element
-        private static readonly List<Tuple<Type, XmlElement>> clipboard = new List<Tuple<Type, XmlElement>>();
-
         public ButtonItem miCut;
         public ButtonItem miCopy;
         public ButtonItem miPaste;
@@ -53,7 +50,7 @@ namespace FastReport.Design
             bool canModify = Selection.Any() && Selection.All(c => !c.HasRestriction(Restrictions.DontModify));
             miCut.Enabled = miDelete.Enabled = Selection.Any() && Selection.All(c => !c.HasRestriction(Restrictions.DontDelete));
             miCopy.Enabled = Selection.Any();
-            miPaste.Enabled = clipboard.Count > 0 && PasteTarget != null;
+            miPaste.Enabled = PasteTarget != null && DesignerOperations.CanPaste();
             miBringToFront.Enabled = miSendToBack.Enabled = miHyperlink.Enabled = canModify;
         }
 
@@ -108,7 +105,7 @@ namespace FastReport.Design
             return menu;
         }
 
-        // objects that are copied and pasted: not bands, not cells, not descriptors
+        // objects that are moved to the front or back: not bands, not cells, not descriptors
         private IEnumerable<ReportComponentBase> Copyable => Selection.Where(c => !(c is BandBase) && c.Parent is BandBase);
 
         /// <summary>The band pasted objects go to: the selected band, or the band of the selected object.</summary>
@@ -116,9 +113,8 @@ namespace FastReport.Design
 
         private void OnCopy(object sender, EventArgs e)
         {
-            XmlDocument doc = new XmlDocument();
-            clipboard.Clear();
-            clipboard.AddRange(Copyable.Select(c => Tuple.Create(c.GetType(), FrxSerializer.Write(c, doc))));
+            DesignerOperations.Copy(Designer.Document.GetActivePage(), Designer.SelectedObjects);
+            DesignerOperations.CheckCanPaste();
         }
 
         private void OnCut(object sender, EventArgs e)
@@ -129,18 +125,7 @@ namespace FastReport.Design
 
         private void OnPaste(object sender, EventArgs e)
         {
-            BandBase band = PasteTarget;
-            Designer.SelectedObjects.Clear();
-            foreach (Tuple<Type, XmlElement> copied in clipboard)
-            {
-                ReportComponentBase c = (ReportComponentBase)Activator.CreateInstance(copied.Item1);
-                FrxSerializer.Read(c, copied.Item2, new List<Action>());
-                band.Objects.Add(c);
-                c.CreateUniqueName();
-                if (c is TableBase table)
-                    table.CreateUniqueNames();
-                Designer.SelectedObjects.Add(c);
-            }
+            (Designer.Document.GetActivePageDesigner() as ReportDesigner.ScriptPages.ReportPageDesigner)?.Paste(PasteTarget);
             Change();
         }
 

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 namespace FastReport
 {
     /// <summary>The objects selected in the designer, the first being the one the user acts on.</summary>
-    public class SelectedObjectCollection : List<Base>
+    public class SelectedObjectCollection : CollectionBase
     {
     }
 }

@@ -1,5 +1,5 @@
 // Stand-in for the missing designer's registry of object types: what the designer shows for an
-// object (its image; a blank placeholder here).
+// object (its image; a blank placeholder here), and the object types by name.
 using System.Drawing;
 
 namespace FastReport.Utils
@@ -18,6 +18,9 @@ namespace FastReport.Utils
         public static ObjectInfo mLjobWau5MV(Base obj) => new ObjectInfo(obj.GetType());
 
         public static ObjectInfo FindObject(Base obj) => mLjobWau5MV(obj);
+
+        /// <summary>The object type of a name, or null.</summary>
+        public static System.Type FindType(string name) => FrxSerializer.FindType(name);
     }
 
     public static partial class UIUtils

@@ -99,6 +99,30 @@ namespace FastReport
             }
         }
 
+        /// <summary>The objects directly below this one.</summary>
+        [Browsable(false)]
+        public ObjectCollection ChildObjects => new ObjectCollection(GetChildObjects());
+
+        /// <summary>What the designer may do with the object.</summary>
+        [Browsable(false)]
+        public Flags Flags { get; protected set; }
+
+        public bool HasFlag(Flags flag) => (Flags & flag) != 0;
+
+        /// <summary>Copies another object's properties into this one.</summary>
+        public virtual void Assign(Base source) => BaseAssign(source);
+
+        /// <summary>Copies the properties every object has: name, restrictions and flags.</summary>
+        protected void BaseAssign(Base source)
+        {
+            Name = source.Name;
+            Restrictions = source.Restrictions;
+            Flags = source.Flags;
+        }
+
+        /// <summary>The first part of the names of objects of this type.</summary>
+        internal string GetBaseName() => BaseName;
+
         /// <summary>Finds an object below this one by name.</summary>
         public Base FindObject(string name) => AllObjects.FirstOrDefault(o => o.Name == name);
 
@@ -114,6 +138,15 @@ namespace FastReport
         public float Height { get; set; }
         public bool Visible { get; set; } = true;
 
+        /// <summary>The group the object was put in with others in the designer; 0 for none.</summary>
+        public int GroupIndex { get; set; }
+
+        /// <summary>Whether the object is being designed.</summary>
+        [Browsable(false)]
+        public bool IsDesigning { get; private set; }
+
+        public void SetDesigning(bool value) => IsDesigning = value;
+
         [Browsable(false)]
         public float Right => Left + Width;
         [Browsable(false)]
@@ -125,6 +158,8 @@ namespace FastReport
     /// <summary>A visible report object.</summary>
     public abstract partial class ReportComponentBase : ComponentBase
     {
+        protected ReportComponentBase() { Flags = Flags.CanCopy; }
+
         public Color FillColor { get; set; } = Color.Transparent;
     }
 
@@ -144,11 +179,58 @@ namespace FastReport
         public T this[string name] => this.FirstOrDefault(o => string.Equals(o.Name, name, StringComparison.OrdinalIgnoreCase));
     }
 
+    /// <summary>A flat list of report objects.</summary>
+    public class CollectionBase : List<Base>
+    {
+        public CollectionBase() { }
+
+        public CollectionBase(IEnumerable<Base> items) : base(items) { }
+    }
+
+    /// <summary>A flat list of report objects that does not own them.</summary>
+    public class ObjectCollection : CollectionBase
+    {
+        public ObjectCollection() { }
+
+        public ObjectCollection(IEnumerable<Base> items) : base(items) { }
+    }
+
+    /// <summary>An object that holds other report objects as its children.</summary>
+    public interface IParent { }
+
+    /// <summary>What the designer may do with an object.</summary>
+    [Flags]
+    public enum Flags { None = 0, CanCopy = 1 }
+
     /// <summary>Units the report's sizes are given in, for converting to pixels.</summary>
     public static class Units
     {
         public const float Millimeters = 3.78f;
         public const float Centimeters = 37.8f;
         public const float Inches = 96f;
+    }
+}
+
+namespace FastReport.Utils
+{
+    /// <summary>Names new objects with their base name and the first number no object of a list has.</summary>
+    public class FastNameCreator
+    {
+        private readonly HashSet<string> names;
+
+        public FastNameCreator(ObjectCollection objects)
+        {
+            names = new HashSet<string>(objects.Select(o => o.Name));
+        }
+
+        public void CreateUniqueName(Base obj)
+        {
+            string baseName = obj.GetBaseName();
+            int i = 1;
+            while (names.Contains(baseName + i))
+                i++;
+            obj.Name = baseName + i;
+            names.Add(obj.Name);
+        }
     }
 }

@@ -35,6 +35,9 @@ namespace FastReport
             }
         }
 
+        /// <summary>The model's class of a name, or null.</summary>
+        internal static Type FindType(string name) => Types.TryGetValue(name, out Type type) ? type : null;
+
         private static IEnumerable<Type> GetLoadableTypes(Assembly a)
         {
             try { return a.GetTypes(); }

@@ -14,7 +14,7 @@ namespace FastReport
     }
 
     /// <summary>A report page: paper size and margins in millimeters, and its bands.</summary>
-    public partial class ReportPage : PageBase
+    public partial class ReportPage : PageBase, IParent
     {
         public float PaperWidth { get; set; } = 210;
         public float PaperHeight { get; set; } = 297;
@@ -62,14 +62,18 @@ namespace FastReport
     }
 
     /// <summary>A band: a strip of the page that holds report objects.</summary>
-    public abstract partial class BandBase : ReportComponentBase
+    public abstract partial class BandBase : ReportComponentBase, IParent
     {
         public ObjectCollection<ReportComponentBase> Objects { get; }
 
         /// <summary>Starts a new page before this band is printed.</summary>
         public bool StartNewPage { get; set; }
 
-        protected BandBase() { Objects = new ObjectCollection<ReportComponentBase>(this); }
+        protected BandBase()
+        {
+            Objects = new ObjectCollection<ReportComponentBase>(this);
+            Flags = Flags.None;
+        }
 
         public override bool AddChild(Base child)
         {

@@ -54,7 +54,7 @@ namespace FastReport.MSChart
     }
 
     /// <summary>A chart in a report.</summary>
-    public partial class MSChartObject : ReportComponentBase
+    public partial class MSChartObject : ReportComponentBase, IParent
     {
         private Chart chart = new Chart();
         private ObjectCollection<MSChartSeries> series;

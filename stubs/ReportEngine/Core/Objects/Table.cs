@@ -41,6 +41,9 @@ namespace FastReport.Table
     /// <summary>A cell of a table: a text that may span columns and rows.</summary>
     public partial class TableCell : TextObject
     {
+        // a cell is copied through its table's clipboard, not the designer's
+        public TableCell() { Flags = Flags.None; }
+
         public int ColSpan { get; set; } = 1;
         public int RowSpan { get; set; } = 1;
 
@@ -59,7 +62,7 @@ namespace FastReport.Table
     }
 
     /// <summary>The base of tables and matrices.</summary>
-    public abstract partial class TableBase : ReportComponentBase
+    public abstract partial class TableBase : ReportComponentBase, IParent
     {
         private TableClipboard clipboard;
 
