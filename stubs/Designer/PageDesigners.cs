@@ -168,6 +168,7 @@ namespace ReportDesigner.ScriptPages
                 return true;
             });
             FillObjects(false);
+            Designer.SelectionChanged(null);
         }
 
         protected override void OnMouseDoubleClick(MouseEventArgs e)

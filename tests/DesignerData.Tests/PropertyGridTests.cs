@@ -19,7 +19,8 @@ namespace DesignerData.Tests
         {
             using (DesignerFixture f = new DesignerFixture())
             {
-                UITypeEditor editor = (UITypeEditor)Property(f.Orders, "SelectCommand").GetEditor(typeof(UITypeEditor));
+                PropertyDescriptor property = Property(f.Orders, "TableName");
+                UITypeEditor editor = (UITypeEditor)property.GetEditor(typeof(UITypeEditor));
                 Assert.IsType<TableDataSourceEditor>(editor);
                 int page = -1;
                 EventHandler user = null;
@@ -36,9 +37,10 @@ namespace DesignerData.Tests
                     form.OkButton.PerformClick();
                 };
                 Application.Idle += user;
-                object value = editor.EditValue(new GridContext(f.Orders), new GridContext(f.Orders), "");
+                // the grid writes the value the editor gives back into the property
+                property.SetValue(f.Orders, editor.EditValue(new GridContext(f.Orders), new GridContext(f.Orders), "Orders"));
 
-                Assert.Equal("", value);
+                Assert.Equal("Orders", f.Orders.TableName);
                 Assert.Equal(2, page);
                 Assert.Equal("Sales", f.Orders.Alias);
                 Assert.False(f.Orders.Columns["Customer"].Enabled);
@@ -48,6 +50,9 @@ namespace DesignerData.Tests
                 Assert.DoesNotContain("Customer", f.Orders.SelectCommand);
                 Assert.Contains("\"Orders\" Orders", f.Orders.SelectCommand);
                 Assert.True(f.Designer.Modified);
+                Report saved = new Report();
+                saved.LoadFromString(f.Report.SaveToString());
+                Assert.Equal(f.Orders.SelectCommand, ((TableDataSource)saved.GetDataSource("Sales")).SelectCommand);
             }
         }
 
@@ -70,6 +75,42 @@ namespace DesignerData.Tests
                 user = new DropDownUser(0);
                 object[] selection = { f.Text, f.Text.Parent };
                 Assert.Equal("", editor.EditValue(new GridContext(selection, user), new GridContext(selection, user), "Body"));
+            }
+        }
+
+        [Fact]
+        public void TemplateStylesRelationsAndTotalsReachTheEditorsAndTheSavedFile()
+        {
+            using (DesignerFixture f = new DesignerFixture())
+            {
+                f.Report.LoadFromString(@"<Report><Styles><Style Name=""Title"" FillColor=""Yellow"" TextColor=""Navy"" /></Styles>
+                    <Dictionary><TableDataSource Name=""Orders"" /><TableDataSource Name=""Customers"" />
+                    <Relation Name=""OrdersCustomers"" ParentDataSource=""Customers"" ChildDataSource=""Orders"" /><Total Name=""Sum"" /></Dictionary>
+                    <ReportPage Name=""Page1""><DataBand Name=""Data1"" DataSource=""Orders""><TextObject Name=""Text1"" /></DataBand></ReportPage></Report>");
+                TextObject text = (TextObject)f.Report.FindObject("Text1");
+                DataBand band = (DataBand)text.Parent;
+
+                // the style drop-down lists the template's style; choosing it gives the object its look
+                PropertyDescriptor style = Property(text, "Style");
+                DropDownUser user = new DropDownUser(1);
+                style.SetValue(text, ((UITypeEditor)style.GetEditor(typeof(UITypeEditor))).EditValue(new GridContext(text, user), new GridContext(text, user), ""));
+                Assert.Equal(new[] { "Title" }, user.Items.Skip(1));
+                Assert.Equal(new[] { "Title", "Yellow", "Navy" }, new[] { text.Style, text.FillColor.Name, text.TextColor.Name });
+
+                // the relation converter finds the relation by its name
+                PropertyDescriptor relation = Property(band, "Relation");
+                relation.SetValue(band, relation.Converter.ConvertFromString(new GridContext(band), "OrdersCustomers"));
+                Assert.Same(f.Report.Dictionary.Relations[0], band.Relation);
+                Assert.Same(f.Report.GetDataSource("Customers"), band.Relation.ParentDataSource);
+
+                Report saved = new Report();
+                saved.LoadFromString(f.Report.SaveToString());
+                TextObject savedText = (TextObject)saved.FindObject("Text1");
+                Assert.Equal(new[] { "Title", "Yellow" }, new[] { savedText.Style, savedText.FillColor.Name });
+                Assert.Equal("Yellow", saved.Styles[0].FillColor.Name);
+                Assert.Equal("OrdersCustomers", ((DataBand)savedText.Parent).Relation.Name);
+                Assert.Same(saved.GetDataSource("Orders"), saved.Dictionary.Relations[0].ChildDataSource);
+                Assert.Equal("Sum", Assert.Single(saved.Dictionary.Totals).Name);
             }
         }
 

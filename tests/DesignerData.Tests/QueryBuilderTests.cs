@@ -24,6 +24,21 @@ namespace DesignerData.Tests
         private static Field F(SourceTable t, string name) => t.GetFields().Single(x => x.Name == name);
 
         [Fact]
+        public void ADeclaredSourceThatRegisteredDataFillsIsSelectedFromItsTable()
+        {
+            FastReport.Report report = new FastReport.Report();
+            report.LoadFromString(@"<Report><Dictionary><TableDataSource Name=""Orders"" /></Dictionary></Report>");
+            DataSet data = new DataSet();
+            data.Tables.Add("Orders").Columns.Add("ID");
+            report.RegisterData(data);
+            SourceTable orders = new SourceTable((TableDataSource)report.GetDataSource("Orders"));
+            QueryDefinition query = new QueryDefinition();
+            query.Tables.Add(orders);
+            query.Columns.Add(new QueryColumn(F(orders, "ID")));
+            Assert.Contains("\"Orders\" Orders", new SqlQueryBuilder(query) { prefix = "\"\"" }.Build());
+        }
+
+        [Fact]
         public void BuildsTheSelectOfTwoJoinedTablesWithACondition()
         {
             SourceTable orders = Table("Orders", "O", "ID", "CustomerID", "Amount");

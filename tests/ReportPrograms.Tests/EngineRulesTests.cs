@@ -57,6 +57,31 @@ namespace ReportPrograms.Tests
         }
 
         [Fact]
+        public void Report_file_keeps_typed_parameter_values_pictures_and_highlight_conditions()
+        {
+            Report report = new Report();
+            report.LoadFromString(@"<Report><ReportPage Name=""Page1""><DataBand Name=""Data1""><PictureObject Name=""Picture1"" /><TextObject Name=""Text1"" /></DataBand></ReportPage></Report>");
+            report.Parameters.Add(new Parameter { Name = "Logo", DataType = typeof(byte[]), Value = new byte[] { 1, 2, 250 } });
+            report.Parameters.Add(new Parameter { Name = "Count", DataType = typeof(int), Value = 42 });
+            report.Parameters.Add(new Parameter { Name = "Since", DataType = typeof(DateTime), Value = new DateTime(2024, 5, 17, 14, 5, 30) });
+            System.Drawing.Bitmap image = new System.Drawing.Bitmap(3, 2);
+            image.SetPixel(2, 1, System.Drawing.Color.Red);
+            ((PictureObject)report.FindObject("Picture1")).Image = image;
+            ((TextObject)report.FindObject("Text1")).Highlight.Add(new HighlightCondition { Expression = "[Count] > 10", TextColor = System.Drawing.Color.Green });
+
+            Report copy = new Report();
+            copy.LoadFromString(report.SaveToString());
+            Assert.Equal(new byte[] { 1, 2, 250 }, copy.GetParameterValue("Logo"));
+            Assert.Equal(42, copy.GetParameterValue("Count"));
+            Assert.Equal(new DateTime(2024, 5, 17, 14, 5, 30), copy.GetParameterValue("Since"));
+            System.Drawing.Bitmap picture = (System.Drawing.Bitmap)((PictureObject)copy.FindObject("Picture1")).Image;
+            Assert.Equal(image.Size, picture.Size);
+            Assert.Equal(System.Drawing.Color.Red.ToArgb(), picture.GetPixel(2, 1).ToArgb());
+            HighlightCondition condition = Assert.Single(((TextObject)copy.FindObject("Text1")).Highlight);
+            Assert.Equal(new object[] { "[Count] > 10", System.Drawing.Color.Green }, new object[] { condition.Expression, condition.TextColor });
+        }
+
+        [Fact]
         public void Rtf_has_a_section_of_its_paper_per_page_and_escaped_text()
         {
             Report report = new Report();

@@ -24,7 +24,8 @@ namespace FastReport.Design
             if (registered)
                 return;
             registered = true;
-            Add(typeof(TableDataSource), nameof(TableDataSource.SelectCommand), new EditorAttribute(typeof(TableDataSourceEditor), typeof(UITypeEditor)));
+            // the editor edits the whole data source (alias, columns, query) and gives back the value it got
+            Add(typeof(TableDataSource), nameof(TableDataSource.TableName), new EditorAttribute(typeof(TableDataSourceEditor), typeof(UITypeEditor)));
             Add(typeof(ReportComponentBase), nameof(ReportComponentBase.Style), new EditorAttribute(typeof(StyleDropDownEditor), typeof(UITypeEditor)));
             Add(typeof(Parameter), nameof(Parameter.Value), new TypeConverterAttribute(typeof(ParameterValueConverter)),
                 new EditorAttribute(typeof(ValueEditor), typeof(UITypeEditor)));

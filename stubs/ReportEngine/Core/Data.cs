@@ -10,7 +10,10 @@ namespace FastReport.Data
     /// <summary>A named item of the dictionary that can be switched off.</summary>
     public abstract partial class DataComponentBase : Base
     {
-        public string Alias { get; set; } = "";
+        private string alias = "";
+
+        /// <summary>The name the item is shown and referred to by; its Name when none is set.</summary>
+        public string Alias { get => alias != "" ? alias : Name; set => alias = value ?? ""; }
         public bool Enabled { get; set; } = true;
     }
 
@@ -213,6 +216,8 @@ namespace FastReport.Data
                 ds = new TableDataSource { Name = name, Alias = name, TableName = table.TableName };
                 DataSources.Add(ds);
             }
+            if (ds.TableName == "")
+                ds.TableName = table.TableName;
             ds.Table = table;
             return ds;
         }
@@ -222,6 +227,8 @@ namespace FastReport.Data
             Connections.Remove(child as DataConnectionBase);
             DataSources.Remove(child as DataSourceBase);
             Parameters.Remove(child as Parameter);
+            Relations.Remove(child as Relation);
+            Totals.Remove(child as Total);
         }
 
         public override bool AddChild(Base child)
@@ -231,11 +238,13 @@ namespace FastReport.Data
                 case DataConnectionBase c: Connections.Add(c); return true;
                 case DataSourceBase d: DataSources.Add(d); return true;
                 case Parameter p: Parameters.Add(p); return true;
+                case Relation r: Relations.Add(r); return true;
+                case Total t: Totals.Add(t); return true;
             }
             return false;
         }
 
         public override IEnumerable<Base> GetChildObjects() =>
-            Connections.Cast<Base>().Concat(DataSources).Concat(Parameters);
+            Connections.Cast<Base>().Concat(DataSources).Concat(Relations).Concat(Parameters).Concat(Totals);
     }
 }

@@ -1,6 +1,9 @@
 // Stand-in for the missing report engine: reads and writes report files (.frx) and prepared pages
 // (.fpx). An XML element is an object of the model, named by its class; its attributes are the
-// object's properties; child elements are its child objects.
+// object's properties; child elements are its child objects. A report's styles may stand in a
+// Styles element; a text object's highlight conditions are Condition elements in a Highlight
+// element; a parameter's value is read as its data type (a byte array as Base64), a picture as PNG
+// in Base64.
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -9,12 +12,17 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Xml;
+using FastReport.Data;
 
 namespace FastReport
 {
     internal static class FrxSerializer
     {
         private static Dictionary<string, Type> types;
+
+        /// <summary>Whether a file is being read: an object then keeps the look it was saved with, not its style's.</summary>
+        [ThreadStatic]
+        internal static bool Reading;
 
         /// <summary>The model's classes by name; where two share a name, the one in a FastReport namespace wins.</summary>
         private static Dictionary<string, Type> Types
@@ -59,10 +67,37 @@ namespace FastReport
         /// <summary>Reads an element into an existing object: its attributes, then its children.</summary>
         public static void Read(Base obj, XmlElement element, List<Action> fixups)
         {
-            foreach (XmlAttribute a in element.Attributes)
-                SetProperty(obj, a.Name, a.Value, fixups);
+            bool reading = Reading;
+            Reading = true;
+            try
+            {
+                foreach (XmlAttribute a in element.Attributes)
+                    SetProperty(obj, a.Name, a.Value, fixups);
+                ReadChildren(obj, element, fixups);
+            }
+            finally
+            {
+                Reading = reading;
+            }
+        }
+
+        private static void ReadChildren(Base obj, XmlElement element, List<Action> fixups)
+        {
             foreach (XmlElement child in element.ChildNodes.OfType<XmlElement>())
             {
+                if (obj is Report && child.Name == "Styles")
+                {
+                    ReadChildren(obj, child, fixups);
+                    continue;
+                }
+                if (obj is TextObject text && child.Name == "Highlight")
+                {
+                    foreach (XmlElement condition in child.ChildNodes.OfType<XmlElement>())
+                        text.Highlight.Add(new HighlightCondition { Expression = condition.GetAttribute("Expression"),
+                            TextColor = (Color)FromString(condition.GetAttribute("TextColor"), typeof(Color)),
+                            FillColor = (Color)FromString(condition.GetAttribute("FillColor"), typeof(Color)) });
+                    continue;
+                }
                 if (obj is Report && child.Name == "ReportInfo")
                 {
                     foreach (XmlAttribute a in child.Attributes)
@@ -88,6 +123,12 @@ namespace FastReport
             {
                 // the data source may only come to be when the data are read
                 band.DataSourceReference = value;
+                return;
+            }
+            if (obj is Parameter parameter && p.Name == nameof(Parameter.Value))
+            {
+                // the value is read as the parameter's data type, which may come after it
+                fixups.Add(() => parameter.Value = value == "" && parameter.DataType != typeof(string) ? null : FromString(value, parameter.DataType));
                 return;
             }
             if (typeof(Base).IsAssignableFrom(p.PropertyType))
@@ -120,6 +161,14 @@ namespace FastReport
             }
             if (type == typeof(Type))
                 return Type.GetType(value, true);
+            if (type == typeof(byte[]))
+                return Convert.FromBase64String(value);
+#if NETFRAMEWORK
+            if (type == typeof(Image))
+                return Image.FromStream(new MemoryStream(Convert.FromBase64String(value)));
+#endif
+            if (type == typeof(TimeSpan))
+                return TimeSpan.Parse(value, CultureInfo.InvariantCulture);
             return Convert.ChangeType(value, Nullable.GetUnderlyingType(type) ?? type, CultureInfo.InvariantCulture);
         }
 
@@ -131,6 +180,15 @@ namespace FastReport
                 case Color c: return c.IsNamedColor ? c.Name : "#" + c.ToArgb().ToString("X8");
                 case Type t: return t.FullName;
                 case Base b: return b.Name;
+                case byte[] bytes: return Convert.ToBase64String(bytes);
+#if NETFRAMEWORK
+                case Image image:
+                    using (MemoryStream stream = new MemoryStream())
+                    {
+                        image.Save(stream, System.Drawing.Imaging.ImageFormat.Png);
+                        return Convert.ToBase64String(stream.ToArray());
+                    }
+#endif
                 case IFormattable f: return f.ToString(null, CultureInfo.InvariantCulture);
                 default: return value.ToString();
             }
@@ -143,6 +201,9 @@ namespace FastReport
                 p.Name != nameof(Base.Parent) &&
                 (t.IsPrimitive || t.IsEnum || t == typeof(string) || t == typeof(decimal) || t == typeof(Color) ||
                  t == typeof(Type) || t == typeof(DateTime) || typeof(Base).IsAssignableFrom(t) ||
+#if NETFRAMEWORK
+                 (t == typeof(Image) && p.DeclaringType == typeof(PictureObject)) ||
+#endif
                  (t == typeof(object) && p.DeclaringType.Name == "Parameter"));
         }
 
@@ -166,9 +227,23 @@ namespace FastReport
             Base defaults = (Base)Activator.CreateInstance(obj.GetType());
             foreach (PropertyInfo p in obj.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance).Where(IsSaved))
             {
+                // a picture read from its file stays in the file
+                if (obj is PictureObject picture && p.Name == "Image" && picture.ImageLocation != "")
+                    continue;
                 object v = p.GetValue(obj);
                 if (v != null && !Equals(v, p.GetValue(defaults)))
                     e.SetAttribute(p.Name, ToString(v));
+            }
+            if (obj is TextObject text && text.Highlight.Count > 0)
+            {
+                XmlElement highlight = (XmlElement)e.AppendChild(doc.CreateElement("Highlight"));
+                foreach (HighlightCondition c in text.Highlight)
+                {
+                    XmlElement condition = (XmlElement)highlight.AppendChild(doc.CreateElement("Condition"));
+                    condition.SetAttribute("Expression", c.Expression);
+                    condition.SetAttribute("TextColor", ToString(c.TextColor));
+                    condition.SetAttribute("FillColor", ToString(c.FillColor));
+                }
             }
             foreach (Base child in obj.GetChildObjects())
                 e.AppendChild(Write(child, doc));

@@ -52,13 +52,18 @@ namespace FastReport
             {
                 case PageBase p: Pages.Add(p); return true;
                 case Dictionary d: d.Parent = this; Dictionary = d; return true;
+                case Style s: Styles.Add(s); return true;
             }
             return false;
         }
 
-        public override IEnumerable<Base> GetChildObjects() => new Base[] { Dictionary }.Concat(Pages);
+        public override IEnumerable<Base> GetChildObjects() => Styles.Cast<Base>().Concat(new Base[] { Dictionary }).Concat(Pages);
 
-        public override void RemoveChild(Base child) => Pages.Remove(child as PageBase);
+        public override void RemoveChild(Base child)
+        {
+            Pages.Remove(child as PageBase);
+            Styles.Remove(child as Style);
+        }
 
         /// <summary>The report's script; the stand-in keeps it as text and runs none.</summary>
         public string ScriptText { get; set; } = "";
@@ -67,6 +72,7 @@ namespace FastReport
         public void Clear()
         {
             Pages.Clear();
+            Styles.Clear();
             Dictionary = new Dictionary { Parent = this };
             PreparedPages.Clear();
         }

@@ -129,7 +129,7 @@ namespace FastReport
             set => TextColor = (value as SolidFill)?.Color ?? Color.Black;
         }
 
-        /// <summary>The highlight conditions; kept while designing, not in the report file.</summary>
+        /// <summary>The highlight conditions; the report file keeps them, the stand-in engine does not apply them.</summary>
         public ConditionCollection Highlight
         {
             get => highlight ?? (highlight = new ConditionCollection());

@@ -1,6 +1,8 @@
 // Stand-in for the missing report engine: the named styles of a report and the style a report
-// object takes by name. Written from the project's style list and style drop-down.
+// object takes by name, which gives the object the style's fill and text color. Written from the
+// project's style list and style drop-down.
 using System.Drawing;
+using System.Linq;
 
 namespace FastReport
 {
@@ -30,7 +32,23 @@ namespace FastReport
 
     public partial class ReportComponentBase
     {
-        /// <summary>The name of the style the object takes; empty for none.</summary>
-        public string Style { get; set; } = "";
+        private string style = "";
+
+        /// <summary>The name of the style the object takes; empty for none. A style of the report chosen
+        /// gives the object its look (not while a file is read: the object keeps the look it was saved with).</summary>
+        public string Style
+        {
+            get => style;
+            set
+            {
+                style = value ?? "";
+                Style s = FrxSerializer.Reading ? null : Report?.Styles.FirstOrDefault(x => x.Name == style);
+                if (s == null)
+                    return;
+                FillColor = s.FillColor;
+                if (this is TextObject text)
+                    text.TextColor = s.TextColor;
+            }
+        }
     }
 }
