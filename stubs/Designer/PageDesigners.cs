@@ -8,6 +8,7 @@ using System.Linq;
 using System.Windows.Forms;
 using FastReport;
 using FastReport.Design;
+using FastReport.Utils;
 
 namespace ReportDesigner.ScriptPages
 {

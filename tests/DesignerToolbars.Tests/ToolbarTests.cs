@@ -4,6 +4,7 @@ using System.Linq;
 using System.Windows.Forms;
 using BorderDesign;
 using FastReport;
+using FastReport.Utils;
 using TextFormatDesigner;
 using ZoomControls;
 using Xunit;

@@ -5,6 +5,7 @@ using System.Linq;
 using FastReport;
 using FastReport.Data;
 using FastReport.Data.JsonConnection;
+using FastReport.Utils;
 using Xunit;
 
 namespace NetCore80.Tests

@@ -36,16 +36,6 @@ namespace DesignerWorkspace
 
 namespace Fabb21redUBsPF0kNQ8
 {
-    /// <summary>The size of a unit in the page view's pixels.</summary>
-    internal static class Units
-    {
-        public const float Millimeters = FastReport.Units.Millimeters;
-        public const float Centimeters = FastReport.Units.Centimeters;
-        public const float Inches = FastReport.Units.Inches;
-        public const float TenthsOfInch = Inches / 10;
-        public const float HundrethsOfInch = Inches / 100;
-    }
-
     internal partial class DesignerGrid
     {
         public float SnapSizeMillimeters => GetMillimeters();

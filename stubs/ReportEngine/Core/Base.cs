@@ -143,12 +143,4 @@ namespace FastReport
 
         public T this[string name] => this.FirstOrDefault(o => string.Equals(o.Name, name, StringComparison.OrdinalIgnoreCase));
     }
-
-    /// <summary>Units the report's sizes are given in, for converting to pixels.</summary>
-    public static class Units
-    {
-        public const float Millimeters = 3.78f;
-        public const float Centimeters = 37.8f;
-        public const float Inches = 96f;
-    }
 }

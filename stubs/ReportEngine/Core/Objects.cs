@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using FastReport.Data;
+using FastReport.Utils;
 
 namespace FastReport
 {

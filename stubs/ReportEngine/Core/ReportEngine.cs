@@ -9,6 +9,7 @@ using System.Linq;
 using System.Text;
 using FastReport.Data;
 using FastReport.Preview;
+using FastReport.Utils;
 
 namespace FastReport
 {
