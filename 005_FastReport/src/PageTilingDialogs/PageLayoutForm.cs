@@ -1,6 +1,7 @@
 namespace PageTilingDialogs
 {
     using System;
+    using ReportPreviewControl = FastReport.Controls.SampleReportControl;
 
     internal class PageLayoutForm : FastReport.Forms.BaseDialogForm
     {

@@ -1,6 +1,12 @@
 // The designer's workspace options, missing from the project's files and written from their callers
 // (DesignerOptionsUi/GridOptionsPage and the page view): the grid (Fabb21redUBsPF0kNQ8/DesignerGrid),
-// snapping, and how selected objects are marked. Kept for the designer's session.
+// snapping, and how selected objects are marked. Kept for the designer's session. The label screens
+// (CISWizardForm, PageLayoutForm) read the grid's units as the page designer's workspace and as the
+// designer's preferences, and show sizes given in millimeters in those units.
+using System;
+using System.ComponentModel;
+using System.Globalization;
+using DesignerWorkspace;
 using Fabb21redUBsPF0kNQ8;
 using FastReport.Utils;
 
@@ -38,6 +44,8 @@ namespace Fabb21redUBsPF0kNQ8
 {
     internal partial class DesignerGrid
     {
+        public PageUnits GridUnits => GetUnits();
+
         public float SnapSizeMillimeters => GetMillimeters();
         public float SnapSizeCentimeters => GetCentimeters();
         public float SnapSizeInches => GetInches();
@@ -64,5 +72,56 @@ namespace Fabb21redUBsPF0kNQ8
             }
             set => SetCurrentValue(value);
         }
+    }
+}
+
+namespace FastReport.Design.PageDesigners.Page
+{
+    /// <summary>The report page designer's workspace: its grid is the designer's one grid.</summary>
+    internal static class ReportWorkspace
+    {
+        public static DesignerGrid Grid => WorkspaceOptions.Grid;
+    }
+}
+
+namespace PageTilingDialogs
+{
+    /// <summary>The designer's settings as the label page dialog reads them.</summary>
+    internal static class AppSettings
+    {
+        public static DesignerPreferences Preferences { get; } = new DesignerPreferences();
+    }
+
+    internal class DesignerPreferences
+    {
+        /// <summary>The units sizes are shown and typed in: the grid's.</summary>
+        public PageUnits GetPageUnits() => WorkspaceOptions.Grid.GetUnits();
+    }
+
+    /// <summary>Shows a size given in millimeters as a number in the designer's units.</summary>
+    internal class MeasureUnitConverter : TypeConverter
+    {
+        public override object ConvertTo(ITypeDescriptorContext context, CultureInfo culture, object value, Type destinationType)
+        {
+            if (destinationType != typeof(string) || !(value is float millimeters))
+                return base.ConvertTo(context, culture, value, destinationType);
+            switch (AppSettings.Preferences.GetPageUnits())
+            {
+                case PageUnits.Centimeters: millimeters /= 10; break;
+                case PageUnits.Inches: millimeters /= 25.4f; break;
+                case PageUnits.HundrethsOfInch: millimeters /= 0.254f; break;
+            }
+            return Math.Round(millimeters, 2).ToString(culture);
+        }
+    }
+}
+
+namespace FastReport.Utils
+{
+    public static partial class Converter
+    {
+        /// <summary>A value as invariant text, made by a type converter of that type.</summary>
+        public static string ToString(object value, Type converterType) =>
+            ((TypeConverter)Activator.CreateInstance(converterType)).ConvertToInvariantString(value);
     }
 }

@@ -160,10 +160,10 @@ namespace FastReport.Design
         /// <summary>Edits the first object's border and gives it to all objects.</summary>
         public void InvokeBorderEditor()
         {
-            using (ObjectEditorForm form = new ObjectEditorForm(Res.Get("Forms,BorderEditor"), First.Border.Clone()))
+            using (Forms.BorderEditorForm form = new Forms.BorderEditorForm { Border = First.Border })
                 if (form.ShowDialog() == DialogResult.OK)
                 {
-                    Modifiable.ForEach(c => c.Border = ((Border)form.Value).Clone());
+                    Modifiable.ForEach(c => c.Border = form.Border);
                     Change();
                 }
         }

@@ -14,6 +14,9 @@ namespace FastReport.Utils
 
         public string Name { get; set; } = "";
 
+        /// <summary>The item's text.</summary>
+        public string Text { get; set; } = "";
+
         public List<XmlItem> Items { get; } = new List<XmlItem>();
 
         /// <summary>The child of that name, made when there is none.</summary>

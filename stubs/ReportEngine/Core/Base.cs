@@ -135,10 +135,12 @@ namespace FastReport
 
         public ObjectCollection(Base owner) { this.owner = owner; }
 
+        /// <summary>Adds an object that is not in the list yet: an object stands once in its parent.</summary>
         public new void Add(T item)
         {
             item.Parent = owner;
-            base.Add(item);
+            if (!Contains(item))
+                base.Add(item);
         }
 
         public T this[string name] => this.FirstOrDefault(o => string.Equals(o.Name, name, StringComparison.OrdinalIgnoreCase));

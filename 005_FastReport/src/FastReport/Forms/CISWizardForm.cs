@@ -372,10 +372,10 @@ namespace FastReport.Forms
                         h = t;
                     }
                     // The update flag stops TbPageProps_TextChanged from resetting the combo to
-                    // "Custom" while the code sets the values.
+                    // "Custom" while the code sets the values; the fields are in the grid's units.
                     update = true;
-                    tbPageWidth.Text = w.ToString();
-                    tbPageHeight.Text = h.ToString();
+                    tbPageWidth.Text = (w / ConvertUnitsToMillimeters("1")).ToString();
+                    tbPageHeight.Text = (h / ConvertUnitsToMillimeters("1")).ToString();
                     update = false;
                     break;
                 }

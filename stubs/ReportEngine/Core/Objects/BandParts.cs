@@ -1,5 +1,6 @@
 // Stand-in for the missing report engine: what the designer's band menus set on bands: child bands,
-// page flags, keeping data together, and data bands nested in a data band (detail bands).
+// page flags, keeping data together, and data bands nested in a data band (detail bands); objects
+// and data bands given a band or page as parent join it.
 using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
@@ -47,6 +48,26 @@ namespace FastReport
         public SizeF GetPreferredSize() => new SizeF(Width, 37.8f);
     }
 
+    public abstract partial class ReportComponentBase
+    {
+        /// <summary>The object this one stands in; an object given a band as parent joins the band's objects.</summary>
+        [System.ComponentModel.Browsable(false)]
+        public new Base Parent
+        {
+            get => base.Parent;
+            set
+            {
+                if (value is BandBase band && !(this is BandBase) && !band.Objects.Contains(this))
+                {
+                    base.Parent?.RemoveChild(this);
+                    band.Objects.Add(this);
+                }
+                else
+                    base.Parent = value;
+            }
+        }
+    }
+
     /// <summary>A band printed after the band before it.</summary>
     public partial class ChildBand : BandBase { }
 
@@ -60,7 +81,7 @@ namespace FastReport
         /// <summary>The detail bands of this band, printed for each of its rows.</summary>
         public ObjectCollection<BandBase> Bands => bands ?? (bands = new ObjectCollection<BandBase>(this));
 
-        /// <summary>The band this one stands in; a data band given a data band as parent becomes its detail band.</summary>
+        /// <summary>The band or page this one stands in; a data band given a data band as parent becomes its detail band, given a page one of its bands.</summary>
         public new Base Parent
         {
             get => base.Parent;
@@ -71,6 +92,11 @@ namespace FastReport
                     base.Parent?.RemoveChild(this);
                     Width = master.Width;
                     master.Bands.Add(this);
+                }
+                else if (value is ReportPage page && !page.Bands.Contains(this))
+                {
+                    base.Parent?.RemoveChild(this);
+                    page.Bands.Add(this);
                 }
                 else
                     base.Parent = value;

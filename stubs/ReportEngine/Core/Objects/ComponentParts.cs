@@ -34,11 +34,24 @@ namespace FastReport
     /// <summary>A fill of one color.</summary>
     public class SolidFill : FillBase
     {
+        private Color color;
+
         public SolidFill() : this(Color.Transparent) { }
 
-        public SolidFill(Color color) { Color = color; }
+        public SolidFill(Color color) { this.color = color; }
 
-        public Color Color { get; set; }
+        /// <summary>Told of each new color: the object whose fill this is.</summary>
+        internal Action<Color> Changed { get; set; }
+
+        public Color Color
+        {
+            get => color;
+            set
+            {
+                color = value;
+                Changed?.Invoke(value);
+            }
+        }
 
         public override FillBase Clone() => new SolidFill(Color);
     }
@@ -94,10 +107,10 @@ namespace FastReport
         public float BorderWidth { get => Border.Width; set => Border.Width = value; }
         public LineStyle BorderStyle { get => Border.Style; set => Border.Style = value; }
 
-        /// <summary>The fill: a solid fill of FillColor.</summary>
+        /// <summary>The fill: a solid fill of FillColor; changing its color changes the object's.</summary>
         public FillBase Fill
         {
-            get => new SolidFill(FillColor);
+            get => new SolidFill(FillColor) { Changed = c => FillColor = c };
             set => FillColor = (value as SolidFill)?.Color ?? Color.Transparent;
         }
 
