@@ -9,6 +9,7 @@ using System.Windows.Forms;
 using FastReport;
 using FastReport.Design;
 using FastReport.Designer;
+using FastReport.Utils;
 
 namespace ReportDesigner.ScriptPages
 {

@@ -170,10 +170,12 @@ namespace FastReport
 
         public ObjectCollection(Base owner) { this.owner = owner; }
 
+        /// <summary>Adds an object that is not in the list yet: an object stands once in its parent.</summary>
         public new void Add(T item)
         {
             item.Parent = owner;
-            base.Add(item);
+            if (!Contains(item))
+                base.Add(item);
         }
 
         public T this[string name] => this.FirstOrDefault(o => string.Equals(o.Name, name, StringComparison.OrdinalIgnoreCase));
@@ -201,14 +203,6 @@ namespace FastReport
     /// <summary>What the designer may do with an object.</summary>
     [Flags]
     public enum Flags { None = 0, CanCopy = 1 }
-
-    /// <summary>Units the report's sizes are given in, for converting to pixels.</summary>
-    public static class Units
-    {
-        public const float Millimeters = 3.78f;
-        public const float Centimeters = 37.8f;
-        public const float Inches = 96f;
-    }
 }
 
 namespace FastReport.Utils
