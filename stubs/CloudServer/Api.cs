@@ -34,7 +34,9 @@ namespace CloudServer
             try
             {
                 string expected = "Basic " + Convert.ToBase64String(Encoding.UTF8.GetBytes("apikey:" + apiKey));
-                if (context.Request.Headers["Authorization"] != expected)
+                // a browser opens the preview address without the key
+                bool preview = context.Request.Url.AbsolutePath.StartsWith("/staticpreview/");
+                if (!preview && context.Request.Headers["Authorization"] != expected)
                     throw new Status(401);
                 object result;
                 lock (store)

@@ -108,7 +108,8 @@ namespace FastReport.Design
         private void AddButton(string text, DesignerCommand command)
         {
             ToolStripButton b = new ToolStripButton(text);
-            b.Click += (s, e) => command.Invoke();
+            // after a command the buttons show the report's state again
+            b.Click += (s, e) => { command.Invoke(); UpdatePlugins(null); };
             b.Tag = command;
             toolbar.Items.Add(b);
         }

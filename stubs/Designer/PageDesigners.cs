@@ -143,6 +143,8 @@ namespace ReportDesigner.ScriptPages
         protected override void OnMouseDown(MouseEventArgs e)
         {
             base.OnMouseDown(e);
+            // the page view takes the focus from an edit box, so the designer's keys act on the page again
+            Select();
             Base hit = HitTest(new PointF((e.X - AutoScrollPosition.X - 10) / Zoom, (e.Y - AutoScrollPosition.Y - 10) / Zoom));
             Designer.SelectedObjects.Clear();
             if (hit != null)

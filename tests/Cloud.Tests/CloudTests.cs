@@ -360,11 +360,9 @@ namespace Cloud.Tests
                 ProcessHelper.Opener = opener;
             }
             Assert.Equal(server.Host + "/staticpreview/t/" + file.Id, opened);
+            // as a browser calls it: without the API key
             using (WebClient web = new WebClient())
-            {
-                web.Headers.Add("Authorization", "Basic " + Convert.ToBase64String(Encoding.UTF8.GetBytes("apikey:" + server.ApiKey)));
                 Assert.Contains("Preview", web.DownloadString(opened));
-            }
         }
 
         [Fact]

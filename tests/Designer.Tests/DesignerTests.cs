@@ -1,8 +1,10 @@
 using System;
+using System.ComponentModel;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using FastReport;
+using FastReport.Design;
 using FastReport.Design.StandardDesigner;
 using FastReport.Design.ToolWindows;
 using FastReport.Utils;
@@ -65,13 +67,28 @@ namespace Designer.Tests
             Assert.Single(report.Pages);
             Assert.False(report.Designer.cmdDeletePage.Enabled);
 
-            report.Designer.cmdUndo.Invoke();
+            // through the toolbar's buttons, which follow the report's undo state
+            Button(report.Designer.cmdUndo).PerformClick();
             Assert.Equal(new[] { "Page1", "Page2" }, report.Pages.Cast<PageBase>().Select(p => p.Name));
-            report.Designer.cmdUndo.Invoke();
+            Button(report.Designer.cmdUndo).PerformClick();
             Assert.Single(report.Pages);
-            Assert.False(report.Designer.cmdUndo.Enabled);
-            report.Designer.cmdRedo.Invoke();
+            Assert.False(Button(report.Designer.cmdUndo).Enabled);
+            Button(report.Designer.cmdRedo).PerformClick();
             Assert.Equal(2, report.Pages.Count);
+        }
+
+        private ToolStripButton Button(DesignerCommand command) =>
+            report.Designer.Controls.OfType<ToolStrip>().SelectMany(t => t.Items.OfType<ToolStripButton>()).Single(b => b.Tag == command);
+
+        [Fact]
+        public void ToolboxItems_TheReportAndTheDesignerControlPassTheToolboxFilter()
+        {
+            // what ToolboxService.GetToolboxItems lists of an assembly
+            foreach (Type t in new[] { typeof(Report), typeof(DesignerControl) })
+            {
+                Assert.True(t.IsPublic && !t.IsAbstract && typeof(IComponent).IsAssignableFrom(t) && t.GetConstructor(Type.EmptyTypes) != null, t.Name);
+                Assert.NotEqual(ToolboxItemAttribute.None, TypeDescriptor.GetAttributes(t)[typeof(ToolboxItemAttribute)]);
+            }
         }
 
         [Fact]

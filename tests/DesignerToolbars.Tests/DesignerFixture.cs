@@ -70,12 +70,12 @@ namespace DesignerToolbars.Tests
         public static T Field<T>(object obj, string name) =>
             (T)obj.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(obj);
 
-        /// <summary>Right-clicks the page view at a point of an object (from its top left corner), as the user does.</summary>
-        public void RightClick(Base target, float dx = 2, float dy = 2)
+        /// <summary>Right-clicks (or clicks with another button) the page view at a point of an object (from its top left corner), as the user does.</summary>
+        public void RightClick(Base target, float dx = 2, float dy = 2, MouseButtons button = MouseButtons.Right)
         {
             ReportPageDesigner view = View;
             PointF origin = view.PointInObject(target, Point.Empty);
-            MouseEventArgs e = new MouseEventArgs(MouseButtons.Right, 1, (int)((dx - origin.X) * view.Zoom), (int)((dy - origin.Y) * view.Zoom), 0);
+            MouseEventArgs e = new MouseEventArgs(button, 1, (int)((dx - origin.X) * view.Zoom), (int)((dy - origin.Y) * view.Zoom), 0);
             typeof(Control).GetMethod("OnMouseDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(view, new object[] { e });
         }
 

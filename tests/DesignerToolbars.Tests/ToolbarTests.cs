@@ -92,7 +92,12 @@ namespace DesignerToolbars.Tests
                 Assert.Equal(HorzAlign.Center, f.Text.HorzAlign);
                 Assert.True(toolbar.AlignCenterButton.Checked);
 
-                toolbar.HandleKey(new KeyEventArgs(Keys.Control | Keys.B));
+                // after an edit box had the focus, a click in the page view gives Ctrl+B back to the page
+                f.Designer.ToolbarArea.Controls.OfType<ZoomComboBox>().Single().Focus();
+                f.RightClick(f.Text, button: MouseButtons.Left);
+                Message key = new Message();
+                typeof(FastReport.Design.Designer).GetMethod("ProcessCmdKey", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                    .Invoke(f.Designer, new object[] { key, Keys.Control | Keys.B });
                 Assert.False(f.Text.Bold);
                 Assert.True(f.Designer.Modified);
             }

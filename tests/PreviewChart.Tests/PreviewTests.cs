@@ -106,6 +106,22 @@ namespace PreviewChart.Tests
         }
 
         [Fact]
+        public void Page_IsDrawnWithTheObjectsBorders()
+        {
+            TextObject text = report.PreparedPages[0].Objects.OfType<TextObject>().First();
+            text.Border.Lines = BorderLines.All;
+            text.Border.Color = Color.Red;
+            text.Border.Width = 4;
+            using (Bitmap bitmap = new Bitmap(800, 1200))
+            using (Graphics g = Graphics.FromImage(bitmap))
+            {
+                // as the tab draws each page
+                report.PreparedPages.GetPage(0).Draw(new FastReport.Utils.FRPaintEventArgs(g, 1, 1, new FastReport.Utils.GraphicCache()));
+                Assert.Equal(Color.Red.ToArgb(), bitmap.GetPixel((int)text.Left, (int)(text.Top + text.Height / 2)).ToArgb());
+            }
+        }
+
+        [Fact]
         public void SavedPages_LoadIntoATab()
         {
             string file = System.IO.Path.GetTempFileName();

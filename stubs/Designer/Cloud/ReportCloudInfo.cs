@@ -55,8 +55,11 @@ namespace FastReport.Utils
 {
     public static class ProcessHelper
     {
-        /// <summary>What opens a file or link; by default the system's handler (the browser for a link).</summary>
-        internal static Action<string> Opener = path => Process.Start(new ProcessStartInfo(path) { UseShellExecute = true });
+        /// <summary>What opens a file or link; by default the system's handler (the browser for a link):
+        /// shell execute on Windows, xdg-open elsewhere.</summary>
+        internal static Action<string> Opener = path => Process.Start(Environment.OSVersion.Platform == PlatformID.Win32NT
+            ? new ProcessStartInfo(path) { UseShellExecute = true }
+            : new ProcessStartInfo("xdg-open", "\"" + path + "\"") { UseShellExecute = false });
 
         /// <summary>Opens a file or link with its handler.</summary>
         public static void StartProcess(string path) => Opener(path);

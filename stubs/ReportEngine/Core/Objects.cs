@@ -16,13 +16,30 @@ namespace FastReport
     /// <summary>A report page: paper size and margins in millimeters, and its bands.</summary>
     public partial class ReportPage : PageBase
     {
+        private bool landscape;
+
+        /// <summary>Turning it on or off swaps the paper's width and height; it stands before them, so a file writes it first.</summary>
+        public bool Landscape
+        {
+            get => landscape;
+            set
+            {
+                if (value != landscape)
+                {
+                    float width = PaperWidth;
+                    PaperWidth = PaperHeight;
+                    PaperHeight = width;
+                }
+                landscape = value;
+            }
+        }
+
         public float PaperWidth { get; set; } = 210;
         public float PaperHeight { get; set; } = 297;
         public float LeftMargin { get; set; } = 10;
         public float TopMargin { get; set; } = 10;
         public float RightMargin { get; set; } = 10;
         public float BottomMargin { get; set; } = 10;
-        public bool Landscape { get; set; }
 
         public ObjectCollection<BandBase> Bands { get; }
 

@@ -188,7 +188,10 @@ namespace FastReport
                 GraphicsState bandState = g.Save();
                 g.TranslateTransform(band.Left, band.Top);
                 foreach (ReportComponentBase obj in band.Objects)
+                {
                     obj.Draw(g);
+                    obj.DrawBorder(g);
+                }
                 g.Restore(bandState);
             }
             g.ResetTransform();
@@ -320,9 +323,9 @@ namespace FastReport.Preview
             ReportPage page = new ReportPage
             {
                 Name = source.Name,
+                Landscape = source.Landscape,
                 PaperWidth = source.PaperWidth,
                 PaperHeight = source.PaperHeight,
-                Landscape = source.Landscape,
                 OriginalComponent = original,
                 Watermark = source.Watermark.Clone(),
                 IsPrepared = true
