@@ -12,6 +12,12 @@ namespace IT.Address.Tests
     public class ServiceTests
     {
         [Fact]
+        public void ProductVersion_TheLoginSends_Parses()
+        {
+            Assert.Equal(new Version(1, 0, 0), new Version(typeof(AddressManager).Assembly.GetStrProductVersion()));
+        }
+
+        [Fact]
         public void StreetEdit_IsRefusedForOthersThanSysdba()
         {
             using (var op = FactoryHelper.Def.Create_DA("operator", "x"))
