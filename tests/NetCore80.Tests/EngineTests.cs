@@ -18,7 +18,7 @@ namespace NetCore80.Tests
         {
             const string frx = @"<Report><Dictionary><JsonDataSourceConnection Name=""C""><TableDataSource Name=""t"" Alias=""T"" TableName=""items"">
 <Column Name=""n"" DataType=""System.Int32"" /></TableDataSource></JsonDataSourceConnection></Dictionary>
-<ReportPage Name=""P"" Landscape=""true"" PaperWidth=""100.5""><DataBand Name=""D"" Height=""20"" DataSource=""T"">
+<ReportPage Name=""P"" PaperWidth=""100.5"" Landscape=""true""><DataBand Name=""D"" Height=""20"" DataSource=""T"">
 <TextObject Name=""X"" Left=""1.5"" Text=""a &amp; b"" HorzAlign=""Right"" TextColor=""#80FF0000"" FillColor=""Red"" /></DataBand></ReportPage></Report>";
             Report report = new Report();
             report.LoadFromString(frx);
@@ -28,7 +28,7 @@ namespace NetCore80.Tests
                 DataBand band = (DataBand)page.Bands[0];
                 TextObject text = (TextObject)band.Objects[0];
                 Assert.Equal(100.5f, page.PaperWidth);
-                Assert.Equal(210f, page.PaperHeight); // Landscape swapped the paper before its width was read
+                Assert.Equal(297f, page.PaperHeight); // the file gives the paper as it is: Landscape read from it swaps nothing
                 Assert.True(page.Landscape);
                 Assert.Same(report.Dictionary.Connections[0].Tables[0], band.DataSource);
                 Assert.Equal(typeof(int), band.DataSource.Columns[0].DataType);
@@ -39,6 +39,10 @@ namespace NetCore80.Tests
                 Assert.Equal(Color.Red, text.FillColor);
                 report.LoadFromString(report.SaveToString());
             }
+            // turned off in the designer or the page setup, Landscape swaps the paper
+            ReportPage portrait = (ReportPage)report.Pages[0];
+            portrait.Landscape = false;
+            Assert.Equal(new[] { 297f, 100.5f }, new[] { portrait.PaperWidth, portrait.PaperHeight });
             Assert.Throws<FormatException>(() => report.LoadFromString("<Report><Nonsense /></Report>"));
         }
 

@@ -19,13 +19,13 @@ namespace FastReport
     {
         private bool landscape;
 
-        /// <summary>Turning it on or off swaps the paper's width and height; it stands before them, so a file writes it first.</summary>
+        /// <summary>Turning it on or off swaps the paper's width and height (not while a file is read, which gives both).</summary>
         public bool Landscape
         {
             get => landscape;
             set
             {
-                if (value != landscape)
+                if (value != landscape && !FrxSerializer.Reading)
                 {
                     float width = PaperWidth;
                     PaperWidth = PaperHeight;
