@@ -28,7 +28,7 @@ namespace FastReport.Design
         public override void Invoke() => Designer.Document?.NewReport(true);
     }
 
-    public class OpenCommand : DesignerCommand
+    public partial class OpenCommand : DesignerCommand
     {
         internal OpenCommand(Designer designer) : base(designer) { }
 

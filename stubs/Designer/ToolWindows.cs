@@ -67,6 +67,9 @@ namespace FastReport.Design.ToolWindows
             if (!Saving)
                 grid.Refresh();
         }
+
+        /// <summary>Shows no object until the selection changes again.</summary>
+        public void ClearShow() => grid.SelectedObject = null;
     }
 
     /// <summary>Lists the messages of report preparation and validation.</summary>

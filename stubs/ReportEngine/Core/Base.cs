@@ -142,6 +142,8 @@ namespace FastReport
         }
 
         public T this[string name] => this.FirstOrDefault(o => string.Equals(o.Name, name, StringComparison.OrdinalIgnoreCase));
+
+        public T FindByName(string name) => this[name];
     }
 
     /// <summary>Units the report's sizes are given in, for converting to pixels.</summary>

@@ -44,7 +44,7 @@ namespace FastReport
         public ObjectCollection<Parameter> Parameters => Dictionary.Parameters;
 
         /// <summary>Every named object of the report: pages, bands, objects and dictionary items.</summary>
-        public IEnumerable<Base> AllNamedObjects => AllObjects.Where(o => o.Name != "");
+        public ObjectCollection AllNamedObjects => new ObjectCollection(AllObjects.Where(o => o.Name != ""));
 
         public override bool AddChild(Base child)
         {

@@ -17,12 +17,6 @@ using FastReport.Utils;
 
 namespace FastReport
 {
-    /// <summary>A flat list of report objects.</summary>
-    public class ObjectCollection : List<Base>
-    {
-        public ObjectCollection(IEnumerable<Base> items) : base(items) { }
-    }
-
     /// <summary>An object whose text the preview can search.</summary>
     public interface ISearchable
     {
