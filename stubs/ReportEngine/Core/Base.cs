@@ -179,6 +179,8 @@ namespace FastReport
         }
 
         public T this[string name] => this.FirstOrDefault(o => string.Equals(o.Name, name, StringComparison.OrdinalIgnoreCase));
+
+        public T FindByName(string name) => this[name];
     }
 
     /// <summary>A flat list of report objects.</summary>

@@ -140,10 +140,7 @@ namespace FastReport.Barcode
 
         internal static string GetName(Type type) => kinds.FirstOrDefault(k => k.Value == type).Key;
     }
-}
 
-namespace FastReport
-{
     /// <summary>An object that shows its text as a barcode.</summary>
     public partial class BarcodeObject : ReportComponentBase
     {
