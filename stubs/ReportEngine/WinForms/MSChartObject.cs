@@ -236,7 +236,6 @@ namespace FastReport.MSChart
         {
             base.Draw(g);
             chart.Printing.PrintPaint(g, Rectangle.Round(Bounds));
-            DrawBorder(g);
         }
     }
 }
