@@ -69,9 +69,8 @@ namespace FastReport.Design.StandardDesigner
         protected override void OnFormClosing(FormClosingEventArgs e)
         {
             base.OnFormClosing(e);
-            if (Designer.Document != null && !Designer.Document.CanClose())
-                e.Cancel = true;
-            else
+            Designer.ParentFormClosing(e);
+            if (!e.Cancel)
                 Config.SaveConfig();
         }
 
