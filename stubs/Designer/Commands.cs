@@ -53,14 +53,24 @@ namespace FastReport.Design
     {
         internal UndoCommand(Designer designer) : base(designer) { }
         protected override bool GetEnabled() => Designer.Document != null && Designer.Document.CanUndo();
-        public override void Invoke() => Designer.Document?.UndoScriptChange(1);
+        public override void Invoke()
+        {
+            Designer.Document?.UndoScriptChange(1);
+            // the report on screen now differs from the saved one
+            Designer.Modified = true;
+        }
     }
 
     public class RedoCommand : DesignerCommand
     {
         internal RedoCommand(Designer designer) : base(designer) { }
         protected override bool GetEnabled() => Designer.Document != null && Designer.Document.CanRedo();
-        public override void Invoke() => Designer.Document?.RedoScriptChange(1);
+        public override void Invoke()
+        {
+            Designer.Document?.RedoScriptChange(1);
+            // the report on screen now differs from the saved one
+            Designer.Modified = true;
+        }
     }
 
     public class NewPageCommand : DesignerCommand

@@ -230,12 +230,14 @@ namespace FastReport.Design
             UpdatePlugins(sender);
         }
 
-        /// <summary>Tells the plugins that the selection changed.</summary>
+        /// <summary>Tells the plugins and the page view that the selection changed.</summary>
         public void SelectionChanged(object sender)
         {
             foreach (IDesignerPlugin plugin in Plugins)
                 if (plugin != sender)
                     plugin.SelectionChanged();
+            // the page view stands in the document tab's own list: it redraws the selection frames
+            document?.GetActivePageDesigner().SelectionChanged();
         }
 
         /// <summary>Refreshes every plugin and the commands' state.</summary>

@@ -14,6 +14,7 @@ using FastReport.Utils;
 namespace ReportDesigner.ScriptPages
 {
     /// <summary>The panel a document of the designer lives on.</summary>
+    [System.ComponentModel.ToolboxItem(false)]
     public class DesignerPanelBase : Panel
     {
         /// <summary>The workspace: the control the document's parts go on.</summary>

@@ -61,6 +61,7 @@ namespace FastReport.DevComponents.AdvTree
 
     public delegate void AdvTreeNodeEventHandler(object sender, AdvTreeNodeEventArgs e);
 
+    [System.ComponentModel.ToolboxItem(false)]
     public class AdvTree : TreeView
     {
         private NodeConnector connector;
@@ -131,6 +132,7 @@ namespace FastReport.DevComponents.DotNetBar
     public enum eScrollBarAppearance { Default, ApplicationScroll }
 
     /// <summary>The library's scroll bar.</summary>
+    [System.ComponentModel.ToolboxItem(false)]
     public class ScrollBarAdv : Control
     {
         public eScrollBarAppearance Appearance { get; set; }

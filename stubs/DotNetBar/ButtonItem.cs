@@ -15,6 +15,7 @@ namespace FastReport.DevComponents.DotNetBar
     public enum eButtonStyle { Default, TextOnlyAlways, ImageAndText }
 
     /// <summary>An item of a bar: shown on the bar by a ToolStrip item.</summary>
+    [ToolboxItem(false)]
     public abstract partial class BaseItem : Component
     {
         private string text = "";
@@ -172,6 +173,7 @@ namespace FastReport.DevComponents.DotNetBar
     }
 
     /// <summary>A toolbar: a row of items.</summary>
+    [ToolboxItem(false)]
     public class Bar : Control
     {
         internal ToolStrip Strip { get; } = new ToolStrip { Dock = DockStyle.Fill, GripStyle = ToolStripGripStyle.Hidden };

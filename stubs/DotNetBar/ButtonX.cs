@@ -15,6 +15,7 @@ namespace FastReport.DevComponents.DotNetBar
     {
     }
 
+    [System.ComponentModel.ToolboxItem(false)]
     public class ButtonX : Button
     {
         public eDotNetBarStyle Style { get; set; }
@@ -25,6 +26,7 @@ namespace FastReport.DevComponents.DotNetBar
 
 namespace FastReport.DevComponents.DotNetBar.Controls
 {
+    [System.ComponentModel.ToolboxItem(false)]
     public class ComboBoxEx : ComboBox
     {
         public eDotNetBarStyle Style { get; set; }

@@ -88,6 +88,7 @@ namespace FastReport.DevComponents.DotNetBar
         public IEnumerator GetEnumerator() => list.GetEnumerator();
     }
 
+    [System.ComponentModel.ToolboxItem(false)]
     public class TabStrip : Control
     {
         private TabItem selected;

@@ -77,6 +77,32 @@ namespace Designer.Tests
             Assert.Equal(2, report.Pages.Count);
         }
 
+        [Fact]
+        public void UndoAfterNewPage_RemovesThePageAndShowsTheLastOne()
+        {
+            ReportPagesDesigner doc = Open();
+            doc.AddReportPage();
+            Button(report.Designer.cmdUndo).PerformClick();
+            Assert.Single(report.Pages);
+            Assert.Same(report.Pages[0], doc.GetActivePage());
+            Button(report.Designer.cmdRedo).PerformClick();
+            Assert.Equal(2, report.Pages.Count);
+        }
+
+        [Fact]
+        public void UndoAfterSave_MarksTheReportModified()
+        {
+            ReportPagesDesigner doc = Open();
+            ((TextObject)report.FindObject("Text1")).Text = "Changed";
+            report.Designer.SetModified(null, "Change");
+            report.FileName = Path.Combine(dir, "undone.frx");
+            Assert.True(doc.SaveReport(false));
+            Button(report.Designer.cmdUndo).PerformClick();
+            Assert.Equal("Hello", ((TextObject)report.FindObject("Text1")).Text);
+            Assert.True(doc.Modified);
+            Assert.True(Button(report.Designer.cmdSave).Enabled);
+        }
+
         private ToolStripButton Button(DesignerCommand command) =>
             report.Designer.Controls.OfType<ToolStrip>().SelectMany(t => t.Items.OfType<ToolStripButton>()).Single(b => b.Tag == command);
 
@@ -89,6 +115,7 @@ namespace Designer.Tests
                 Assert.True(t.IsPublic && !t.IsAbstract && typeof(IComponent).IsAssignableFrom(t) && t.GetConstructor(Type.EmptyTypes) != null, t.Name);
                 Assert.NotEqual(ToolboxItemAttribute.None, TypeDescriptor.GetAttributes(t)[typeof(ToolboxItemAttribute)]);
             }
+            Assert.Equal(ToolboxItemAttribute.None, TypeDescriptor.GetAttributes(typeof(TextObject))[typeof(ToolboxItemAttribute)]);
         }
 
         [Fact]

@@ -8,6 +8,7 @@ using System.Windows.Forms;
 
 namespace FastReport.Controls
 {
+    [System.ComponentModel.ToolboxItem(false)]
     public class ColorComboBox : ComboBox
     {
         public event EventHandler ColorSelected;

@@ -5,6 +5,7 @@ using FastReport.Data;
 
 namespace FastReport.Controls
 {
+    [System.ComponentModel.ToolboxItem(false)]
     public class DataColumnComboBox : ComboBox
     {
         private DataSourceBase dataSource;

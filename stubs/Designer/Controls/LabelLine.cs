@@ -5,6 +5,7 @@ using System.Windows.Forms;
 
 namespace FastReport.Controls
 {
+    [System.ComponentModel.ToolboxItem(false)]
     public class LabelLine : Control
     {
         public LabelLine()

@@ -7,6 +7,7 @@ using System.Windows.Forms;
 
 namespace FastReport.Controls
 {
+    [System.ComponentModel.ToolboxItem(false)]
     public class PageControl : UserControl
     {
         private readonly ListBox selector = new ListBox { Dock = DockStyle.Left, Width = 120, IntegralHeight = false };
@@ -70,6 +71,7 @@ namespace FastReport.Controls
     }
 
     /// <summary>A page of a PageControl.</summary>
+    [System.ComponentModel.ToolboxItem(false)]
     public class PageControlPage : Panel
     {
         public PageControlPage()

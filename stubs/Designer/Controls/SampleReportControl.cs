@@ -10,6 +10,7 @@ using FastReport.Utils;
 
 namespace FastReport.Controls
 {
+    [System.ComponentModel.ToolboxItem(false)]
     public class SampleReportControl : Control
     {
         private const int Gap = 8;

@@ -6,6 +6,7 @@ using System.Windows.Forms;
 
 namespace FastReport.Controls
 {
+    [System.ComponentModel.ToolboxItem(false)]
     public class TextBoxButton : UserControl
     {
         private readonly TextBox textBox = new TextBox { Dock = DockStyle.Fill };

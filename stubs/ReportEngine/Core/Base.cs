@@ -16,6 +16,7 @@ namespace FastReport
     public enum VertAlign { Top, Center, Bottom }
 
     /// <summary>Root of every report object, a component: a name, a parent and child objects.</summary>
+    [ToolboxItem(false)]
     public abstract partial class Base : Component
     {
         private string name = "";

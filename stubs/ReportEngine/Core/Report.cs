@@ -19,6 +19,7 @@ namespace FastReport
     }
 
     /// <summary>A report: pages, dictionary, and the prepared pages made from them.</summary>
+    [System.ComponentModel.ToolboxItem(true)]
     public partial class Report : Base, IDisposable
     {
         public Report()

@@ -454,6 +454,7 @@ namespace System.Windows.Forms.DataVisualization.Charting
     }
 
     /// <summary>A chart: areas, series, legends and titles, and its own background and border.</summary>
+    [ToolboxItem(false)]
     public class Chart : Control
     {
         public Chart()

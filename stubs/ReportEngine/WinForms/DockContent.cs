@@ -8,6 +8,7 @@ namespace FastReport.Dock
     [System.Flags]
     public enum DockAreas { Float = 1, DockLeft = 2, DockRight = 4, DockTop = 8, DockBottom = 16, Document = 32 }
 
+    [System.ComponentModel.ToolboxItem(false)]
     public class DockContent : ScrollableControl
     {
         public DockContent()

@@ -748,7 +748,8 @@ namespace ReportDesigner.ScriptPages
 			Report.ScriptText = Script;
 			GetScriptUndo().e0ZWX4sWbvA(actionsCount);
 			Script = Report.ScriptText;
-			RebuildTabs(tabIndex);
+			// With fewer pages now, the old index may be the "+" tab, which would add a page: the last page is shown instead.
+			RebuildTabs(Math.Min(tabIndex, Report.Pages.Count));
 			
 			Designer.Unlock();
 		}
@@ -768,7 +769,8 @@ namespace ReportDesigner.ScriptPages
 			// Redo does not push the editor's script into the report first, unlike undo.
 			GetScriptUndo().ybKWXnHQtou(actionsCount);
 			Script = Report.ScriptText;
-			RebuildTabs(tabIndex);
+			// With fewer pages now, the old index may be the "+" tab, which would add a page: the last page is shown instead.
+			RebuildTabs(Math.Min(tabIndex, Report.Pages.Count));
 			
 			Designer.Unlock();
 		}
