@@ -146,7 +146,7 @@ namespace SqlServer
         /// <summary>Runs the SQL in SQLite and answers each result set, or SQLite's message as an error.</summary>
         private void Execute(string sql, Dictionary<string, object> parameters, TokenWriter answer, bool procedure)
         {
-            byte done = procedure ? (byte)0xFF : (byte)0xFD;
+            byte done = procedure ? (byte)0xFF : (byte)0xFD, final = procedure ? (byte)0xFE : (byte)0xFD;
             try
             {
                 using (SqliteCommand command = db.CreateCommand())
@@ -184,16 +184,13 @@ namespace SqlServer
                             answer.Done(done, 0x11, Math.Max(reader.RecordsAffected, 0));
                     }
                 }
-                if (procedure)
-                    answer.Done(0xFE, 0x00, 0);
-                else
-                    answer.Done(0xFD, 0x00, 0);
+                answer.Done(final, 0x00, 0);
             }
             catch (Exception e) when (e is SqliteException || e is FormatException || e is InvalidCastException || e is OverflowException || e is NotSupportedException)
             {
                 answer.Clear();
                 answer.Error(50000, 16, e.Message);
-                answer.Done(procedure ? (byte)0xFE : (byte)0xFD, 0x02, 0);
+                answer.Done(final, 0x02, 0);
             }
         }
 
@@ -206,7 +203,7 @@ namespace SqlServer
             if (t.Contains("DATE") || t.Contains("TIME"))
                 return ColumnKind.DateTime;
             if (t.Contains("INT"))
-                return values.Any(v => Convert.ToInt64(v) < int.MinValue || Convert.ToInt64(v) > int.MaxValue) ? ColumnKind.BigInt : ColumnKind.Int;
+                return values.Select(Convert.ToInt64).Any(v => v < int.MinValue || v > int.MaxValue) ? ColumnKind.BigInt : ColumnKind.Int;
             if (t.Contains("CHAR") || t.Contains("CLOB") || t.Contains("TEXT"))
                 return ColumnKind.Text;
             if (t.Contains("REAL") || t.Contains("FLOA") || t.Contains("DOUB"))
