@@ -268,7 +268,11 @@ namespace FastReport.Auth
         this.lbEmail.Text = instance.User.DisplayEmail;
         this.pbAvatar.Image = this.RoundCorners(instance.User.DisplayAvatar, 15f, Color.Transparent);
         if (!instance.CanRefresh)
-            return;
+        {
+          this.lbUpdate.Visible = false;
+          this.lbTime.Visible = false;
+          return;
+        }
         // Expiry is compared with local time, so ExpiresIn is taken to be local.
         if (instance.User.ExpiresIn < DateTime.Now)
         {
@@ -287,6 +291,7 @@ namespace FastReport.Auth
         this.SuspendLayout();
         this.BeforeSignIn(true);
         this.AfterSignIn(false);
+        this.ResumeLayout(true);
       }
     }
 
@@ -301,7 +306,7 @@ namespace FastReport.Auth
       this.btnSignIn.Visible = visible;
       this.lbCreateOne.Visible = visible;
       this.lbNoAccount.Visible = visible;
-      this.tab1.PerformLayout();
+      this.tab1.ResumeLayout(true);
     }
 
     private void AfterSignIn(bool visible)
