@@ -267,6 +267,14 @@ namespace Cloud.Tests
                 Assert.False(resaved);
                 saved.Load(FileManager.DownloadFile(file.Id).Stream);
                 Assert.Equal("Second", TextOf(saved));
+
+                // deleted in the cloud: Yes uploads it anew into its folder, and the next save goes over that copy
+                OpenViaCloudCommand.CloudInstance = new OpeningInstance(opened.ReportStream, "Sales.frx", file.Id, folder.Id, opened.EditedTime);
+                FileManager.Delete(new FileVM { Id = file.Id, Type = FileType.File });
+                message = Ui.Answering("Yes", () => designer.cmdSaveToCloudCommand.Invoke());
+                Assert.Contains("ReportWasNotFound", message);
+                designer.cmdSaveToCloudCommand.Invoke();
+                Assert.Single(FileManager.GetFolderAndFiles(folder.Id).Files);
             }
         }
 

@@ -65,7 +65,7 @@ namespace FastReport.Cloud.FastReport.ListViewCloud
     {
         public Stream ReportStream { get; }
         public string ReportName { get; }
-        public string FileId { get; }
+        public string FileId { get; set; }
         public string FolderId { get; }
         public DateTime EditedTime { get; set; }
 

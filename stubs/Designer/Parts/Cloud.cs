@@ -94,7 +94,11 @@ namespace FastReport.Design
             if (!saveAs && !string.IsNullOrEmpty(Report.CloudFileInfo.FileId) && OpenViaCloudCommand.CloudInstance != null)
             {
                 if (CloudCommands.Resave(Report))
+                {
+                    // a report deleted in the cloud was uploaded anew: its new id is kept
+                    Report.CloudFileInfo.FileId = OpenViaCloudCommand.CloudInstance.FileId;
                     OpenViaCloudCommand.CloudInstance.EditedTime = FileManager.GetFile(Report.CloudFileInfo.FileId).EditedTime;
+                }
                 return;
             }
             FileVM file = CloudCommands.SaveReportFile(Report);

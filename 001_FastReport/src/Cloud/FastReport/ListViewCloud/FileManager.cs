@@ -88,7 +88,9 @@ namespace FastReport.Cloud.FastReport.ListViewCloud
 				{
 					OpenViaCloudCommand.CloudInstance.ReportStream.Position = 0;
 					// Uploads as a new file into the original folder under the original name.
-					FileManager.CreateFile(OpenViaCloudCommand.CloudInstance.FolderId, new Models.TemplateCreateVM { Name = OpenViaCloudCommand.CloudInstance.ReportName, Report = report });
+					FileVM createdFile = FileManager.CreateFile(OpenViaCloudCommand.CloudInstance.FolderId, new Models.TemplateCreateVM { Name = OpenViaCloudCommand.CloudInstance.ReportName, Report = report });
+					if (createdFile != null)
+						OpenViaCloudCommand.CloudInstance.FileId = createdFile.Id;
 					return true;
 				}
 				return false;

@@ -69,11 +69,14 @@ namespace FastReport.Cloud.FastReport.ListViewCloud
                     // Rewinds the stream so a later read starts from the beginning instead of the
                     // end left by an earlier read.
                     Design.OpenViaCloudCommand.CloudInstance.ReportStream.Position = 0;
-                    CreateFile(
+                    FileVM createdFile = CreateFile(
                         Design.OpenViaCloudCommand.CloudInstance.FolderId,
                         new TemplateCreateVM() { Name = Design.OpenViaCloudCommand.CloudInstance.ReportName, Report = report }
                     );
-                    // A re-created report is a new file, so the overwrite below is skipped for it.
+                    // A re-created report is a new file, so the overwrite below is skipped for it;
+                    // later saves go to the new file.
+                    if (createdFile != null)
+                        Design.OpenViaCloudCommand.CloudInstance.FileId = createdFile.Id;
                     return true;
                 }
                 return false;
