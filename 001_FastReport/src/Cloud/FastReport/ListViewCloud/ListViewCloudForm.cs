@@ -440,7 +440,7 @@ namespace FastReport.Cloud.FastReport.ListViewCloud
             Stack<Label> directoriesToMove = new Stack<Label>();
 
             int i = 0;
-            while (curLength > _maxLength)
+            while (curLength > _maxLength && i < _directoryList.Count)
             {
                 Label currentLabel = _directoryList[i];
                 if (currentLabel != null)
@@ -1090,6 +1090,7 @@ namespace FastReport.Cloud.FastReport.ListViewCloud
             }
 
             ParseWorkspace(ProviderManager.Subscription);
+            BuildPathBar();
         }
 
         /// <summary>
@@ -1170,8 +1171,8 @@ namespace FastReport.Cloud.FastReport.ListViewCloud
 
                 int pathNumber = 0;
 
-                // This counts every position where the typed segment equals the current segment,
-                // not only a leading run. The first pathNumber known ids are then reused without a
+                // This counts the leading run of positions where the typed segment equals the
+                // current segment. The first pathNumber known ids are then reused without a
                 // request. For example, current path "Reports\A" and typed "Reports\A\B" give
                 // pathNumber 2, so only B is looked up.
                 for (int i = 0; i < _directoryFileNameList.Count && i < directoryPath.Count; i++)
@@ -1180,6 +1181,7 @@ namespace FastReport.Cloud.FastReport.ListViewCloud
                     {
                         pathNumber++;
                     }
+                    else break;
                 }
 
                 List<string> directoryIdList = new();
