@@ -293,10 +293,12 @@ namespace FastReport.Design
                         {
                             System.Windows.Forms.MessageBox.Show(Res.Get("Forms,DataWizard,MessageBox,ErrorInvalidID"), Res.Get("Forms,DataWizard,MessageBox,ErrorCaption"), MessageBoxButtons.OK, MessageBoxIcon.Error);
                         }
-                        if (webResponse.StatusCode == HttpStatusCode.NotFound)
+                        else if (webResponse.StatusCode == HttpStatusCode.NotFound)
                         {
                             System.Windows.Forms.MessageBox.Show(Res.Get("Forms,DataWizard,MessageBox,Error404"), Res.Get("Forms,DataWizard,MessageBox,ErrorCaption"), MessageBoxButtons.OK, MessageBoxIcon.Error);
                         }
+                        else
+                            throw;
 
                         return;
                     }
