@@ -432,9 +432,9 @@ namespace FastReport.Design
     public void ParentWindowClosing(CancelEventArgs e)
     {
       // The WPF CancelEventArgs is turned into a Windows Forms FormClosingEventArgs that starts
-      // uncancelled, because the inner designer expects that type. Only its Cancel result is
-      // copied back.
-      System.Windows.Forms.FormClosingEventArgs f = new System.Windows.Forms.FormClosingEventArgs(System.Windows.Forms.CloseReason.UserClosing, false);
+      // with the current Cancel value, because the inner designer expects that type. Only its
+      // Cancel result is copied back.
+      System.Windows.Forms.FormClosingEventArgs f = new System.Windows.Forms.FormClosingEventArgs(System.Windows.Forms.CloseReason.UserClosing, e.Cancel);
       InnerDesigner.ParentFormClosing(f);
       e.Cancel = f.Cancel;
     }
@@ -442,6 +442,9 @@ namespace FastReport.Design
     #endregion
 
     #region Ctor
+
+    // The window whose events are already handled by this control.
+    private Window? hookedWindow;
 
     /// <summary>
     /// Constructs new instance of <see cref="WpfDesignerControl"/>
@@ -482,12 +485,13 @@ namespace FastReport.Design
 
         // RestoreConfig runs before StartAutoSave so the autosave starts with the restored
         // settings.
-        if (HandleWindowEvents)
+        if (HandleWindowEvents && hookedWindow != window)
         {
+          hookedWindow = window;
           RestoreConfig();
           StartAutoSave();
-          // Loaded can fire more than once if the control is removed and re-added, and each time
-          // this attaches another Closing handler and calls RestoreConfig and StartAutoSave again.
+          // Loaded can fire more than once if the control is removed and re-added; the setup
+          // below runs only once for each parent window.
           window.Closing += (_, f) =>
           {
             ParentWindowClosing(f);
