@@ -18,7 +18,7 @@ namespace App.Events
         {
             if (table == null)
             {
-                new System.Exception("The table should not be nill");
+                throw new System.Exception("The table should not be nill");
             }
             Table = table;
             Location = location;
