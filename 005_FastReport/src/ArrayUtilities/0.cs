@@ -63,7 +63,7 @@ namespace ArrayUtilities
  while (x != 0) {
   // Bits are collected lowest first, then reversed.
   chars[pos++] = (x & 1) == 1 ? '1' : '0';
-  x >>= 1;
+  x = (int)((uint)x >> 1);
  }
  Array.Reverse(chars, 0, pos);
  return new string(chars, 0, pos);
