@@ -140,10 +140,18 @@ namespace DesignerDialogs.Tests
         {
             FastReport.Design.Designer designer = Design(TwoTexts);
             Config.DesignerSettings.ApplicationConnection = new CsvDataConnection { ConnectionString = "lent" };
+            // "lent" names no file, so the wizard says why it can't read the tables
+            bool error = false;
             try
             {
-                WhenShown<ConnectionEditorForm>(wizard =>
+                When(() => MessageBoxShown() != null, () =>
                 {
+                    error = true;
+                    MessageBoxShown().Close();
+                });
+                When(() => error && MessageBoxShown() == null && Shown<ConnectionEditorForm>() != null, () =>
+                {
+                    ConnectionEditorForm wizard = Shown<ConnectionEditorForm>();
                     Assert.Equal(1, wizard.VisiblePanelIndex);
                     Assert.False(Get<Button>(wizard, "btnNext").Visible);
                     Assert.False(Get<ComboBox>(wizard, "cbxConnections").Enabled);
@@ -156,6 +164,7 @@ namespace DesignerDialogs.Tests
             {
                 Config.DesignerSettings.ApplicationConnection = null;
             }
+            Assert.True(error);
             DataConnectionBase connection = report.Dictionary.Connections.Single();
             Assert.IsType<CsvDataConnection>(connection);
             Assert.Equal("", connection.ConnectionString);

@@ -265,12 +265,13 @@ namespace DataConnectionEditor
       lblWait.Refresh();
       try
       {
-        // A failure to read the table list is ignored and the tree shows only tables that already
-        // exist.
+        // A failure to read the table list is shown to the user and the tree shows only tables
+        // that already exist.
         connection.CreateAllTables(false);
       }
-      catch
+      catch (Exception e)
       {
+        FRMessageBox.Error(e.Message);
       }
 
       lblWait.Visible = false;
