@@ -631,7 +631,7 @@ namespace ExcelExport {
     internal int AddStylesFromMatrix(jsZyh27ntR5DypUBTQt.TableMatrixSource source) {
       WNNxUoszii6AGKSg45U.ReportTextObject defaultStyle = new WNNxUoszii6AGKSg45U.ReportTextObject();
       defaultStyle.Border.Color = System.Drawing.Color.Red;
-      defaultStyle.Border.Lines = FastReport.BorderLines.All;
+      defaultStyle.Border.Lines = FastReport.BorderLines.None;
       styles.Add(defaultStyle);
       styles.AddRange(source.Matrix.Styles);
       return styles.Count;
