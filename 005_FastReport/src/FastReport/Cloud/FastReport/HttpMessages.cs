@@ -232,7 +232,7 @@ namespace FastReport.Cloud.FastReport
                 {
                     // Only 200 is deserialized. A 204 reply throws here, unlike in Send.
                     case HttpStatusCode.OK:
-                        using (var reader = new StreamReader(response.GetResponseStream(), Encoding.GetEncoding(response.CharacterSet)))
+                        using (var reader = new StreamReader(response.GetResponseStream(), String.IsNullOrEmpty(response.CharacterSet) ? Encoding.UTF8 : Encoding.GetEncoding(response.CharacterSet)))
                         {
                             String result = reader.ReadToEnd();
                             TOut translationResult = JsonConverter.Deserialize<TOut>(result);
@@ -293,7 +293,7 @@ namespace FastReport.Cloud.FastReport
                 switch (response.StatusCode)
                 {
                     case HttpStatusCode.OK:
-                        using (var reader = new StreamReader(response.GetResponseStream(), Encoding.GetEncoding(response.CharacterSet)))
+                        using (var reader = new StreamReader(response.GetResponseStream(), String.IsNullOrEmpty(response.CharacterSet) ? Encoding.UTF8 : Encoding.GetEncoding(response.CharacterSet)))
                         {
                             String result = await reader.ReadToEndAsync();
                             TOut translationResult = JsonConverter.Deserialize<TOut>(result);
