@@ -89,7 +89,7 @@ namespace FastReport.Cloud.FastReport.ListViewCloud
                 // An unauthorized response and an account without subscriptions each get their own
                 // message. Any other failure returns false with no message. In every case false
                 // tells the caller that loading failed.
-                if ((e.Response as HttpWebResponse).StatusCode == HttpStatusCode.Unauthorized)
+                if ((e.Response as HttpWebResponse)?.StatusCode == HttpStatusCode.Unauthorized)
                 {
                     MessageBox.Show(localizator.Get("ErrorMessageBox,ErrorInApiOrServer"),
                         localizator.Get("ErrorMessageBox,Caption"), MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -132,7 +132,7 @@ namespace FastReport.Cloud.FastReport.ListViewCloud
                     // ParseWorkspace succeeds, so a failed attempt leaves it unchanged. Any other
                     // status, or no subscription that works, rethrows the original exception to
                     // the outer handler.
-                    var asd = (webException.Response as HttpWebResponse).StatusCode;
+                    var asd = (webException.Response as HttpWebResponse)?.StatusCode;
                     var flag = true;
                     if (asd == HttpStatusCode.PaymentRequired)
                     {
@@ -508,7 +508,7 @@ namespace FastReport.Cloud.FastReport.ListViewCloud
             // _maxLength. With label widths 100, 120, 90 and 150 (460 in total) and a budget of
             // 382, only the first label is moved, leaving 360. The stack reverses the moved
             // labels, so the combo lists the deepest moved folder first.
-            while (curLength > _maxLength)
+            while (curLength > _maxLength && curIndex < _directoryList.Count)
             {
                 var label = _directoryList[curIndex];
                 if (label != null)
@@ -1138,7 +1138,7 @@ namespace FastReport.Cloud.FastReport.ListViewCloud
             }
             catch (WebException webException)
             {
-                if ((webException.Response as HttpWebResponse).StatusCode == HttpStatusCode.PaymentRequired)
+                if ((webException.Response as HttpWebResponse)?.StatusCode == HttpStatusCode.PaymentRequired)
                 {
                     MessageBox.Show(localizator.Get("ErrorMessageBox,ErrorInSubscriptions402"),
                         localizator.Get("ErrorMessageBox,CaptionSubscriptions402"), MessageBoxButtons.OK,
@@ -1149,6 +1149,7 @@ namespace FastReport.Cloud.FastReport.ListViewCloud
                     ParseWorkspace(ProviderManager.Subscription);
                 }
             }
+            BuildPathBar();
         }
         /// <summary>
         /// Searching technic. Typed text is put in a _searchPattern, then the search request is made.
@@ -1207,7 +1208,7 @@ namespace FastReport.Cloud.FastReport.ListViewCloud
 
         /// <summary>
         /// Enter resolves a typed path to folder ids. Both '/' and '\' are accepted and turned into
-        /// the platform separator before splitting. equalSubDirs counts the positions where a typed
+        /// the platform separator before splitting. equalSubDirs counts the leading positions where a typed
         /// segment equals the current one, and the ids of that many current folders are reused.
         /// Each remaining segment is looked up one level at a time among the children of the last
         /// resolved folder, taking the first folder with exactly that name. With the current path
@@ -1227,6 +1228,10 @@ namespace FastReport.Cloud.FastReport.ListViewCloud
                     if (_directoryFileNameList[i] == navigatedPath[i])
                     {
                         equalSubDirs++;
+                    }
+                    else
+                    {
+                        break;
                     }
                 }
 
