@@ -122,7 +122,7 @@ namespace FastReport.Cloud.StorageClient.S3
                     ms.CopyTo(httpRequest.GetRequestStream());
                     ms.Position = 0;
                     signer.Sign(httpRequest, ms);
-                    httpRequest.GetResponse();
+                    httpRequest.GetResponse().Close();
                     AfterUpload?.Invoke(this, null);
                 }
                 else
@@ -214,7 +214,7 @@ namespace FastReport.Cloud.StorageClient.S3
                 // A final call with no data closes the chunked body; the request is not complete
                 // without it.
                 signer.SignChunk(httpRequest, secretKey, null, stream, timeStamp);
-                httpRequest.GetResponse();
+                httpRequest.GetResponse().Close();
                 stream.Close();
                 GC.Collect();
             }
@@ -245,9 +245,9 @@ namespace FastReport.Cloud.StorageClient.S3
                 HttpWebRequest httpRequest = (HttpWebRequest)WebRequest.Create($"{host}/");
 
                 signer.Sign(httpRequest);
-                WebResponse response = httpRequest.GetResponse();
                 XmlDocument doc = new XmlDocument();
-                doc.Load(response.GetResponseStream());
+                using (WebResponse response = httpRequest.GetResponse())
+                    doc.Load(response.GetResponseStream());
                 // Bucket names are read from the last top-level node's Buckets element; a missing
                 // element or Name throws and is wrapped below.
                 XmlNode parentNode = doc.LastChild;
