@@ -162,26 +162,31 @@ namespace FastReport.Designer
                     }
                 }
 
-                using (MemoryStream stream = new MemoryStream())
+                try
                 {
-                    using (FRWriter writer = new FRWriter())
+                    using (MemoryStream stream = new MemoryStream())
                     {
-                        writer.SerializeTo = SerializeTo.Clipboard;
-                        writer.Write(p);
-                        writer.Save(stream);
-                        System.Windows.Forms.Clipboard.SetData("FastReport", stream.ToArray());
+                        using (FRWriter writer = new FRWriter())
+                        {
+                            writer.SerializeTo = SerializeTo.Clipboard;
+                            writer.Write(p);
+                            writer.Save(stream);
+                            System.Windows.Forms.Clipboard.SetData("FastReport", stream.ToArray());
+                        }
                     }
                 }
-
-                // revert all absolute coordinates
-                foreach (Base c in p.Objects)
+                finally
                 {
-                    if (c is ComponentBase)
+                    // revert all absolute coordinates
+                    foreach (Base c in p.Objects)
                     {
-                        ComponentBase obj = c as ComponentBase;
-                        if (hash[obj] != null)
-                            obj.Bounds = (RectangleF)hash[obj];
-                        obj.SetDesigning(true);
+                        if (c is ComponentBase)
+                        {
+                            ComponentBase obj = c as ComponentBase;
+                            if (hash[obj] != null)
+                                obj.Bounds = (RectangleF)hash[obj];
+                            obj.SetDesigning(true);
+                        }
                     }
                 }
             }
