@@ -28,9 +28,9 @@ namespace FastReport.Functions
             // Truncates toward zero, so -12.5 gives -12 here and the sign is dropped below.
             long iInt = (long)dblVal;
             long iPrt = 0;
-            // Compares the signed values, so a negative amount such as -12.5 (-12.5 > -12 is
-            // false) never gets a fraction part.
-            if (dblVal > iInt)
+            // Any amount that differs from its truncated value, negative ones such as -12.5
+            // included, gets a fraction part.
+            if (dblVal != iInt)
                 iPrt = Convert.ToInt64(nbr.Substring(nbr.IndexOf(".") + 1));
             if (dblVal < 0)
                 dblVal = dblVal * -1;
