@@ -212,7 +212,8 @@ using System;using System.Collections;using System.Collections.Generic;using Sys
 			thousandsNeuter = new WordInfo("tis.");
 			milliards = new WordInfo("mld.", "mld.");
 			currencies = new Dictionary<string, CurrencyInfo>();
-			currencies.Add("RUB", new CurrencyInfo(new WordInfo("euro", "euro"), new WordInfo("Euro", "eurocent")));
+			currencies.Add("RUB", new CurrencyInfo(new WordInfo("rubl", "rubly"), new WordInfo("kopìjka", "kopìjky")));
+			currencies.Add("EUR", new CurrencyInfo(new WordInfo("euro", "euro"), new WordInfo("Euro", "eurocent")));
 			currencies.Add("CZK", new CurrencyInfo(new WordInfo("koruna", "koruny"), new WordInfo("Euro", "eurocent")));
 			currencies.Add("SKK", new CurrencyInfo(new WordInfo("Korona", "Koruny"), new WordInfo("Euro", "eurocent")));
 		}
