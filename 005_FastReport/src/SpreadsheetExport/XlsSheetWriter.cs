@@ -47,7 +47,7 @@ namespace SpreadsheetExport
       // tie never replaces it.
       int index = start;
       int best = this.ColorDistance(colors[index], color);
-      for (int current = start + 1; current < colors.Length; ++current)
+      for (int current = start + 1; current < this.colorCount; ++current)
       {
         int distance = this.ColorDistance(colors[current], color);
         if (distance < best)
