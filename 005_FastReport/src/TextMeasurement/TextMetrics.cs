@@ -4,6 +4,7 @@ using System.Windows.Forms;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using System.Globalization;
+using System.Collections.Generic;
 
 namespace TextMeasurement {
     internal static class TextMetrics {
@@ -199,24 +200,32 @@ namespace TextMeasurement {
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static void FloodFill(Bitmap bm, int x, int y, Color oldColor, Color newColor) {
-            // With equal colours every filled pixel would still match oldColor, and the recursion
+            // With equal colours every filled pixel would still match oldColor, and the fill
             // would never stop, so this case returns at once.
             if (oldColor.ToArgb() == newColor.ToArgb())
                 return;
 
-            // Out-of-range points and pixels that are not oldColor end this branch, so only the
-            // four-way connected area around the start point is recoloured.
-            if (x < 0 || y < 0 || x >= bm.Width || y >= bm.Height || bm.GetPixel(x, y) != oldColor)
-                return;
+            Stack<Point> pending = new Stack<Point>();
+            pending.Push(new Point(x, y));
+            while (pending.Count > 0) {
+                Point p = pending.Pop();
+                x = p.X;
+                y = p.Y;
 
-            // The pixel is recoloured before its neighbours are visited so that a later call
-            // coming back to it stops at the colour test.
-            bm.SetPixel(x, y, newColor);
+                // Out-of-range points and pixels that are not oldColor end this branch, so only the
+                // four-way connected area around the start point is recoloured.
+                if (x < 0 || y < 0 || x >= bm.Width || y >= bm.Height || bm.GetPixel(x, y).ToArgb() != oldColor.ToArgb())
+                    continue;
 
-            FloodFill(bm, x - 1, y, oldColor, newColor);
-            FloodFill(bm, x + 1, y, oldColor, newColor);
-            FloodFill(bm, x, y - 1, oldColor, newColor);
-            FloodFill(bm, x, y + 1, oldColor, newColor);
+                // The pixel is recoloured before its neighbours are visited so that a later visit
+                // coming back to it stops at the colour test.
+                bm.SetPixel(x, y, newColor);
+
+                pending.Push(new Point(x - 1, y));
+                pending.Push(new Point(x + 1, y));
+                pending.Push(new Point(x, y - 1));
+                pending.Push(new Point(x, y + 1));
+            }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
