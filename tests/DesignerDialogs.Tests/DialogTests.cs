@@ -266,6 +266,8 @@ namespace DesignerDialogs.Tests
             FindReplaceDialog dialog = Application.OpenForms.OfType<FindReplaceDialog>().Single();
             Get<ComboBox>(dialog, "cbxFind").Text = "hello";
             Get<ComboBox>(dialog, "cbxReplace").Text = "bye";
+            // a Find Next first: Replace All still starts at the first object
+            Get<Button>(dialog, "btnFindNext").PerformClick();
             Get<Button>(dialog, "btnReplaceAll").PerformClick();
 
             Assert.Equal("bye world", ((TextObject)report.FindObject("Text1")).Text);

@@ -156,8 +156,10 @@ namespace TextSearchDialogs
             {
                 List<FastReport.Base> allObjects = new List<FastReport.Base>(designer.Document.GetActivePage().AllObjects);
                 // objectIndex persists between calls, so Find Next continues with the object after
-                // the last hit instead of rescanning the page; it is reset only in Init, so once
-                // the end is passed later searches find nothing.
+                // the last hit instead of rescanning the page; Replace All, and any search once
+                // the end is passed, start again from the first object.
+                if (replaceAll || objectIndex >= allObjects.Count)
+                    objectIndex = 0;
                 for (; objectIndex < allObjects.Count; objectIndex++)
                 {
                     FastReport.Base obj = allObjects[objectIndex];
