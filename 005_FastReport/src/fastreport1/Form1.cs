@@ -100,7 +100,7 @@ namespace fastreport1
                         username = "sa";
                         password = "<sql-password>";
                     }
-                    report.Dictionary.Connections[0].ConnectionString = "Data Source=" + iniArr[0] + ";" + "AttachDbFilename=;" + "Initial Catalog=" + iniArr[1] + ";" + "Integrated Security=True;" + "Persist Security Info=False;" + "User ID="+username+";" + "Password="+password+"";
+                    report.Dictionary.Connections[0].ConnectionString = "Data Source=" + iniArr[0] + ";" + "AttachDbFilename=;" + "Initial Catalog=" + iniArr[1] + ";" + "Integrated Security=" + (username.Length == 0) + ";" + "Persist Security Info=False;" + "User ID="+username+";" + "Password="+password+"";
                     con = report.Dictionary.Connections[0].ConnectionString;
                     switch (args[0])
                     {
