@@ -89,7 +89,7 @@ namespace FastReport.DevComponents.AdvTree
 					int newDisplayIndex=-1;
 					this.ColumnMoveMarkerIndex = -1;
 
-					if(newIndex>=-1)
+					if(newIndex>=0)
 					{
 						this.m_MovingColumn = true;
 						// Any open cell editor is closed before columns change order.
@@ -283,7 +283,7 @@ namespace FastReport.DevComponents.AdvTree
 				// Width is the pointer's distance from the column's left edge, never below 2 or
 				// MinimumWidth. Example: left edge at 100, pointer at 180 gives 80; pointer at 101
 				// with MinimumWidth 10 gives 10.
-				int newWidth = Math.Max(Math.Max(2, _ColumnResize.MinimumWidth), layoutPosition.X - r.X);
+				int newWidth = Math.Max(Math.Max(2, _ColumnResize.MinimumWidth), e.X - r.X);
 				if(newWidth != _ColumnResize.Width.Absolute)
 				{
 					// Auto-size is turned off so the dragged width is kept.
