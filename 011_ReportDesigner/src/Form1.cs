@@ -48,7 +48,8 @@ namespace ReportDesigner
         public void Design_Report(string sql ,string sqltype ,string filename)
         {
             DataSet ds = new DataSet();
-            filename = ConfigurationManager.AppSettings["Reportpfad"] + @"\" + filename;
+            if (filename != "")
+                filename = ConfigurationManager.AppSettings["Reportpfad"] + @"\" + filename;
 
             // Type codes are case-sensitive; any value other than SP or SQL is treated as a table
             // name.
@@ -109,7 +110,14 @@ namespace ReportDesigner
                     myCommand.CommandText = Tablename;
 
                 dsAdapter.SelectCommand = myCommand;
-                dsAdapter.Fill(ds, "Daten");
+                try
+                {
+                    dsAdapter.Fill(ds, "Daten");
+                }
+                finally
+                {
+                    Con.Dispose();
+                }
                 return ds;
 
         }
@@ -131,7 +139,14 @@ namespace ReportDesigner
                 myCommand.CommandText = "Select * from optionen where optionnr=@optionnr";
                 myCommand.Parameters.AddWithValue("@optionnr", onr);
                 dsAdapter.SelectCommand = myCommand;
-                dsAdapter.Fill(ds, "Daten");
+                try
+                {
+                    dsAdapter.Fill(ds, "Daten");
+                }
+                finally
+                {
+                    Con.Dispose();
+                }
                 // No matching row throws IndexOutOfRangeException, which is caught below and
                 // returned as an empty string.
                 functionReturnValue = ds.Tables[0].Rows[0]["Inhalt"]?.ToString();
