@@ -1433,7 +1433,9 @@ namespace FastReport.Service
         {
             string root = GetReportsPath();
             List<ReportItem> reportList = new List<ReportItem>();
-            if (Directory.Exists(Path.Combine(root, path)))
+            string rootFull = Path.GetFullPath(root).TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
+            string dirFull = Path.GetFullPath(Path.Combine(root, path)).TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
+            if (dirFull.StartsWith(rootFull, StringComparison.OrdinalIgnoreCase) && Directory.Exists(Path.Combine(root, path)))
             {
                 if (string.IsNullOrEmpty(path))
                 {
