@@ -75,9 +75,13 @@ namespace ReportPrograms.Tests
         }
 
         [Fact]
-        public void Without_job_the_error_box_shows_and_the_exit_code_is_minus_one()
+        public void Without_job_or_with_a_missing_report_the_error_box_shows_and_the_exit_code_is_minus_one()
         {
             (int code, string output) = Run(PrinterUser, "--rep=Lieferschein.frx");
+            Assert.Equal(255, code);
+            Assert.Contains("window: FEHLER", output);
+
+            (code, output) = Run(PrinterUser, "--job=pdf --out=out.pdf --rep=Missing.frx");
             Assert.Equal(255, code);
             Assert.Contains("window: FEHLER", output);
         }
