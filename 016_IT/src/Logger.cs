@@ -209,6 +209,9 @@ namespace IT
                 LoggingRule[] rules = RulesByTargetType(type);
                 foreach( var rule in rules )
                     rule.SetMinLevel(level.ToNlog());
+                if( level < MinLevel )
+                    MinLevel = level;
+                RefreshConfig();
             }
         }
         #endregion
