@@ -22,10 +22,9 @@ namespace IT.Address
 		string FullHouse { [DispId(4)]get; [DispId(4)]set; }
 
 		/// <summary>
-		/// Shares DispId 4 with FullHouse, so a late-bound caller of that id reaches whichever
-		/// member dispatch resolves first.
+		/// Has its own DispId, so a late-bound caller of that id reaches Init.
 		/// </summary>
-		[DispId(4)]
+		[DispId(5)]
 		bool Init(string dbLogin, string dbPassword, Int32 idAreaRoot, Int64 startIdAddress = 0);
 		[DispId(6)]
 		Int64 CreateStreet(long idArea, long idStreetType, string name);
