@@ -143,7 +143,7 @@ namespace IT.Address.UC
             // 
             // combo_Area_Obl
             // 
-            this.combo_Area_Obl.DisplayMember = "(нет)NAME";
+            this.combo_Area_Obl.DisplayMember = "NAME";
             this.combo_Area_Obl.Dock = System.Windows.Forms.DockStyle.Top;
             this.combo_Area_Obl.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             this.combo_Area_Obl.FormattingEnabled = true;
