@@ -163,8 +163,9 @@ namespace IT.Address.UC
             this.Debug("am_Rayon_Ready()");
             try
             {
-                // A null district list leaves the combo as it is, but control state is still
+                // A null district list leaves the combo empty, but control state is still
                 // refreshed.
+                this.combo_Area_Rayon.Items.Clear();
                 if (this.am.Rayon_List != null)
                 {
                     this.combo_Area_Rayon.Items.AddRange(this.am.Rayon_List);
@@ -209,7 +210,9 @@ namespace IT.Address.UC
             this.am.Reset();
             this.combo_Area_Rayon.Items.Clear();
             this.combo_Area_Obl.Items.Clear();
+            this.listBox_Areas.DataSource = null;
             this.listBox_Areas.Items.Clear();
+            this.listBox_Areas.DisplayMember = "NAME_RUS";
             this.text_Find.Text = null;
         }
 
