@@ -12,7 +12,7 @@ namespace IT.Server
 	/// <summary>
 	/// Общий интерфейс доступа к сервису
 	/// </summary>
-	[ServiceContract()]
+	[ServiceContract(SessionMode = SessionMode.Required)]
 	internal interface IServerBase : IDisposable, ILogger
 	{
 		event EventHandler<EventArgs<string>> ServiceCreate;
