@@ -42,6 +42,9 @@ namespace IT.Address.Tests
             {
                 var e = Assert.Throws<Exception>(() => da.Get_AddressStr(1));
                 Assert.Equal("Нет прав на запуск программы", e.Message);
+                // the refused channel isn't kept: the next call logs in again and is refused again
+                e = Assert.Throws<Exception>(() => da.Get_AddressStr(1));
+                Assert.Equal("Нет прав на запуск программы", e.Message);
             }
         }
 

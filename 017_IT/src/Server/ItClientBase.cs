@@ -63,6 +63,7 @@ namespace IT.Server
                                         break;
                                     default:
                                         this.Error(null, ProxyState.GetDescription());
+                                        DisposeProxy();
                                         return default(IServer);
                                 }
                             }
@@ -314,27 +315,35 @@ namespace IT.Server
 
         public T UsingProxyChannel<T>(Func<IServer, T> act, Action<Exception> onError)
         {
-            var proxy = Proxy;
-            if (proxy == null) throw new Exception(ProxyState.GetDescription());
-
-            T ret = default(T);
-            if ((proxy as IChannel).State != CommunicationState.Opened) (proxy as IChannel).Open();
+            System.Threading.Monitor.Enter(_locker);
             try
             {
-                ret = act(proxy);
-                (proxy as IChannel).Close();
-            }
-            catch (Exception exc)
-            {
-                if (onError == null) this.Error(exc, "UsingProxyChannel()");
-                else onError(exc);
+                var proxy = Proxy;
+                if (proxy == null) throw new Exception(ProxyState.GetDescription());
+
+                T ret = default(T);
+                if ((proxy as IChannel).State != CommunicationState.Opened) (proxy as IChannel).Open();
+                try
+                {
+                    ret = act(proxy);
+                    (proxy as IChannel).Close();
+                }
+                catch (Exception exc)
+                {
+                    if (onError == null) this.Error(exc, "UsingProxyChannel()");
+                    else onError(exc);
+                }
+                finally
+                {
+                    (proxy as IChannel).Abort(); 
+                }
+
+                return ret;
             }
             finally
             {
-                (proxy as IChannel).Abort(); 
+                System.Threading.Monitor.Exit(_locker);
             }
-
-            return ret;
         }
 
         public T UsingProxy<T>(Func<IServer, T> act, Action<Exception> onError = null)
