@@ -268,7 +268,7 @@ namespace System.Drawing.Drawing2D
         #region Non-API methods
         /// <summary>
         /// Converts a mode to degrees. Diagonals follow the rectangle's aspect: for a square,
-        /// atan2(w,h)=45, so Forward gives 45 and Backward 315.
+        /// atan2(w,h)=45, so Forward gives 45 and Backward 135.
         /// </summary>
         private float GradientModeToAngle(LinearGradientMode linearGradientMode)
         {
@@ -284,7 +284,7 @@ namespace System.Drawing.Drawing2D
                     angle = (float)(Math.Atan2(Rectangle.Width, Rectangle.Height) * 180 / Math.PI);
                     break;
                 case LinearGradientMode.BackwardDiagonal:
-                    angle = 360 - (float)(Math.Atan2(Rectangle.Width, Rectangle.Height) * 180 / Math.PI);
+                    angle = 180 - (float)(Math.Atan2(Rectangle.Width, Rectangle.Height) * 180 / Math.PI);
                     break;
             }
 
