@@ -345,9 +345,9 @@ namespace System.Drawing.Printing
         /// </returns>
         public object Clone()
         {
-            // Returns fresh defaults rather than a copy: Duplex, Copies, Collate, PrintToFile,
-            // PrintFileName and any change made to DefaultPageSettings are not carried over.
-            return new PrinterSettings();
+            // Shallow copy: Duplex, Copies, Collate, PrintToFile and PrintFileName are copied,
+            // while DefaultPageSettings and the paper collections are shared with this instance.
+            return MemberwiseClone();
         }
 
         /// <summary>
