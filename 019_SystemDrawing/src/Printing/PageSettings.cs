@@ -34,8 +34,8 @@ namespace System.Drawing.Printing
         public PaperSource PaperSource { get; set; }
 
         /// <summary>
-        /// Dots per inch. PDF units are points, so 72: the print controller's FontScale of 0.75
-        /// then turns 96 dpi pixel sizes into points.
+        /// Dots per inch at which the print controller rasterizes content that the PDF can't hold
+        /// as vectors.
         /// </summary>
         public int Resolution { get; set; } = 72;
 

@@ -61,7 +61,7 @@ namespace System.Drawing.Printing
 			// at 827 by 1169 becomes about 595.4 by 841.7 points.
 			Graphics skGraphics = new Graphics(skDocument.BeginPage(e.PageBounds.Width / 100.0f * 72, e.PageBounds.Height / 100.0f * 72));
 			//Scale for fonts use pixels instead of points for text size.
-			skGraphics.FontScale = document.DefaultPageSettings.Resolution / 96f;
+			skGraphics.FontScale = 72f / 96f;
 			return skGraphics;						
 		}
 
