@@ -134,7 +134,7 @@ namespace FastReport.Design
         {
             using (Preview.PageSetupForm form = new Preview.PageSetupForm())
             {
-                form.GlDca1O4G(ActiveReportPage);
+                form.SetPage(ActiveReportPage);
                 if (form.ShowDialog() == DialogResult.OK)
                     SetModified(null, "PageSetup");
             }

@@ -27,7 +27,7 @@ namespace DesignerData.Tests
         public void EnglishClassTurnsNumbersIntoItsHiddenWords()
         {
             // the English words are hidden strings: the stand-in decoder gives them back as they are
-            TTxr1nealoAtX8DgN4e.DefaultSyntaxProvider en = new TTxr1nealoAtX8DgN4e.DefaultSyntaxProvider();
+            NumberToWords.DefaultSyntaxProvider en = new NumberToWords.DefaultSyntaxProvider();
             string zero = "egBlAHIAbwA=", two = "dAB3AG8A", thirteen = "dABoAGkAcgB0AGUAZQBuAA==";
             Assert.Equal(zero, en.ToWords(0));
             Assert.Equal(thirteen, en.ToWords(13));

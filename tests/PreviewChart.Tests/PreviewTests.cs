@@ -8,7 +8,7 @@ using FastReport;
 using FastReport.DevComponents.AdvTree;
 using FastReport.Preview;
 using PreparedPagesView;
-using Preview2;
+using DockedPreviewTabs;
 using Xunit;
 
 // the tests make windows: they run one at a time, on one thread

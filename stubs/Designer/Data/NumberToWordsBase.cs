@@ -1,5 +1,5 @@
 // The base of the project's number-to-words classes (NumberToWordsConverter.cs, and
-// TTxr1nealoAtX8DgN4e/DefaultSyntaxProvider.cs under its obfuscated names), missing from the
+// NumberToWords/DefaultSyntaxProvider.cs under its other names), missing from the
 // project's files and written from their overrides: a language class gives the words, the base
 // puts them together, three digits at a time.
 using System;

@@ -1,11 +1,9 @@
-// The number-to-words base under the obfuscated names that TTxr1nealoAtX8DgN4e/DefaultSyntaxProvider.cs
+// The number-to-words base under the other names that NumberToWords/DefaultSyntaxProvider.cs
 // uses (missing from the project's files): the same base as NumberToWords.NumberToWordsBase, whose
 // parts it gives under the names that file overrides.
 using NumberToWords;
-using beWc2ke2WtvKh99nGsA;
-using pAIxB9e3hNK1V3oD6KR;
 
-namespace pAIxB9e3hNK1V3oD6KR
+namespace NumberToWords
 {
     /// <summary>NumberToWords.WordInfo.</summary>
     internal class SyntaxPattern : WordInfo
@@ -15,7 +13,7 @@ namespace pAIxB9e3hNK1V3oD6KR
     }
 }
 
-namespace beWc2ke2WtvKh99nGsA
+namespace NumberToWords
 {
     /// <summary>NumberToWords.CurrencyInfo.</summary>
     internal class KeywordEntry : CurrencyInfo
@@ -24,7 +22,7 @@ namespace beWc2ke2WtvKh99nGsA
     }
 }
 
-namespace MvQ0CaeTITwfZnVmGA9
+namespace NumberToWords
 {
     /// <summary>NumberToWords.NumberToWordsBase with its parts under the other names.</summary>
     internal abstract class SyntaxProviderBase : NumberToWordsBase

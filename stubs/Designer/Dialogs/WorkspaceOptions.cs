@@ -1,5 +1,5 @@
 // The designer's workspace options, missing from the project's files and written from their callers
-// (DesignerOptionsUi/GridOptionsPage and the page view): the grid (Fabb21redUBsPF0kNQ8/DesignerGrid),
+// (DesignerOptionsUi/GridOptionsPage and the page view): the grid (DesignerWorkspace/DesignerGrid),
 // snapping, and how selected objects are marked. Kept for the designer's session. The label screens
 // (CISWizardForm, PageLayoutForm) read the grid's units as the page designer's workspace and as the
 // designer's preferences, and show sizes given in millimeters in those units.
@@ -7,7 +7,6 @@ using System;
 using System.ComponentModel;
 using System.Globalization;
 using DesignerWorkspace;
-using Fabb21redUBsPF0kNQ8;
 using FastReport.Utils;
 
 namespace FastReport.Utils
@@ -40,7 +39,7 @@ namespace DesignerWorkspace
     }
 }
 
-namespace Fabb21redUBsPF0kNQ8
+namespace DesignerWorkspace
 {
     internal partial class DesignerGrid
     {

@@ -1,5 +1,5 @@
 // Stand-in for the missing report engine (Windows Forms side): the preview control, which shows each
-// prepared report on a tab of its own (the project's preview tab, Preview2.PreviewTab) beside the
+// prepared report on a tab of its own (the project's preview tab, DockedPreviewTabs.PreviewTab) beside the
 // outline of the report (PreparedPagesView.PreparedPagesTree), with a toolbar (print, open, save,
 // export, find, pages, zoom, page setup, outline), the preview window, and Report.Show / ShowPrepared.
 using System;
@@ -9,7 +9,7 @@ using System.Windows.Forms;
 using FastReport.DevComponents.DotNetBar;
 using FastReport.Export;
 using PreparedPagesView;
-using Preview2;
+using DockedPreviewTabs;
 
 namespace FastReport.Preview
 {

@@ -16,7 +16,7 @@ namespace FastReport.Preview
         private readonly CheckBox wholeWords = new CheckBox { Text = "Whole words", Left = 140, Top = 40, Width = 130 };
         private readonly Button find = new Button { Text = "Find next", Left = 195, Top = 70 };
         private readonly Label status = new Label { Left = 10, Top = 75, Width = 180 };
-        private Preview2.PreviewTab tab;
+        private DockedPreviewTabs.PreviewTab tab;
         private bool started;
 
         public FindForm()
@@ -34,7 +34,7 @@ namespace FastReport.Preview
         }
 
         /// <summary>The tab searched.</summary>
-        internal void BrAXhuC5F(Preview2.PreviewTab tab) => this.tab = tab;
+        internal void BrAXhuC5F(DockedPreviewTabs.PreviewTab tab) => this.tab = tab;
 
         private void FindNext()
         {
@@ -112,7 +112,7 @@ namespace FastReport.Preview
         }
 
         /// <summary>Shows the page's paper and margins.</summary>
-        internal void GlDca1O4G(ReportPage value)
+        internal void SetPage(ReportPage value)
         {
             page = value;
             float[] v = { page.PaperWidth, page.PaperHeight, page.LeftMargin, page.TopMargin, page.RightMargin, page.BottomMargin };

@@ -1,4 +1,4 @@
-namespace Preview2
+namespace DockedPreviewTabs
 {
     using System.Collections.Generic;
     using System.Drawing;

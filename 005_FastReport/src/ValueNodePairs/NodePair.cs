@@ -1,6 +1,6 @@
 using System.Windows.Forms;
 
-namespace FdcoGRKQRPYwInMjo0
+namespace ValueNodePairs
 {
     /// <summary>
     /// Holds two value nodes. Both are set only by the constructor and only read afterwards,

@@ -4,7 +4,7 @@ using System.Drawing.Drawing2D;
 using System;
 using System.Runtime.CompilerServices;
 
-namespace Fabb21redUBsPF0kNQ8;
+namespace DesignerWorkspace;
 
 internal partial class DesignerGrid
 {

@@ -2,7 +2,7 @@ using System.IO;
 using System.Reflection;
 using FastReport.Export.OoXML;
 
-namespace Oul0fIUOOvg9Mn2842A
+namespace OoxmlThemeExport
 {
 	internal class ThemePart : DpI6DwUFmaxyX9oSest.OoxmlPartBase
 	{

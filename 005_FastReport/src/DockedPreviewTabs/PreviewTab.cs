@@ -1,4 +1,4 @@
-namespace Preview2
+namespace DockedPreviewTabs
 {
     #region Imports
 
@@ -841,7 +841,7 @@ namespace Preview2
             using (PageSetupForm dlg = new PageSetupForm())
             {
                 ReportPage page = preparedPages.GetPage(GetCurrentPage() - 1);
-                dlg.GlDca1O4G(page);
+                dlg.SetPage(page);
                 if (dlg.ShowDialog() == DialogResult.OK)
                 {
                     Refresh();

@@ -4,7 +4,7 @@ using System.Collections;
 using System.Collections.Generic;
 using FastReport.Dialog;
 
-namespace Ju1hFPNhYQKEcU5qFGx
+namespace ComponentSorting
 {
     /// <exclude/>
     internal class SortableItemComparer : IComparer<wBTkCANZtXEqu5mU9FB.SortableItem>

@@ -1,6 +1,6 @@
 using System.Windows.Forms;
 
-namespace r90IZ3klbqTSpSjTDNd
+namespace EmbeddedImages
 {
     internal class EmbeddedImage
     {

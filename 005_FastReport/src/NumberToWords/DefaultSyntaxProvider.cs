@@ -1,11 +1,9 @@
 using System;
 using System.Collections.Generic;
 using FastReport.Utils;
-using MvQ0CaeTITwfZnVmGA9;
-using pAIxB9e3hNK1V3oD6KR;
-using beWc2ke2WtvKh99nGsA;
+using NumberToWords;
 
-namespace TTxr1nealoAtX8DgN4e
+namespace NumberToWords
 {
 	internal class DefaultSyntaxProvider : SyntaxProviderBase
 	{
