@@ -33,7 +33,7 @@ namespace FastReport.Design
         internal OpenCommand(Designer designer) : base(designer) { }
 
         /// <summary>Asks for a file and loads it.</summary>
-        public override void Invoke() => Designer.Document?.SaveReportAs(null);
+        public override void Invoke() => Designer.Document?.LoadReport(null);
     }
 
     public class SaveCommand : DesignerCommand
@@ -124,7 +124,7 @@ namespace FastReport.Design
         }
 
         /// <summary>Puts a file at the top of the recent files.</summary>
-        public void eNNWkUH8IvZ(string fileName)
+        public void AddFile(string fileName)
         {
             List<string> files = Files;
             files.Remove(fileName);

@@ -120,7 +120,7 @@ namespace FastReport.Design
             window.ParentControl.Dock = DockStyle.Fill;
             page.Controls.Add(window.ParentControl);
             toolTabs.TabPages.Add(page);
-            Plugins.uSyW1yl6L5H(window);
+            Plugins.AddPlugin(window);
         }
 
         /// <summary>Brings a tool window's tab to the front.</summary>

@@ -30,7 +30,7 @@ namespace FastReport.Forms
             recent.Items.AddRange(designer.cmdRecentFiles.Files.ToArray());
             recent.DoubleClick += (s, e) =>
             {
-                if (recent.SelectedItem != null && designer.Document.SaveReportAs((string)recent.SelectedItem))
+                if (recent.SelectedItem != null && designer.Document.LoadReport((string)recent.SelectedItem))
                     Close();
             };
             Button newReport = new Button { Text = Res.Get("Designer,Menu,File,New"), Dock = DockStyle.Bottom };

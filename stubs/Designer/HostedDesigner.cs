@@ -50,7 +50,7 @@ namespace FastReport.Design
                     FRMessageBox.Error(Res.Get("Messages,FileNotFound") + ": " + fileName);
                 return;
             }
-            Designer.Document?.SaveReportAs(fileName);
+            Designer.Document?.LoadReport(fileName);
         }
     }
 
@@ -214,7 +214,7 @@ namespace FastReport.Design
             if (Document != null)
                 Document.ApplyUIStyle();
             else
-                Plugins.BvMW1L1WCIw();
+                Plugins.UpdateUIStyle();
         }
 
         /// <summary>Lets the tool windows follow a new screen resolution and lays the designer out again.</summary>

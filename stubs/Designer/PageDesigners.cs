@@ -18,7 +18,7 @@ namespace ReportDesigner.ScriptPages
     public class DesignerPanelBase : Panel
     {
         /// <summary>The workspace: the control the document's parts go on.</summary>
-        protected Control Ae0WbekhAM7() => this;
+        protected Control GetWorkspace() => this;
     }
 
     /// <summary>Designs one kind of page; the document shows one for the active page.</summary>
@@ -208,10 +208,10 @@ namespace ReportDesigner.ScriptPages
         public RichTextBox Source => editor;
 
         /// <summary>Whether the editor can undo.</summary>
-        public bool CO0WAY0wILu() => editor.CanUndo;
+        public bool CanUndo() => editor.CanUndo;
 
         /// <summary>Whether the editor can redo.</summary>
-        public bool xaXWAmUfan2() => editor.CanRedo;
+        public bool CanRedo() => editor.CanRedo;
     }
 
     /// <summary>The undo history of the report: a copy of the report after each change.</summary>
@@ -224,26 +224,26 @@ namespace ReportDesigner.ScriptPages
         public ScriptUndoHistory(ReportPagesDesigner owner) { this.owner = owner; }
 
         /// <summary>Records the report as it is now, after an action.</summary>
-        public void teIWXHGOe8T(string action, string objectName) => undo.Add(owner.Report.SaveToString());
+        public void AddUndo(string action, string objectName) => undo.Add(owner.Report.SaveToString());
 
         /// <summary>Forgets what could be redone.</summary>
-        public void UNJWXK2FiES() => redo.Clear();
+        public void ClearRedo() => redo.Clear();
 
         /// <summary>Forgets the whole history.</summary>
-        public void Ib8WXVN1bRT()
+        public void Clear()
         {
             undo.Clear();
             redo.Clear();
         }
 
         /// <summary>The number of recorded states, the first being the baseline.</summary>
-        public int cahWXywToJI() => undo.Count;
+        public int UndoCount() => undo.Count;
 
         /// <summary>The number of states that can be redone.</summary>
-        public int dsGWXmYuKRB() => redo.Count;
+        public int RedoCount() => redo.Count;
 
         /// <summary>Steps back over actions and restores the report as it was before them.</summary>
-        public void e0ZWX4sWbvA(int actionsCount)
+        public void Undo(int actionsCount)
         {
             for (int i = 0; i < actionsCount && undo.Count > 1; i++)
             {
@@ -254,7 +254,7 @@ namespace ReportDesigner.ScriptPages
         }
 
         /// <summary>Steps forward over undone actions.</summary>
-        public void ybKWXnHQtou(int actionsCount)
+        public void Redo(int actionsCount)
         {
             for (int i = 0; i < actionsCount && redo.Count > 0; i++)
             {
@@ -264,7 +264,7 @@ namespace ReportDesigner.ScriptPages
             owner.Report.LoadFromString(undo[undo.Count - 1]);
         }
 
-        public void Dispose() => Ib8WXVN1bRT();
+        public void Dispose() => Clear();
     }
 
     /// <summary>Hosts the script editor's services; the stand-in compiles no script.</summary>

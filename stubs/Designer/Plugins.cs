@@ -32,19 +32,19 @@ namespace FastReport.Design
         public Designer Designer { get; }
 
         /// <summary>Adds a plugin.</summary>
-        public void uSyW1yl6L5H(IDesignerPlugin plugin) => Add(plugin);
+        public void AddPlugin(IDesignerPlugin plugin) => Add(plugin);
 
         /// <summary>The plugin at an index.</summary>
-        public IDesignerPlugin atKW1DhFxiI(int index) => this[index];
+        public IDesignerPlugin GetPlugin(int index) => this[index];
 
         /// <summary>Refreshes every plugin's content.</summary>
-        public void sR5W1ihwYk5() => ForEach(p => p.UpdateContent());
+        public void UpdateContent() => ForEach(p => p.UpdateContent());
 
         /// <summary>Reloads every plugin's texts and content.</summary>
-        public void KOTW16pmB7M() => ForEach(p => { p.Localize(); p.UpdateContent(); });
+        public void Localize() => ForEach(p => { p.Localize(); p.UpdateContent(); });
 
         /// <summary>Applies the designer's style to every plugin.</summary>
-        public void BvMW1L1WCIw() => ForEach(p => p.UpdateUIStyle());
+        public void UpdateUIStyle() => ForEach(p => p.UpdateUIStyle());
     }
 
     /// <summary>Data of the open and save file dialogs.</summary>
@@ -60,7 +60,7 @@ namespace FastReport.Design
         public object Data { get; set; }
 
         /// <summary>Whether the file is kept somewhere other than a local file (the stand-in has only local files).</summary>
-        public bool oViWlr7BL3h() => false;
+        public bool IsPlugin() => false;
     }
 
     /// <summary>Data of opening or saving a report file.</summary>

@@ -75,10 +75,10 @@ namespace FastReport.Utils
         private const string Filter = "Report (*.frx)|*.frx";
 
         /// <summary>A report was loaded or made new; nothing more to do in the stand-in.</summary>
-        public void ajvWlAh581N(object sender, ReportLoadedEventArgs e) { }
+        public void OnReportLoaded(object sender, ReportLoadedEventArgs e) { }
 
         /// <summary>Asks which report file to open.</summary>
-        public void lAoWlZwpsv1(Design.Designer designer, OpenSaveDialogEventArgs e)
+        public void ShowOpenDialog(Design.Designer designer, OpenSaveDialogEventArgs e)
         {
             using (OpenFileDialog dialog = new OpenFileDialog { Filter = Filter })
             {
@@ -88,10 +88,10 @@ namespace FastReport.Utils
         }
 
         /// <summary>Opens a report file.</summary>
-        public void ztIWlNAgUZ8(Design.Designer designer, OpenSaveReportEventArgs e) => e.Report.Load(e.FileName);
+        public void OpenReport(Design.Designer designer, OpenSaveReportEventArgs e) => e.Report.Load(e.FileName);
 
         /// <summary>Asks where to save the report.</summary>
-        public void WXsWliQRmbK(Design.Designer designer, OpenSaveDialogEventArgs e)
+        public void ShowSaveDialog(Design.Designer designer, OpenSaveDialogEventArgs e)
         {
             using (SaveFileDialog dialog = new SaveFileDialog { Filter = Filter, FileName = e.FileName })
             {
@@ -101,9 +101,9 @@ namespace FastReport.Utils
         }
 
         /// <summary>Saves the report to a file.</summary>
-        public void hyTWl6xkHVH(Design.Designer designer, OpenSaveReportEventArgs e) => e.Report.Save(e.FileName);
+        public void SaveReport(Design.Designer designer, OpenSaveReportEventArgs e) => e.Report.Save(e.FileName);
 
         /// <summary>Shows a report the designer prepared.</summary>
-        public void jcuWlLY5cQN(Report report, EventArgs e) => report.ShowPrepared();
+        public void PreviewReport(Report report, EventArgs e) => report.ShowPrepared();
     }
 }

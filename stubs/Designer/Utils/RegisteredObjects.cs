@@ -15,9 +15,9 @@ namespace FastReport.Utils
     public static class RegisteredObjects
     {
         /// <summary>The registry's entry of an object's type.</summary>
-        public static ObjectInfo mLjobWau5MV(Base obj) => new ObjectInfo(obj.GetType());
+        public static ObjectInfo GetObjectInfo(Base obj) => new ObjectInfo(obj.GetType());
 
-        public static ObjectInfo FindObject(Base obj) => mLjobWau5MV(obj);
+        public static ObjectInfo FindObject(Base obj) => GetObjectInfo(obj);
 
         /// <summary>The object type of a name, or null.</summary>
         public static System.Type FindType(string name) => FrxSerializer.FindType(name);

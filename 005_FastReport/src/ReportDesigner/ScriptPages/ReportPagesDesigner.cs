@@ -135,18 +135,18 @@ namespace ReportDesigner.ScriptPages
 			// comes from the report undo history, which needs more than one entry because the
 			// first one is the saved baseline.
 			if (index == 0)
-				return Editor.CO0WAY0wILu();
+				return Editor.CanUndo();
 			else
-				return GetScriptUndo().cahWXywToJI() > 1;
+				return GetScriptUndo().UndoCount() > 1;
 		}
 
 		internal bool CanRedo()
 		{
 			int index = GetSelectedTabIndex();
 			if (index == 0)
-				return Editor.xaXWAmUfan2();
+				return Editor.CanRedo();
 			else
-				return GetScriptUndo().dsGWXmYuKRB() > 0;
+				return GetScriptUndo().RedoCount() > 0;
 		}
 
 		public FastReport.Design.PluginCollection Plugins
@@ -177,9 +177,9 @@ namespace ReportDesigner.ScriptPages
 			// the workspace above the tab strip, and the offset is currently (0, 0).
 			PageDesigner pageDesigner = Activator.CreateInstance(t, new object[]{designer}) as PageDesigner;
 			pageDesigner.Location = new Point(GetDesignerOffset().X, 0);
-			pageDesigner.Size = new Size(Ae0WbekhAM7().Width - GetDesignerOffset().X, Ae0WbekhAM7().Height - tabs.Height - GetDesignerOffset().Y);
-			Ae0WbekhAM7().Controls.Add(pageDesigner);
-			plugins.uSyW1yl6L5H(pageDesigner);
+			pageDesigner.Size = new Size(GetWorkspace().Width - GetDesignerOffset().X, GetWorkspace().Height - tabs.Height - GetDesignerOffset().Y);
+			GetWorkspace().Controls.Add(pageDesigner);
+			plugins.AddPlugin(pageDesigner);
 			pageDesigner.RestoreState();
 			pageDesigner.UpdateUIStyle();
 			return pageDesigner;
@@ -248,10 +248,10 @@ namespace ReportDesigner.ScriptPages
 
 		private void Workspace_Resize(object sender, EventArgs e)
 		{
-			foreach (System.Windows.Forms.Control control in Ae0WbekhAM7().Controls)
+			foreach (System.Windows.Forms.Control control in GetWorkspace().Controls)
 			{
 				if (control is PageDesigner)
-					control.Size = new Size(Ae0WbekhAM7().Width - GetDesignerOffset().X, Ae0WbekhAM7().Height - tabs.Height - GetDesignerOffset().Y);
+					control.Size = new Size(GetWorkspace().Width - GetDesignerOffset().X, GetWorkspace().Height - tabs.Height - GetDesignerOffset().Y);
 			}
 		}
 
@@ -262,7 +262,7 @@ namespace ReportDesigner.ScriptPages
 			{
 				for (int i=0; i < plugins.Count; i ++)
 				{
-					FastReport.Design.IDesignerPlugin plugin = plugins.atKW1DhFxiI(i);
+					FastReport.Design.IDesignerPlugin plugin = plugins.GetPlugin(i);
 					if (plugin is IDisposable)
 						(plugin as IDisposable).Dispose();
 				}
@@ -323,8 +323,8 @@ namespace ReportDesigner.ScriptPages
 			// the selection when objects are refilled.
 			if (action != "Transform")
 			{
-				undoHistory.teIWXHGOe8T(action, objectName);
-				undoHistory.UNJWXK2FiES();
+				undoHistory.AddUndo(action, objectName);
+				undoHistory.ClearRedo();
 			}
 			// Only a RegisterData change resets the selection when objects are refilled.
 			bool resetSelection = action == "RegisterData";
@@ -341,9 +341,9 @@ namespace ReportDesigner.ScriptPages
 		internal void ResetModified()
 		{
 			modified = false;
-			undoHistory.Ib8WXVN1bRT();
-			undoHistory.UNJWXK2FiES();
-			undoHistory.teIWXHGOe8T("Save", null);
+			undoHistory.Clear();
+			undoHistory.ClearRedo();
+			undoHistory.AddUndo("Save", null);
 			Editor.Edit.Modified = false;
 			UpdateTitle();
 		}
@@ -394,7 +394,7 @@ namespace ReportDesigner.ScriptPages
 			RebuildTabs(1);
 			UpdateTitle();
 			ResetModified();
-			plugins.sR5W1ihwYk5();
+			plugins.UpdateContent();
 		}
 
 		public void RebuildTabs(int selectedIndex)
@@ -418,7 +418,7 @@ namespace ReportDesigner.ScriptPages
 				FastReport.DevComponents.DotNetBar.TabItem pageTab = new FastReport.DevComponents.DotNetBar.TabItem();
 				pageTab.Tag = childPage;
 				pageTab.Text = childPage.PageName;
-				FastReport.Utils.ObjectInfo info = FastReport.Utils.RegisteredObjects.mLjobWau5MV(childPage);
+				FastReport.Utils.ObjectInfo info = FastReport.Utils.RegisteredObjects.GetObjectInfo(childPage);
 				pageTab.Image = (Image)info.Image;
 				
 				tabs.Tabs.Add(pageTab);
@@ -437,7 +437,7 @@ namespace ReportDesigner.ScriptPages
 
 		public void ReloadPlugins()
 		{
-			Plugins.KOTW16pmB7M();
+			Plugins.Localize();
 			RebuildTabs(GetSelectedTabIndex());
 		}
 
@@ -452,7 +452,7 @@ namespace ReportDesigner.ScriptPages
 			else
 				tabs.ColorScheme = new FastReport.DevComponents.DotNetBar.TabColorScheme(tabs.Style);
 			
-			Plugins.BvMW1L1WCIw();
+			Plugins.UpdateUIStyle();
 			Workspace_Resize(this, EventArgs.Empty);
 		}
 
@@ -499,7 +499,7 @@ namespace ReportDesigner.ScriptPages
 				Report.FileName = "";
 				Report.Clear();
 				Report.Dictionary.ReRegisterData();
-				FastReport.Utils.Config.DesignerSettings.ajvWlAh581N(this, new FastReport.Design.ReportLoadedEventArgs(Report));
+				FastReport.Utils.Config.DesignerSettings.OnReportLoaded(this, new FastReport.Design.ReportLoadedEventArgs(Report));
 			}
 			finally
 			{
@@ -516,12 +516,12 @@ namespace ReportDesigner.ScriptPages
 			return FastReport.Utils.FRMessageBox.Confirm(text, System.Windows.Forms.MessageBoxButtons.YesNoCancel);
 		}
 
-		public bool SaveReportAs(string fileName)
+		public bool LoadReport(string fileName)
 		{
 			FastReport.Design.OpenSaveDialogEventArgs dialogArgs = new FastReport.Design.OpenSaveDialogEventArgs(Designer);
 			if (string.IsNullOrEmpty(fileName))
 			{
-				FastReport.Utils.Config.DesignerSettings.lAoWlZwpsv1(Designer, dialogArgs);
+				FastReport.Utils.Config.DesignerSettings.ShowOpenDialog(Designer, dialogArgs);
 				if (dialogArgs.Cancel)
 					return false;
 				fileName = dialogArgs.FileName;
@@ -535,19 +535,19 @@ namespace ReportDesigner.ScriptPages
 					Designer.Lock();
 					
 					FastReport.Design.OpenSaveReportEventArgs reportArgs = new FastReport.Design.OpenSaveReportEventArgs(Report, fileName, dialogArgs.Data, false);
-					FastReport.Utils.Config.DesignerSettings.ztIWlNAgUZ8(Designer, reportArgs);
+					FastReport.Utils.Config.DesignerSettings.OpenReport(Designer, reportArgs);
 					Report.FileName = fileName;
 					
 					// A non-.frx target keeps the report named as .frx. Only .frx files go into
 					// the recent files list.
 					if (System.IO.Path.GetExtension(fileName).ToLower() == ".frx")
-						Designer.cmdRecentFiles.eNNWkUH8IvZ(fileName);
+						Designer.cmdRecentFiles.AddFile(fileName);
 					else
 					{
 						Report.FileName = System.IO.Path.ChangeExtension(fileName, ".frx");
 					}
 					
-					FastReport.Utils.Config.DesignerSettings.ajvWlAh581N(this, new FastReport.Design.ReportLoadedEventArgs(Report));
+					FastReport.Utils.Config.DesignerSettings.OnReportLoaded(this, new FastReport.Design.ReportLoadedEventArgs(Report));
 					result = true;
 				}
 				finally
@@ -560,7 +560,7 @@ namespace ReportDesigner.ScriptPages
 			return result;
 		}
 
-		public bool SaveAutoSave(string fileName)
+		public bool LoadAutoSave(string fileName)
 		{
 			FastReport.Design.OpenSaveDialogEventArgs dialogArgs = new FastReport.Design.OpenSaveDialogEventArgs(Designer);
 			string autoSaveFile = FastReport.Utils.Config.AutoSaveFile;
@@ -573,10 +573,10 @@ namespace ReportDesigner.ScriptPages
 					Designer.Lock();
 					
 					FastReport.Design.OpenSaveReportEventArgs reportArgs = new FastReport.Design.OpenSaveReportEventArgs(Report, autoSaveFile, dialogArgs.Data, false);
-					FastReport.Utils.Config.DesignerSettings.ztIWlNAgUZ8(Designer, reportArgs);
+					FastReport.Utils.Config.DesignerSettings.OpenReport(Designer, reportArgs);
 					Report.FileName = fileName;
 					
-					FastReport.Utils.Config.DesignerSettings.ajvWlAh581N(this, new FastReport.Design.ReportLoadedEventArgs(Report));
+					FastReport.Utils.Config.DesignerSettings.OnReportLoaded(this, new FastReport.Design.ReportLoadedEventArgs(Report));
 					result = true;
 				}
 				finally
@@ -616,24 +616,24 @@ namespace ReportDesigner.ScriptPages
 						fileName = System.IO.Path.GetFileName(fileName);
 					
 					dialogArgs.FileName = fileName;
-					FastReport.Utils.Config.DesignerSettings.WXsWliQRmbK(Designer, dialogArgs);
+					FastReport.Utils.Config.DesignerSettings.ShowSaveDialog(Designer, dialogArgs);
 					
 					if (dialogArgs.Cancel)
 						return false;
 					fileName = dialogArgs.FileName;
 				}
 				
-				FastReport.Design.OpenSaveReportEventArgs reportArgs = new FastReport.Design.OpenSaveReportEventArgs(Report, fileName, dialogArgs.Data, dialogArgs.oViWlr7BL3h());
+				FastReport.Design.OpenSaveReportEventArgs reportArgs = new FastReport.Design.OpenSaveReportEventArgs(Report, fileName, dialogArgs.Data, dialogArgs.IsPlugin());
 				try
 				{
-					FastReport.Utils.Config.DesignerSettings.hyTWl6xkHVH(Designer, reportArgs);
-					if (dialogArgs.oViWlr7BL3h())
+					FastReport.Utils.Config.DesignerSettings.SaveReport(Designer, reportArgs);
+					if (dialogArgs.IsPlugin())
 						fileName = Report.FileName;
 					Report.FileName = fileName;
 					modified = false;
 					Designer.UpdatePlugins(null);
-					if (!dialogArgs.oViWlr7BL3h())
-						Designer.cmdRecentFiles.eNNWkUH8IvZ(fileName);
+					if (!dialogArgs.IsPlugin())
+						Designer.cmdRecentFiles.AddFile(fileName);
 					UpdateTitle();
 					return true;
 				}
@@ -655,7 +655,7 @@ namespace ReportDesigner.ScriptPages
 			bool result = false;
 			Report.ScriptText = Script;
 			FastReport.Design.OpenSaveDialogEventArgs dialogArgs = new FastReport.Design.OpenSaveDialogEventArgs(Designer);
-			FastReport.Design.OpenSaveReportEventArgs reportArgs = new FastReport.Design.OpenSaveReportEventArgs(Report, FastReport.Utils.Config.AutoSaveFile, dialogArgs.Data, dialogArgs.oViWlr7BL3h());
+			FastReport.Design.OpenSaveReportEventArgs reportArgs = new FastReport.Design.OpenSaveReportEventArgs(Report, FastReport.Utils.Config.AutoSaveFile, dialogArgs.Data, dialogArgs.IsPlugin());
 
 			try
 			{
@@ -690,7 +690,7 @@ namespace ReportDesigner.ScriptPages
 			Designer.MessagesWindow.ClearMessages();
 			// A "PrepareReport" snapshot is pushed before Prepare runs. Stepping back one entry
 			// afterwards restores the design-time report that preparation altered.
-			GetScriptUndo().teIWXHGOe8T("PrepareReport", "PrepareReport");
+			GetScriptUndo().AddUndo("PrepareReport", "PrepareReport");
 			Designer.Lock();
 			Designer.PropertiesWindow.SaveState();
 
@@ -702,7 +702,7 @@ namespace ReportDesigner.ScriptPages
 			try
 			{
 				if (Report.Prepare())
-					FastReport.Utils.Config.DesignerSettings.jcuWlLY5cQN(Report, EventArgs.Empty);
+					FastReport.Utils.Config.DesignerSettings.PreviewReport(Report, EventArgs.Empty);
 			}
 			finally
 			{
@@ -717,8 +717,8 @@ namespace ReportDesigner.ScriptPages
 					Report.ReportInfo.Picture = null;
 				}
 
-				GetScriptUndo().e0ZWX4sWbvA(1);
-				GetScriptUndo().UNJWXK2FiES();
+				GetScriptUndo().Undo(1);
+				GetScriptUndo().ClearRedo();
 				if (Report.ReportInfo.SavePreviewPicture)
 					Report.ReportInfo.Picture = picture;
 
@@ -746,7 +746,7 @@ namespace ReportDesigner.ScriptPages
 			// The current script text is pushed into the report before undoing, so the snapshot
 			// being left is up to date. The restored script is then copied back into the editor.
 			Report.ScriptText = Script;
-			GetScriptUndo().e0ZWX4sWbvA(actionsCount);
+			GetScriptUndo().Undo(actionsCount);
 			Script = Report.ScriptText;
 			// With fewer pages now, the old index may be the "+" tab, which would add a page: the last page is shown instead.
 			RebuildTabs(Math.Min(tabIndex, Report.Pages.Count));
@@ -767,7 +767,7 @@ namespace ReportDesigner.ScriptPages
 			Designer.Lock();
 			
 			// Redo does not push the editor's script into the report first, unlike undo.
-			GetScriptUndo().ybKWXnHQtou(actionsCount);
+			GetScriptUndo().Redo(actionsCount);
 			Script = Report.ScriptText;
 			// With fewer pages now, the old index may be the "+" tab, which would add a page: the last page is shown instead.
 			RebuildTabs(Math.Min(tabIndex, Report.Pages.Count));
@@ -876,8 +876,8 @@ namespace ReportDesigner.ScriptPages
 			tabs.MouseUp += Tabs_MouseUp;
 			tabs.SelectedTabChanged += Tabs_SelectedTabChanged;
 			tabs.DoubleClick += Tabs_DoubleClick;
-			Ae0WbekhAM7().Controls.Add(tabs);
-			Ae0WbekhAM7().Resize += Workspace_Resize;
+			GetWorkspace().Controls.Add(tabs);
+			GetWorkspace().Resize += Workspace_Resize;
 			
 			RefreshDesigner();
 		}
