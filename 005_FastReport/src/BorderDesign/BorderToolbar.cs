@@ -6,9 +6,9 @@ using FastReport.Design;
 using FastReport.Design.StandardDesigner;
 using FastReport.Utils;
 using FastReport.DevComponents.DotNetBar;
-using mV1AypFFZWx8GwmXJj9;
-using r7c4o5FoGitngy04W8c;
-using wWZaWWFZrmdBd9Tf9Gh;
+using ColorItems;
+using LineWidthItems;
+using LineStyleItems;
 
 namespace BorderDesign;
 

@@ -37,7 +37,7 @@ namespace DictionaryConverters
                     // Without a report there is no dictionary to search, so the result is null.
                     FastReport.Report report = component.Report;
                     if (report != null)
-                        return uLUe7EeA2tJ52scaVUt.ReferenceResolver.WR5G9xScWhJ(report.Dictionary, value as string);
+                        return DictionaryReferences.ReferenceResolver.FindCubeSource(report.Dictionary, value as string);
                 }
                 return null;
             }

@@ -5,7 +5,7 @@ namespace MatrixDesigner
     using FastReport.Design;
     using FastReport.Matrix;
     using FastReport.Utils;
-    using Nj5ApHXbXRlEiZUQeyW;
+    using TableBaseMenus;
     using System;
 
     internal class MatrixObjectMenu : DesignerExtensionBase

@@ -26,14 +26,14 @@ namespace TableMenus
 
         private void FormatClick(object sender, EventArgs e)
         {
-            using (JSb9Hhf77UJM7ZSnp2o.CellFormatDialog dialog = new JSb9Hhf77UJM7ZSnp2o.CellFormatDialog())
+            using (CellFormatDialogs.CellFormatDialog dialog = new CellFormatDialogs.CellFormatDialog())
             {
-                dialog.PCVkaY2o9Yu(cell);
+                dialog.LoadFormat(cell);
                 if (dialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                 {
-                    QFgtrxGjsI0oZ07KciP.CellFormatCommand command = new QFgtrxGjsI0oZ07KciP.CellFormatCommand(Designer);
-                    command.LGcDrv0C1D();
-                    command.GwND3nMiDV(dialog.Formats);
+                    CellFormatCommands.CellFormatCommand command = new CellFormatCommands.CellFormatCommand(Designer);
+                    command.CollectSelectedCells();
+                    command.ApplyFormat(dialog.Formats);
                     Change();
                 }
             }
@@ -88,7 +88,7 @@ namespace TableMenus
 
         private void CutClick(object sender, EventArgs e)
         {
-            table.Clipboard.MbG0LiJsuB(table.Csw10WIXVN());
+            table.Clipboard.Cut(table.Csw10WIXVN());
             // Renames the table's objects so names stay unique after the change.
             table.CreateUniqueNames();
             Change();
@@ -96,12 +96,12 @@ namespace TableMenus
 
         private void CopyClick(object sender, EventArgs e)
         {
-            table.Clipboard.YuZ00QbgwM(table.Csw10WIXVN());
+            table.Clipboard.Copy(table.Csw10WIXVN());
         }
 
         private void PasteClick(object sender, EventArgs e)
         {
-            table.Clipboard.ydY0EZWAL6(cell.Address);
+            table.Clipboard.Paste(cell.Address);
             table.CreateUniqueNames();
             selection.Clear();
             // After a paste the whole table is selected rather than the target cell.
@@ -134,7 +134,7 @@ namespace TableMenus
             if (MergeCellsItem.Checked)
                 MergeCellsItem.Text = Res.Get(string.Intern("Buttons,Unmerge"));
             // Paste is enabled only when the table clipboard reports content to paste.
-            PasteItem.Enabled = table.Clipboard.e5T0xsYbGB();
+            PasteItem.Enabled = table.Clipboard.CanPaste();
 
             GetSubItems().AddRange(new BaseItem[] { FormatItem, MergeCellsItem, ClearTextItem, CutItem, CopyItem, PasteItem });
         }

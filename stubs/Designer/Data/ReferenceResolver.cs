@@ -4,12 +4,12 @@ using System;
 using System.Linq;
 using FastReport.Data;
 
-namespace uLUe7EeA2tJ52scaVUt
+namespace DictionaryReferences
 {
     internal static class ReferenceResolver
     {
         /// <summary>The cube source of an alias in a dictionary, or null.</summary>
-        public static CubeSourceBase WR5G9xScWhJ(Dictionary dictionary, string alias) =>
+        public static CubeSourceBase FindCubeSource(Dictionary dictionary, string alias) =>
             dictionary.AllObjects.OfType<CubeSourceBase>()
                 .FirstOrDefault(c => string.Equals(c.Alias, alias, StringComparison.OrdinalIgnoreCase));
     }

@@ -213,7 +213,7 @@ namespace FastReport.Design.StandardDesigner
     }
 }
 
-namespace Nj5ApHXbXRlEiZUQeyW
+namespace TableBaseMenus
 {
     /// <summary>The context menu of tables and matrices.</summary>
     internal class DesignerExtensionBase : FastReport.Design.StandardDesigner.BreakableComponentMenu

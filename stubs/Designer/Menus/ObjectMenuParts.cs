@@ -73,7 +73,7 @@ namespace MatrixMenus
     }
 }
 
-namespace daGscR12GQejDAlw4hD
+namespace PictureSizing
 {
     /// <summary>Sets the size mode of the selected pictures.</summary>
     internal class PictureSizeHelper
@@ -105,7 +105,7 @@ namespace daGscR12GQejDAlw4hD
     }
 }
 
-namespace JSb9Hhf77UJM7ZSnp2o
+namespace CellFormatDialogs
 {
     /// <summary>Picks the display format of table cells: a kind and its .NET format string.</summary>
     internal class CellFormatDialog : Form
@@ -159,7 +159,7 @@ namespace JSb9Hhf77UJM7ZSnp2o
         public string Formats => formatBox.Text;
 
         /// <summary>Shows the format of a cell.</summary>
-        public void PCVkaY2o9Yu(TableCell cell)
+        public void LoadFormat(TableCell cell)
         {
             int i = cell.Format == "" ? 0 : Array.IndexOf(strings, cell.Format);
             kindList.SelectedIndex = i >= 0 ? i : kinds.Length - 1;
@@ -168,7 +168,7 @@ namespace JSb9Hhf77UJM7ZSnp2o
     }
 }
 
-namespace QFgtrxGjsI0oZ07KciP
+namespace CellFormatCommands
 {
     /// <summary>Sets the display format of the selected table cells.</summary>
     internal class CellFormatCommand
@@ -179,14 +179,14 @@ namespace QFgtrxGjsI0oZ07KciP
         public CellFormatCommand(FastReport.Design.Designer designer) { this.designer = designer; }
 
         /// <summary>Collects the selected cells that may be modified.</summary>
-        public void LGcDrv0C1D()
+        public void CollectSelectedCells()
         {
             cells.Clear();
             cells.AddRange(designer.SelectedObjects.OfType<TableCell>().Where(c => !c.HasRestriction(Restrictions.DontModify)));
         }
 
         /// <summary>Gives the cells a format string.</summary>
-        public void GwND3nMiDV(string format)
+        public void ApplyFormat(string format)
         {
             foreach (TableCell cell in cells)
                 cell.Format = format;

@@ -133,7 +133,7 @@ namespace FastReport.Design
             {
                 case TableCell _: return new TableCellContextMenu(this);
                 case MatrixObject _: return new MatrixObjectMenu(this);
-                case TableBase _: return new Nj5ApHXbXRlEiZUQeyW.DesignerExtensionBase(this);
+                case TableBase _: return new TableBaseMenus.DesignerExtensionBase(this);
                 case DataBand _: return new DataBandMenu(this);
                 case BandBase _: return new BandContextMenu(this);
                 case PictureObject _: return new PictureSizeMenu(this);

@@ -170,7 +170,7 @@ namespace FastReport.Design
     }
 }
 
-namespace mV1AypFFZWx8GwmXJj9
+namespace ColorItems
 {
     /// <summary>A toolbar button with a color: a click applies the color, its drop-down picks another.</summary>
     internal class ColorItem : ButtonItem
@@ -227,7 +227,7 @@ namespace mV1AypFFZWx8GwmXJj9
     }
 }
 
-namespace r7c4o5FoGitngy04W8c
+namespace LineWidthItems
 {
     /// <summary>A toolbar drop-down of line widths.</summary>
     internal class WidthItem : ButtonItem
@@ -261,7 +261,7 @@ namespace r7c4o5FoGitngy04W8c
     }
 }
 
-namespace wWZaWWFZrmdBd9Tf9Gh
+namespace LineStyleItems
 {
     /// <summary>A toolbar drop-down of line styles.</summary>
     internal class LineStyleItem : ButtonItem

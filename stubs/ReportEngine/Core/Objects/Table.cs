@@ -167,16 +167,16 @@ namespace FastReport.Table
         public TableClipboard(TableBase table) { this.table = table; }
 
         /// <summary>Cuts an area: copies it, then empties its cells.</summary>
-        public void MbG0LiJsuB(Rectangle area)
+        public void Cut(Rectangle area)
         {
-            YuZ00QbgwM(area);
+            Copy(area);
             for (int i = 0; i < area.Width; i++)
                 for (int j = 0; j < area.Height; j++)
                     table[area.X + i, area.Y + j].Text = "";
         }
 
         /// <summary>Copies an area's cells.</summary>
-        public void YuZ00QbgwM(Rectangle area)
+        public void Copy(Rectangle area)
         {
             cells = new TableCell[area.Width, area.Height];
             for (int i = 0; i < area.Width; i++)
@@ -188,7 +188,7 @@ namespace FastReport.Table
         }
 
         /// <summary>Pastes the copied cells with their top left at a cell's address; cells beyond the table are left out.</summary>
-        public void ydY0EZWAL6(Point address)
+        public void Paste(Point address)
         {
             for (int i = 0; i < cells.GetLength(0) && address.X + i < table.Columns.Count; i++)
                 for (int j = 0; j < cells.GetLength(1) && address.Y + j < table.Rows.Count; j++)
@@ -196,6 +196,6 @@ namespace FastReport.Table
         }
 
         /// <summary>Whether there are cells to paste.</summary>
-        public bool e5T0xsYbGB() => cells != null;
+        public bool CanPaste() => cells != null;
     }
 }

@@ -4,7 +4,7 @@ using FastReport.DevComponents.DotNetBar;
 using FastReport;
 using FastReport.Design;
 using FastReport.Utils;
-using daGscR12GQejDAlw4hD;
+using PictureSizing;
 
 namespace App.Designer.PictureMenus
 {
