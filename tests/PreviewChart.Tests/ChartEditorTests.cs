@@ -72,7 +72,7 @@ namespace PreviewChart.Tests
         {
             DoubleClickChart(form =>
             {
-                ComboBox sources = Field<ComboBox>(form.Editor, "chartTypeComboBox");
+                ComboBox sources = Field<ComboBox>(form.Editor, "dataSourceComboBox");
                 sources.SelectedIndex = sources.Items.IndexOf("Sales");
                 Field<ComboBox>(form.Editor, "paletteBox").SelectedIndex = (int)ChartColorPalette.Pastel;
                 Field<CheckBox>(form.Editor, "legendEnabledCheck").Checked = false;

@@ -33,7 +33,7 @@ namespace ChartEditor
 
             // The data source is looked up by the combo's selected item text, which has to match a
             // data source name known to Report.
-            DataSourceBase source = Report.GetDataSource((string)chartTypeComboBox.Items[chartTypeComboBox.SelectedIndex]);
+            DataSourceBase source = Report.GetDataSource((string)dataSourceComboBox.Items[dataSourceComboBox.SelectedIndex]);
             Chart.DataSource = source;
             // The auto-series column pickers are rebound to the same source as the chart, so they
             // offer that source's columns.

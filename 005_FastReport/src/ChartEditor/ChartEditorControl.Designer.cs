@@ -46,7 +46,7 @@ namespace ChartEditor
             customLabelPanel = new Panel { Width = 310, Height = 230 };
             legendPositionTable = new TableLayoutPanel { ColumnCount = 3, AutoSize = true };
             titlePositionTable = new TableLayoutPanel { ColumnCount = 3, AutoSize = true };
-            chartTypeComboBox = new ComboBox { Width = 150, DropDownStyle = ComboBoxStyle.DropDownList };
+            dataSourceComboBox = new ComboBox { Width = 150, DropDownStyle = ComboBoxStyle.DropDownList };
             filterBox = new TextBoxButton { Width = 150 };
             filterBox.ButtonClick += EditFilterExpression;
             autoSeriesColumnBox = new DataColumnComboBox { Width = 150 };
@@ -275,7 +275,7 @@ namespace ChartEditor
             detailUpButton = PositionButton(titlePositionTable, 10, onTitleDockingClicked);
             detailAddButton = PositionButton(titlePositionTable, 11, onTitleDockingClicked);
             FlowLayoutPanel dataPageFlow = Flow(dataPage);
-            Row(dataPageFlow, Res.Get("ChartEditor,DataSource"), chartTypeComboBox);
+            Row(dataPageFlow, Res.Get("ChartEditor,DataSource"), dataSourceComboBox);
             Row(dataPageFlow, Res.Get("ChartEditor,Filter"), filterBox);
             Row(dataPageFlow, Res.Get("ChartEditor,AutoSeriesColumn"), autoSeriesColumnBox);
             Row(dataPageFlow, Res.Get("ChartEditor,AutoSeriesColor"), autoSeriesColorBox);
@@ -429,7 +429,7 @@ namespace ChartEditor
             Row(titlePageFlow, Res.Get("ChartEditor,Font"), noteTextBox);
             Row(titlePageFlow, Res.Get("ChartEditor,ForeColor"), titleForeColorBox);
             Row(titlePageFlow, Res.Get("ChartEditor,Position"), titlePositionTable);
-            chartTypeComboBox.SelectedIndexChanged += OnDataSourceSelected;
+            dataSourceComboBox.SelectedIndexChanged += OnDataSourceSelected;
             filterBox.TextChanged += ApplyFilter;
             autoSeriesColumnBox.TextChanged += SetAutoSeriesColumn;
             autoSeriesColorBox.TextChanged += SetAutoSeriesColor;

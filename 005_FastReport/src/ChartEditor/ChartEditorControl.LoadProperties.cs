@@ -28,11 +28,11 @@ namespace ChartEditor
             isUpdating = true;
 
             // General
-            chartTypeComboBox.Items.Clear();
+            dataSourceComboBox.Items.Clear();
             // Entry 0 is a fixed first choice and stays selected when the chart's data source is
             // not among the enabled sources listed below.
-            chartTypeComboBox.Items.Add(Res.Get(StringTable.StringLookup.UxwQhqoNJ0S(29438)));
-            chartTypeComboBox.SelectedIndex = 0;
+            dataSourceComboBox.Items.Add(Res.Get(StringTable.StringLookup.UxwQhqoNJ0S(29438)));
+            dataSourceComboBox.SelectedIndex = 0;
             // Only enabled data sources are listed, so a chart bound to a disabled source keeps
             // entry 0 selected.
             foreach (Base c in Report.Dictionary.AllObjects)
@@ -40,9 +40,9 @@ namespace ChartEditor
                 FastReport.Data.DataSourceBase DataSource = c as FastReport.Data.DataSourceBase;
                 if (DataSource != null && DataSource.Enabled)
                 {
-                    chartTypeComboBox.Items.Add(DataSource.Alias);
+                    dataSourceComboBox.Items.Add(DataSource.Alias);
                     if (Chart.DataSource == DataSource)
-                        chartTypeComboBox.SelectedIndex = chartTypeComboBox.Items.Count - 1;
+                        dataSourceComboBox.SelectedIndex = dataSourceComboBox.Items.Count - 1;
                 }
             }
             filterBox.Text = Chart.Filter;

@@ -26,7 +26,7 @@ namespace ChartEditor
 		private TextBoxButton filterBox;
 		private Label titleLabel;
 		private Label captionLabel;
-		private ComboBox chartTypeComboBox;
+		private ComboBox dataSourceComboBox;
 		private PageControlPage dataPage;
 		private PageControlPage seriesPage;
 		private PageControlPage axesPage;
