@@ -24,14 +24,14 @@ private static extern uint GetFontDataLength(IntPtr hdc, uint table, uint offset
 [System.Runtime.InteropServices.OutAttribute]
 IntPtr buffer, uint length);
 [System.Runtime.InteropServices.DllImport("T2embed.dll", EntryPoint = "TTEmbedFont", ExactSpelling = true, CharSet = System.Runtime.InteropServices.CharSet.Unicode)]
-internal static extern uint TTEmbedFont(IntPtr hdc, EmbedFlags flags, SubsetFormat charSet, out EmbedMode privStatus, out uint status, xqJSWakVgxJ21QaFfPy writeToStream, FileStream stream, IntPtr charCodes, ushort charCodeCount, ushort language, EmbedInfo embedInfo);
+internal static extern uint TTEmbedFont(IntPtr hdc, EmbedFlags flags, SubsetFormat charSet, out EmbedMode privStatus, out uint status, WriteEmbedCallback writeToStream, FileStream stream, IntPtr charCodes, ushort charCodeCount, ushort language, EmbedInfo embedInfo);
 [System.Runtime.InteropServices.DllImport("FontSub.dll", EntryPoint = "CreateFontPackage", ExactSpelling = true, CharSet = System.Runtime.InteropServices.CharSet.Unicode)]
 internal static extern uint CreateFontPackage([System.Runtime.InteropServices.InAttribute]
 [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.LPArray, SizeConst = 0)]
 byte[] srcBuffer, uint srcBufferSize, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.LPArray, SizeConst = 0)]
 out byte[] fontPackageBuffer, out uint fontPackageBufferSize, out uint bytesWritten, ushort flags, ushort ttcIndex, ushort subsetFormat, ushort subsetLanguage, ushort subsetPlatform, ushort subsetEncoding, [System.Runtime.InteropServices.InAttribute]
 [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.LPArray, SizeConst = 0)]
-ushort[] subsetKeepList, ushort subsetKeepListCount, SS37owkOfeLPcHllvET allocProc, NAbJnGkEUsP98siod2X reAllocProc, GZjIQskQkqGESowW26i freeProc, IntPtr reserved);
+ushort[] subsetKeepList, ushort subsetKeepListCount, AllocateBufferCallback allocProc, ReallocateBufferCallback reAllocProc, FreeBufferCallback freeProc, IntPtr reserved);
 /// <summary>
 /// Each font gets a new random key. FileId is derived from that key, so the resource name and the
 /// mask always belong together.
@@ -159,9 +159,9 @@ uint size = GetFontDataLength(hdc, 0, 0, IntPtr.Zero, 0);
 fontData = new byte[size];
 GetFontData(hdc, 0, 0, fontData, size);
 // The delegates are held in locals so they stay alive while the native call uses them.
-SS37owkOfeLPcHllvET alloc = new SS37owkOfeLPcHllvET(AllocateBuffer);
-NAbJnGkEUsP98siod2X build = new NAbJnGkEUsP98siod2X(ResizeBuffer);
-GZjIQskQkqGESowW26i freeProc = new GZjIQskQkqGESowW26i(FreeBuffer);
+AllocateBufferCallback alloc = new AllocateBufferCallback(AllocateBuffer);
+ReallocateBufferCallback build = new ReallocateBufferCallback(ResizeBuffer);
+FreeBufferCallback freeProc = new FreeBufferCallback(FreeBuffer);
 ushort[] glyphs = new ushort[] {65, 66, 67
 }
 ;

@@ -4,7 +4,7 @@ namespace ExcelExport {
   /// and one cell format, all at the same list index. The fills are the one exception: they are
   /// offset by the two fills that are written first.
   /// </summary>
-  internal class ExcelStyleWriter : DIYI1Ko2m7ZfAkLOiim.EmbeddedFileBase {
+  internal class ExcelStyleWriter : EmbeddedFiles.EmbeddedFileBase {
     /// <summary>
     /// Index-aligned with the font, border and cell-format entries. AddStylesFromMatrix puts a
     /// default style at index 0, ahead of the matrix styles.
@@ -628,7 +628,7 @@ namespace ExcelExport {
     }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] 
-    internal int AddStylesFromMatrix(jsZyh27ntR5DypUBTQt.TableMatrixSource source) {
+    internal int AddStylesFromMatrix(TableMatrixSources.TableMatrixSource source) {
       WNNxUoszii6AGKSg45U.ReportTextObject defaultStyle = new WNNxUoszii6AGKSg45U.ReportTextObject();
       defaultStyle.Border.Color = System.Drawing.Color.Red;
       defaultStyle.Border.Lines = FastReport.BorderLines.None;

@@ -1,6 +1,6 @@
 using System;
 using System.Text;
-using xtCcgq7n6ryM9p00RrF;
+using HyperlinkExporting;
 
 namespace ExcelHyperlinkExport
 {
@@ -80,7 +80,7 @@ namespace ExcelHyperlinkExport
 			{
 				// The column is passed plus one while the row is passed as stored.
 				stringBuilder.AppendFormat("<hyperlink ref=\"{0}\" r:id=\"{1}{2}\"/>",
-					export.iwORO0bZLhM(current.Row, current.Column + 1),
+					export.GetCellReference(current.Row, current.Column + 1),
 					"rId", current.Id.ToString());
 			}
 			// With no links this still writes an empty hyperlinks element.
@@ -97,8 +97,8 @@ namespace ExcelHyperlinkExport
 				// Target and Id values are given without quotes in the format, so the helper's
 				// output is written in their place as is.
 				stringBuilder.AppendFormat("<Relationship TargetMode=\"External\" Target={0} Type=\"http://schemas.openxmlformats.org/officeDocument/2006/relationships/hyperlink\" Id={1}/>",
-					a2lGbhSrNiD(current.Target),
-					a2lGbhSrNiD("rId" + current.Id.ToString()));
+					QuoteAttributeValue(current.Target),
+					QuoteAttributeValue("rId" + current.Id.ToString()));
 			}
 			return stringBuilder;
 		}

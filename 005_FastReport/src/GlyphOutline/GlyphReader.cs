@@ -6,11 +6,11 @@ using System.Drawing.Drawing2D;
 
 namespace GlyphOutline
 {
-    class GlyphReader : ackmsxduxWniWpa6GgH.GlyphSource
+    class GlyphReader : FontTableReaders.GlyphSource
     {
         private IntPtr glyphTable;
 
-        public GlyphReader(ackmsxduxWniWpa6GgH.GlyphSource src):base(src)
+        public GlyphReader(FontTableReaders.GlyphSource src):base(src)
         {
         }
 

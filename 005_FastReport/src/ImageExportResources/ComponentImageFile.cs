@@ -1,7 +1,7 @@
 namespace ImageExportResources {
     using System;
     using System.Runtime.CompilerServices;
-    using DIYI1Ko2m7ZfAkLOiim;
+    using EmbeddedFiles;
     using StringLiterals;
     using System.Drawing;
     using System.Drawing.Imaging;
@@ -91,11 +91,11 @@ namespace ImageExportResources {
                         this.fileName = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(this.fileName), name + System.IO.Path.GetExtension(this.fileName)).Replace(StringTable.iT92UD3y1y5(55802), StringTable.iT92UD3y1y5(7108));
                         // Duplicate images keep the new name but skip the write, so every
                         // reference points at the single stored copy.
-                        if (!export.DfAeL53ANey().FileExists(this.fileName)) {
+                        if (!export.GetZip().FileExists(this.fileName)) {
                             System.IO.MemoryStream stream = new System.IO.MemoryStream();
                             bitmap.Save(stream, imageFormat);
                             stream.Position = 0;
-                            export.DfAeL53ANey().AddStream(ExportUtils.CVCeAJv7Dm5(this.fileName), stream);
+                            export.GetZip().AddStream(ExportUtils.GetPartName(this.fileName), stream);
                         }
                     }
                 }

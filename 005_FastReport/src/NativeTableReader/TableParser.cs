@@ -3,9 +3,9 @@ using System.Runtime.InteropServices;
 
 namespace NativeTableReader
 {
-	internal class TableParser : ackmsxduxWniWpa6GgH.GlyphSource
+	internal class TableParser : FontTableReaders.GlyphSource
 	{
-		public TableParser(ackmsxduxWniWpa6GgH.GlyphSource source)
+		public TableParser(FontTableReaders.GlyphSource source)
 			: base(source)
 		{
 		}

@@ -1,6 +1,6 @@
 namespace ResourceWriting {
     using System.Runtime.CompilerServices;
-    using IkGcmfo1c8faVB9AmNc;
+    using StreamWriting;
     using System.IO;
     using System.Collections;
 
@@ -22,7 +22,7 @@ namespace ResourceWriting {
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal void WriteAll(Stream stream) {
             foreach (IStreamWritable writer in this.writers) {
-                writer.hTXeplgTx6C(stream);
+                writer.WriteTo(stream);
             }
         }
 

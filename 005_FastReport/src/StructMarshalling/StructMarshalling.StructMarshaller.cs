@@ -22,7 +22,7 @@ namespace StructMarshalling
         /// </summary>
         private void ConvertByteOrder()
         {
-            header.Signature = ((KbTyVYh2qNf4FQsqE72.EndianConverterBase) this).uxGb3mBOe(header.Signature);
+            header.Signature = ((EndianConverters.EndianConverterBase) this).uxGb3mBOe(header.Signature);
             header.Flags = Nw7PJIKs7(header.Flags);
             header.Width = Nw7PJIKs7(header.Width);
             header.Height = Nw7PJIKs7(header.Height);

@@ -1,7 +1,7 @@
 namespace UrlExportResources {
     using System;
     using System.Runtime.CompilerServices;
-    using DIYI1Ko2m7ZfAkLOiim;
+    using EmbeddedFiles;
     using StringLiterals;
     using FastReport.Export;
     using FastReport.Export.OoXML;

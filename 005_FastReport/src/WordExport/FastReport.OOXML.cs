@@ -335,7 +335,7 @@ namespace WordExport // ooXml exporters
 			}
 			writer.WriteLine(StringDecoder.io("PAAvAHcAOgB0AHIAUAByAD4A"));
 			int cellColumn, cellRow, colSpan, rowSpan;
-			for (int column = 0; column < table.P9bKifDRvR() - 1; )
+			for (int column = 0; column < table.GetColumnEdgeCount() - 1; )
 			{
 				ReportItem cell = null;
 				int width = (int)System.Math.Round((table.mq2fAqWGe(column + 1) - table.mq2fAqWGe(column)) * 15, 0);
@@ -361,7 +361,7 @@ namespace WordExport // ooXml exporters
 		private void WriteTableGrid(ReportTableData table, System.IO.StreamWriter writer)
 		{
 			writer.WriteLine(StringDecoder.io(""));
-			for (int column = 1; column < table.P9bKifDRvR(); column++)
+			for (int column = 1; column < table.GetColumnEdgeCount(); column++)
 			{
 				float width = (table.mq2fAqWGe(column) - table.mq2fAqWGe(column - 1)) * 15;
 				width = (float)System.Math.Round(width, 0);
@@ -395,7 +395,7 @@ namespace WordExport // ooXml exporters
 
 					WriteTableGrid(table, writer); // Cell size
 
-					for (int row = 0; row < table.GddK01j877() - 1; row++)
+					for (int row = 0; row < table.GetRowEdgeCount() - 1; row++)
 						WriteTableRow(table, row, writer);
 
 					writer.WriteLine(StringDecoder.io("PAAvAHcAOgB0AGIAbAA+AA=="));

@@ -1,6 +1,6 @@
 namespace WordExportResources {
     using System.Runtime.CompilerServices;
-    using DIYI1Ko2m7ZfAkLOiim;
+    using EmbeddedFiles;
     using StringLiterals;
     using FastReport.Export;
     using FastReport.Export.OoXML;
@@ -31,21 +31,21 @@ namespace WordExportResources {
             // The fragments are written in a fixed order and together form one document, so
             // reordering or dropping a line changes the part's content.
             System.IO.MemoryStream memoryStream = new System.IO.MemoryStream();
-            ExportUtils.icie8E9hxaB(memoryStream, StringTable.iT92UD3y1y5(331740));
-            ExportUtils.icie8E9hxaB(memoryStream, StringTable.iT92UD3y1y5(358670));
-            ExportUtils.icie8E9hxaB(memoryStream, StringTable.iT92UD3y1y5(358990));
-            ExportUtils.icie8E9hxaB(memoryStream, StringTable.iT92UD3y1y5(359042));
-            ExportUtils.icie8E9hxaB(memoryStream, StringTable.iT92UD3y1y5(359130));
-            ExportUtils.icie8E9hxaB(memoryStream, StringTable.iT92UD3y1y5(359182));
-            ExportUtils.icie8E9hxaB(memoryStream, StringTable.iT92UD3y1y5(359238));
-            ExportUtils.icie8E9hxaB(memoryStream, StringTable.iT92UD3y1y5(359298));
-            ExportUtils.icie8E9hxaB(memoryStream, StringTable.iT92UD3y1y5(359536));
-            ExportUtils.icie8E9hxaB(memoryStream, StringTable.iT92UD3y1y5(359558));
+            ExportUtils.WriteLn(memoryStream, StringTable.iT92UD3y1y5(331740));
+            ExportUtils.WriteLn(memoryStream, StringTable.iT92UD3y1y5(358670));
+            ExportUtils.WriteLn(memoryStream, StringTable.iT92UD3y1y5(358990));
+            ExportUtils.WriteLn(memoryStream, StringTable.iT92UD3y1y5(359042));
+            ExportUtils.WriteLn(memoryStream, StringTable.iT92UD3y1y5(359130));
+            ExportUtils.WriteLn(memoryStream, StringTable.iT92UD3y1y5(359182));
+            ExportUtils.WriteLn(memoryStream, StringTable.iT92UD3y1y5(359238));
+            ExportUtils.WriteLn(memoryStream, StringTable.iT92UD3y1y5(359298));
+            ExportUtils.WriteLn(memoryStream, StringTable.iT92UD3y1y5(359536));
+            ExportUtils.WriteLn(memoryStream, StringTable.iT92UD3y1y5(359558));
 
             // Rewind so the package reads the part from its first byte; without this the stored
             // stream would appear empty.
             memoryStream.Position = 0;
-            export.DfAeL53ANey().AddStream(ExportUtils.CVCeAJv7Dm5(this.FileName), (System.IO.Stream)memoryStream);
+            export.GetZip().AddStream(ExportUtils.GetPartName(this.FileName), (System.IO.Stream)memoryStream);
         }
 
     }

@@ -1,6 +1,6 @@
 namespace WordRelationsExport {
     using System.Runtime.CompilerServices;
-    using DIYI1Ko2m7ZfAkLOiim;
+    using EmbeddedFiles;
     using StringLiterals;
     using FastReport.Export;
     using FastReport.Export.OoXML;
@@ -29,12 +29,12 @@ namespace WordRelationsExport {
         public void ExportRelations(OOExportBase export) {
             // The two fragments are written in order into one stream and form the entire part.
             System.IO.MemoryStream memoryStream = new System.IO.MemoryStream();
-            ExportUtils.icie8E9hxaB(memoryStream, StringTable.iT92UD3y1y5(331740));
-            ExportUtils.icie8E9hxaB(memoryStream, StringTable.iT92UD3y1y5(392004));
+            ExportUtils.WriteLn(memoryStream, StringTable.iT92UD3y1y5(331740));
+            ExportUtils.WriteLn(memoryStream, StringTable.iT92UD3y1y5(392004));
 
             // Rewind before handing the stream to the package so it is read from the start.
             memoryStream.Position = 0;
-            export.DfAeL53ANey().AddStream(ExportUtils.CVCeAJv7Dm5(this.FileName), (System.IO.Stream)memoryStream);
+            export.GetZip().AddStream(ExportUtils.GetPartName(this.FileName), (System.IO.Stream)memoryStream);
         }
 
     }

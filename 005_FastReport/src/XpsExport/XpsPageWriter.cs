@@ -130,7 +130,7 @@ namespace XpsExport
             // Blank or empty text writes nothing, not even underline or strikeout.
             if (!IsBlank(text, font))
             {
-                String glyphText = font.agioS1ykhBh(text, obj.RightToLeft);
+                String glyphText = font.GetGlyphText(text, obj.RightToLeft);
 
                 if (obj.Angle != 0 || obj.FontWidthRatio != 1)
                 {
@@ -168,7 +168,7 @@ namespace XpsExport
                 {
                     // 1.32805 scales the font size to the em size. A size of 10 gives 13.2805.
                     // OriginY is the baseline, so it is the top plus one em size.
-                    ExportUtils.Mf8oYsi8m4g(stream, "<Glyphs Fill=\"" + FormatArgb(color) + attributes + " FontUri=\"" + GXFoD4B53qG(font.FileName) + "\" FontRenderingEmSize=\"" + jyvoDfupGiA(font.CAEoSnHcVUQ * 1.32805f) + "\" BidiLevel=\"" + GXFoD4B53qG("0") + "\" OriginX=\"" + jyvoDfupGiA(left) + "\" OriginY=\"" + jyvoDfupGiA(top + font.CAEoSnHcVUQ * 1.32805f) + indices + unicode + transform + "\"/>");
+                    ExportUtils.WriteLn(stream, "<Glyphs Fill=\"" + FormatArgb(color) + attributes + " FontUri=\"" + GXFoD4B53qG(font.FileName) + "\" FontRenderingEmSize=\"" + jyvoDfupGiA(font.CAEoSnHcVUQ * 1.32805f) + "\" BidiLevel=\"" + GXFoD4B53qG("0") + "\" OriginX=\"" + jyvoDfupGiA(left) + "\" OriginY=\"" + jyvoDfupGiA(top + font.CAEoSnHcVUQ * 1.32805f) + indices + unicode + transform + "\"/>");
                 }
 
                 else if (obj.TextFill is LinearGradientFill)
@@ -181,17 +181,17 @@ namespace XpsExport
                     // A gradient text fill is written as an opacity mask over the glyph run. The
                     // gradient runs vertically from the text top to the baseline, with StartColor
                     // at offset 0 and EndColor at offset 1.
-                    ExportUtils.Mf8oYsi8m4g(stream, "<Glyphs" + attributes + " FontUri=\"" + GXFoD4B53qG(font.FileName) + "\" FontRenderingEmSize=\"" + jyvoDfupGiA(font.CAEoSnHcVUQ * 1.32805f) + "\" BidiLevel=\"" + GXFoD4B53qG("0") + "\" OriginX=\"" + jyvoDfupGiA(left) + "\" OriginY=\"" + jyvoDfupGiA(top + font.CAEoSnHcVUQ * 1.32805f) + indices + unicode + transform + "\">");
+                    ExportUtils.WriteLn(stream, "<Glyphs" + attributes + " FontUri=\"" + GXFoD4B53qG(font.FileName) + "\" FontRenderingEmSize=\"" + jyvoDfupGiA(font.CAEoSnHcVUQ * 1.32805f) + "\" BidiLevel=\"" + GXFoD4B53qG("0") + "\" OriginX=\"" + jyvoDfupGiA(left) + "\" OriginY=\"" + jyvoDfupGiA(top + font.CAEoSnHcVUQ * 1.32805f) + indices + unicode + transform + "\">");
                     ExportUtils.yMToYSIQNqA(stream, "<Glyphs.OpacityMask><LinearGradientBrush StartPoint=\"" +
                         GXFoD4B53qG(startX.ToString(numberFormat) + "," + top.ToString(numberFormat)) + "\" EndPoint=\"" + GXFoD4B53qG(startX.ToString(numberFormat) + "," + bottom.ToString(numberFormat)) +
                             "\"><GradientStop Color=\"" + FormatRgb(gradient.EndColor) + "\" Offset=\"1\"/><GradientStop Color=\"" + FormatRgb(gradient.StartColor) + "\" Offset=\"0\"/>" +
                         "</LinearGradientBrush></Glyphs.OpacityMask>");
-                    ExportUtils.Mf8oYsi8m4g(stream, "</Glyphs>");
+                    ExportUtils.WriteLn(stream, "</Glyphs>");
                 }
 
                 // Underline and strikeout are drawn as separate paths spanning the word width.
                 // They use the same transform as the glyphs, so they rotate with the text.
-                if ((font.JP1oSfGWr77 & (FontStyle.Underline)) == FontStyle.Underline)
+                if ((font.Style & (FontStyle.Underline)) == FontStyle.Underline)
                 {
                     // The underline sits two size units below the baseline, scaled the same way.
                     // At size 10 it is 15.94 below the top, with a stroke of 10/16 = 0.625.
@@ -199,7 +199,7 @@ namespace XpsExport
                     ExportUtils.yMToYSIQNqA(stream, "<Path Data=\"" + GXFoD4B53qG("M " + left.ToString(numberFormat) + "," + underline.ToString(numberFormat) + " L " + (left + width).ToString(numberFormat) + "," + underline.ToString(numberFormat)) + "\" Stroke=\"" + FormatArgb(color) + "\" StrokeThickness=\"" + GXFoD4B53qG((font.CAEoSnHcVUQ / 16).ToString(numberFormat)) + transform + "\"/>");
                 }
 
-                if ((font.JP1oSfGWr77 & (FontStyle.Strikeout)) == FontStyle.Strikeout)
+                if ((font.Style & (FontStyle.Strikeout)) == FontStyle.Strikeout)
                 {
                     // The strikeout is placed at half of that font value below the top, and its
                     // stroke is half the underline thickness.
@@ -348,7 +348,7 @@ namespace XpsExport
             // The whole page is buffered in memory and added to the package only in FinishPage.
             pageStream = new MemoryStream();
 
-            ExportUtils.Mf8oYsi8m4g(pageStream, "<FixedPage Width=\"" + jyvoDfupGiA(ExportUtils.GetPageWidth(page) * 3.776f) + "\" Height=\"" + jyvoDfupGiA(ExportUtils.GetPageHeight(page) * 3.776f) + "\" xmlns:av=\"http://schemas.microsoft.com/winfx/2006/xaml/presentation/addition\" xmlns=\"http://schemas.microsoft.com/xps/2005/06\" xmlns:x=\"http://schemas.microsoft.com/winfx/2006/xaml\" xml:lang=\"und\">");
+            ExportUtils.WriteLn(pageStream, "<FixedPage Width=\"" + jyvoDfupGiA(ExportUtils.GetPageWidth(page) * 3.776f) + "\" Height=\"" + jyvoDfupGiA(ExportUtils.GetPageHeight(page) * 3.776f) + "\" xmlns:av=\"http://schemas.microsoft.com/winfx/2006/xaml/presentation/addition\" xmlns=\"http://schemas.microsoft.com/xps/2005/06\" xmlns:x=\"http://schemas.microsoft.com/winfx/2006/xaml\" xml:lang=\"und\">");
             // Watermarks that are not on top are written before any band content, so later
             // elements paint over them.
             if (page.Watermark.Enabled && !page.Watermark.ShowImageOnTop) WriteWatermarkImage(pageStream, page);
@@ -397,7 +397,7 @@ namespace XpsExport
             // paint over it. Moving these calls would change the stacking order.
             if (page.Watermark.Enabled && page.Watermark.ShowImageOnTop) WriteWatermarkImage(pageStream, page);
             if (page.Watermark.Enabled && page.Watermark.ShowTextOnTop) WriteWatermarkText(pageStream, page);
-            ExportUtils.Mf8oYsi8m4g(pageStream, "</FixedPage>");
+            ExportUtils.WriteLn(pageStream, "</FixedPage>");
 
             // The stream is rewound so the package reads the page from its start rather than from
             // the end of the last write.
@@ -463,13 +463,13 @@ namespace XpsExport
             }
             // The symbol stroke is 1.5 times the border width. Only the Fill symbol gets a brush
             // as well.
-            ExportUtils.Mf8oYsi8m4g(stream, "\" Stroke=\"" + FormatArgb(obj.CheckColor) + "\" StrokeThickness=\"" + jyvoDfupGiA(obj.Border.Width * 1.5f) + "\">");
+            ExportUtils.WriteLn(stream, "\" Stroke=\"" + FormatArgb(obj.CheckColor) + "\" StrokeThickness=\"" + jyvoDfupGiA(obj.Border.Width * 1.5f) + "\">");
             if (obj.Checked && obj.CheckedSymbol == CheckedSymbol.Fill)
             {
-                ExportUtils.Mf8oYsi8m4g(stream, "<Path.Fill><SolidColorBrush Color=\"" + FormatRgb(obj.CheckColor) + "\"/></Path.Fill>");
+                ExportUtils.WriteLn(stream, "<Path.Fill><SolidColorBrush Color=\"" + FormatRgb(obj.CheckColor) + "\"/></Path.Fill>");
             }
 
-            ExportUtils.Mf8oYsi8m4g(stream, "</Path>");
+            ExportUtils.WriteLn(stream, "</Path>");
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -485,20 +485,20 @@ namespace XpsExport
                 Single y = offsetY + obj.AbsTop;
                 Single y1 = offsetY + obj.AbsBottom;
 
-                String imageSource = image.No4odPxUglM(export, obj, true);
+                String imageSource = image.SaveImage(export, obj, true);
                 ExportUtils.yMToYSIQNqA(stream, "<Path Data=\"");
                 ExportUtils.yMToYSIQNqA(stream, "M " + x.ToString(numberFormat) + "," + y.ToString(numberFormat) + " L " + x1.ToString(numberFormat) + "," + y.ToString(numberFormat) + " " + x1.ToString(numberFormat) + "," + y1.ToString(numberFormat) + " " + x.ToString(numberFormat) + "," + y1.ToString(numberFormat) + " Z\">");
-                ExportUtils.Mf8oYsi8m4g(stream, "<Path.Fill>");
+                ExportUtils.WriteLn(stream, "<Path.Fill>");
                 ExportUtils.yMToYSIQNqA(stream, "<ImageBrush");
                 ExportUtils.yMToYSIQNqA(stream, " ImageSource=\"" + GXFoD4B53qG(imageSource));
                 // The Viewbox spans the whole object and the Viewport is placed at the same
                 // position with the same size, so the image maps 1:1 onto the path.
                 ExportUtils.yMToYSIQNqA(stream, "\" Viewbox=\"0,0," + obj.Width.ToString(numberFormat) + "," + obj.Height.ToString(numberFormat) + "\" ViewboxUnits=\"Absolute\"");
                 ExportUtils.yMToYSIQNqA(stream, " Viewport=\"" + x.ToString(numberFormat) + "," + y.ToString(numberFormat) + "," + obj.Width.ToString(numberFormat) + "," + obj.Height.ToString(numberFormat) + "\" ViewportUnits=\"Absolute\"/>");
-                ExportUtils.Mf8oYsi8m4g(stream, "</Path.Fill></Path>");
+                ExportUtils.WriteLn(stream, "</Path.Fill></Path>");
                 WriteBorder(stream, obj);
 
-                if (tSyoDyIaQ0a(resourceCount, image)) resourceCount++;
+                if (AddResource(resourceCount, image)) resourceCount++;
             }
         }
 
@@ -560,8 +560,8 @@ namespace XpsExport
                     throw new Exception("Unknown ShapeType");
             }
 
-            ExportUtils.Mf8oYsi8m4g(stream, "Z\" Stroke=\"" + FormatArgb(obj.Border.Color) + "\" StrokeThickness=\"" + jyvoDfupGiA(obj.Border.Width) + "\">");
-            ExportUtils.Mf8oYsi8m4g(stream, "</Path>");
+            ExportUtils.WriteLn(stream, "Z\" Stroke=\"" + FormatArgb(obj.Border.Color) + "\" StrokeThickness=\"" + jyvoDfupGiA(obj.Border.Width) + "\">");
+            ExportUtils.WriteLn(stream, "</Path>");
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -574,19 +574,19 @@ namespace XpsExport
 
             ExportUtils.yMToYSIQNqA(stream, "<Path Data=\"");
             ExportUtils.yMToYSIQNqA(stream, "M " + x.ToString(numberFormat) + "," + y.ToString(numberFormat) + " L " + x1.ToString(numberFormat) + "," + y1.ToString(numberFormat));
-            ExportUtils.Mf8oYsi8m4g(stream, "\" Stroke=\"" + FormatArgb(obj.Border.Color) + "\" StrokeThickness=\"" + jyvoDfupGiA(obj.Border.Width) + "\">");
-            ExportUtils.Mf8oYsi8m4g(stream, "</Path>");
+            ExportUtils.WriteLn(stream, "\" Stroke=\"" + FormatArgb(obj.Border.Color) + "\" StrokeThickness=\"" + jyvoDfupGiA(obj.Border.Width) + "\">");
+            ExportUtils.WriteLn(stream, "</Path>");
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void WriteBand(Stream stream, BandBase band)
         {
-            if (band.aWG3lWMPQu())
+            if (band.HasBorder())
             {
                 WriteBorder(stream, band);
             }
 
-            if (band.AVt3a9dONe())
+            if (band.HasFill())
             {
                 WriteFill(stream, band);
             }
@@ -611,8 +611,8 @@ namespace XpsExport
 
             try
             {
-                FontInfo fontInfo = export.QAHotW2Ffpx().TkJodN71ZWJ(export, font, out found);
-                if (tSyoDyIaQ0a(resourceCount, fontInfo)) resourceCount++;
+                FontInfo fontInfo = export.QAHotW2Ffpx().GetOrAddFont(export, font, out found);
+                if (AddResource(resourceCount, fontInfo)) resourceCount++;
                 using (GraphicCache cache = new GraphicCache())
                 {
                     RectangleF bounds = new RectangleF(offsetX + obj.AbsLeft + obj.Padding.Left, offsetY + obj.AbsTop + obj.Padding.Top, obj.Width - obj.Padding.Horizontal, obj.Height - obj.Padding.Vertical);
@@ -638,8 +638,8 @@ namespace XpsExport
                                 {
                                     foreach (AdvancedTextRenderer.Run run in word.Runs)
                                     {
-                                        FontInfo runFont = export.QAHotW2Ffpx().TkJodN71ZWJ(export, run.GetFont(), out found);
-                                        if (tSyoDyIaQ0a(resourceCount, runFont)) resourceCount++;
+                                        FontInfo runFont = export.QAHotW2Ffpx().GetOrAddFont(export, run.GetFont(), out found);
+                                        if (AddResource(resourceCount, runFont)) resourceCount++;
                                         WriteGlyphs(stream, obj, runFont, run.Style.Color, shift + run.Left, run.Top, run.Width, run.Text);
                                     }
                                 }
@@ -703,7 +703,7 @@ namespace XpsExport
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void WriteWatermarkText(Stream stream, ReportPage page)
         {
-            TextObject text = page.Watermark.Ao34kGu7tv();
+            TextObject text = page.Watermark.GetTextObject();
             if (text == null) return;
 
             // The bounds start at minus the margins. After the writers add the offsets back, the

@@ -4,7 +4,7 @@ namespace FastReport.Export.OoXML
 {
     public partial class Excel2007Export
     {
-        internal string iwORO0bZLhM(int row, int column)
+        internal string GetCellReference(int row, int column)
         {
             return ColumnName(column - 1) + row;
         }

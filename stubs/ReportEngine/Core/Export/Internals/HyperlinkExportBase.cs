@@ -2,7 +2,7 @@
 // target, text and file name, and the helper that writes a value as a quoted XML attribute value.
 using System.Security;
 
-namespace xtCcgq7n6ryM9p00RrF
+namespace HyperlinkExporting
 {
     internal abstract class HyperlinkExportBase
     {
@@ -12,7 +12,7 @@ namespace xtCcgq7n6ryM9p00RrF
 
         public abstract string FileName { get; }
 
-        protected static string a2lGbhSrNiD(string value)
+        protected static string QuoteAttributeValue(string value)
         {
             return "\"" + SecurityElement.Escape(value) + "\"";
         }

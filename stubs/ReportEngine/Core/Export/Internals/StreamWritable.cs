@@ -1,10 +1,10 @@
 // Stand-in for the missing interface of the export writers that ResourceWriterList writes in turn.
 using System.IO;
 
-namespace IkGcmfo1c8faVB9AmNc
+namespace StreamWriting
 {
     internal interface IStreamWritable
     {
-        void hTXeplgTx6C(Stream stream);
+        void WriteTo(Stream stream);
     }
 }
