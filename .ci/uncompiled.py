@@ -1,8 +1,8 @@
 #!/usr/bin/env python3
 """Lists the first commit's .cs files that no project of Reports.slnx compiles.
 
-A first-commit file whose path is gone counts as compiled when a compiled file has the same
-content or, failing that, the same file name (it was moved). Run from anywhere in the checkout.
+A first-commit file whose path is gone counts as compiled when git sees it renamed to a compiled
+file, or a compiled file has the same content or, failing that, the same file name (it was moved). Run from anywhere in the checkout.
 """
 import json
 import os
@@ -49,6 +49,8 @@ def main():
         meta, path = line.split("\t", 1)
         if path.endswith(".cs"):
             originals[path] = meta.split()[2]
+    renames = run(["git", "diff", "--name-status", "-M", "--diff-filter=R", first, "HEAD"], root)
+    renamed = dict(line.split("\t")[1:3] for line in renames.splitlines())
     compiled = compiled_files(root)
     names = {os.path.basename(f) for f in compiled}
     blobs = None
@@ -58,6 +60,8 @@ def main():
         if full in compiled:
             continue
         if not os.path.exists(full):
+            if os.path.realpath(os.path.join(root, renamed.get(path, path))) in compiled:
+                continue
             if blobs is None:
                 blobs = {blob_id(f, root) for f in compiled if os.path.exists(f)}
             if originals[path] in blobs or os.path.basename(path) in names:
