@@ -132,9 +132,9 @@ namespace FastReport.Cloud.FastReport.ListViewCloud
                     // ParseWorkspace succeeds, so a failed attempt leaves it unchanged. Any other
                     // status, or no subscription that works, rethrows the original exception to
                     // the outer handler.
-                    var asd = (webException.Response as HttpWebResponse)?.StatusCode;
+                    var statusCode = (webException.Response as HttpWebResponse)?.StatusCode;
                     var flag = true;
-                    if (asd == HttpStatusCode.PaymentRequired)
+                    if (statusCode == HttpStatusCode.PaymentRequired)
                     {
                         for (int i = 0; i < ProviderManager.Subscriptions.Count && flag; i++)
                         {
