@@ -68,9 +68,9 @@ namespace PreviewChart.Tests
         {
             AdvTree tree = preview.Controls.OfType<PreparedPagesTree>().Single().Controls.OfType<AdvTree>().Single();
             Assert.Equal(3, tree.Nodes.Count);
-            PageOutlineData outline = report.PreparedPages.xoFcZrgo0();
-            Assert.Equal("2", outline.a2Hm4RYNR()[2].GetProp("Page"));
-            Assert.Equal("Gamma", outline.a2Hm4RYNR()[2].GetProp("Text"));
+            PageOutlineData outline = report.PreparedPages.GetOutlineData();
+            Assert.Equal("2", outline.GetRootItem()[2].GetProp("Page"));
+            Assert.Equal("Gamma", outline.GetRootItem()[2].GetProp("Text"));
             preview.PositionTo(3, PointF.Empty);
             Assert.Equal(3, preview.PageNo);
         }
@@ -90,13 +90,13 @@ namespace PreviewChart.Tests
         [Fact]
         public void BookmarkLink_Click_GoesToTheBookmarkedPage()
         {
-            BookmarkLocation place = report.PreparedPages.MrekeXqS9().aqi("Gamma");
+            BookmarkLocation place = report.PreparedPages.GetBookmarks().aqi("Gamma");
             Assert.Equal(2, place.aql);
-            Assert.Null(report.PreparedPages.MrekeXqS9().aqi("Delta"));
+            Assert.Null(report.PreparedPages.GetBookmarks().aqi("Delta"));
 
             // the pointer over the link on page 1, at zoom 1, then a click
             Tab.SetZoom(1);
-            Rectangle page = (Rectangle)typeof(PageLayout).GetMethod("l1dqegRfg").Invoke(typeof(PreviewTab).GetField("layout", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Tab), new object[] { 0 });
+            Rectangle page = (Rectangle)typeof(PageLayout).GetMethod("GetPageBounds").Invoke(typeof(PreviewTab).GetField("layout", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Tab), new object[] { 0 });
             TextObject link = report.PreparedPages[0].Objects.OfType<TextObject>().Single(t => t.Text == "to Gamma");
             Point p = new Point(page.X + (int)link.Left + 5 + Tab.AutoScrollPosition.X, page.Y + (int)link.Top + 5 + Tab.AutoScrollPosition.Y);
             MouseEventArgs e = new MouseEventArgs(MouseButtons.None, 0, p.X, p.Y, 0);

@@ -32,7 +32,7 @@ namespace DockedPreviewTabs
         }
 
         /// <summary>Places the pages in a view of the given width.</summary>
-        public void GrlPg8BCj(int clientWidth)
+        public void Arrange(int clientWidth)
         {
             bounds.Clear();
             width = Gap * 2;
@@ -48,19 +48,19 @@ namespace DockedPreviewTabs
         }
 
         /// <summary>The size of the whole layout, with room below the last page to scroll it to the top.</summary>
-        public Size iQk1AExM0()
+        public Size GetLayoutSize()
         {
             return bounds.Count == 0 ? Size.Empty : new Size(width, bounds[bounds.Count - 1].Bottom + bounds[bounds.Count - 1].Height);
         }
 
         /// <summary>The bounds of a page; empty for an index out of range.</summary>
-        public Rectangle l1dqegRfg(int index)
+        public Rectangle GetPageBounds(int index)
         {
             return index >= 0 && index < bounds.Count ? bounds[index] : Rectangle.Empty;
         }
 
         /// <summary>The index of the page at a height: the last one that starts above it.</summary>
-        public int QdFlqvKUg(int y)
+        public int GetPageAtHeight(int y)
         {
             int index = 0;
             for (int i = 0; i < bounds.Count; i++)
@@ -79,7 +79,7 @@ namespace DockedPreviewTabs
         }
 
         /// <summary>The last page seen above a height.</summary>
-        public int wAUpguU6e(int y)
+        public int GetLastVisiblePage(int y)
         {
             for (int i = bounds.Count - 1; i >= 0; i--)
                 if (bounds[i].Top <= y)
@@ -90,7 +90,7 @@ namespace DockedPreviewTabs
         /// <summary>The page at a point; the nearest one by height when the point is in a gap.</summary>
         public int apl(int x, int y)
         {
-            return QdFlqvKUg(y);
+            return GetPageAtHeight(y);
         }
 
         /// <summary>Whether two pages share a row; pages stand one a row here.</summary>

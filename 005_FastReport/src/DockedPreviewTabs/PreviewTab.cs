@@ -87,7 +87,7 @@ namespace DockedPreviewTabs
             }
 
             int start = layout.apk(GetScrollPosition().Y);
-            int end = layout.wAUpguU6e(GetScrollPosition().Y + ClientSize.Height);
+            int end = layout.GetLastVisiblePage(GetScrollPosition().Y + ClientSize.Height);
 
             // fill the background outside the visible pages
             Rectangle rect;
@@ -95,7 +95,7 @@ namespace DockedPreviewTabs
             {
                 for (int i = start; i <= end; i++)
                 {
-                    rect = layout.l1dqegRfg(i);
+                    rect = layout.GetPageBounds(i);
                     rect.Offset(-GetScrollPosition().X, -GetScrollPosition().Y);
                     clip.Exclude(rect);
                 }
@@ -104,7 +104,7 @@ namespace DockedPreviewTabs
             }
 
             // draw selection and page borders
-            rect = layout.l1dqegRfg(GetCurrentPage() - 1);
+            rect = layout.GetPageBounds(GetCurrentPage() - 1);
             rect.Offset(-GetScrollPosition().X, -GetScrollPosition().Y);
             rect.Inflate(1, 1);
 
@@ -115,7 +115,7 @@ namespace DockedPreviewTabs
             {
                 for (int i = start; i <= end; i++)
                 {
-                    rect = layout.l1dqegRfg(i);
+                    rect = layout.GetPageBounds(i);
                     rect.Offset(-GetScrollPosition().X, -GetScrollPosition().Y);
 
                     ReportPage page = preparedPages.ahn(i);
@@ -128,7 +128,7 @@ namespace DockedPreviewTabs
                     // draw search result
                     if (search != null && search.isSearching &&
                         search.pageIndex == i + 1)
-                        page.vhfOIZugD(e, search.objectIndex, search.matchRanges[search.matchIndex]);
+                        page.DrawSearchHighlight(e, search.objectIndex, search.matchRanges[search.matchIndex]);
 
                     g.ResetTransform();
                     pen = GetGraphicCache().GetPen(preview.PageBorderColor, 1, System.Drawing.Drawing2D.DashStyle.Solid);
@@ -155,7 +155,7 @@ namespace DockedPreviewTabs
 
             if (scroll)
             {
-                Rectangle rect = layout.l1dqegRfg(currentPage - 1);
+                Rectangle rect = layout.GetPageBounds(currentPage - 1);
                 rect.Y -= 10;
                 SetScrollPosition(rect.Location);
             }
@@ -172,14 +172,14 @@ namespace DockedPreviewTabs
 
         private void UpdateCurrentPage()
         {
-            int pageNumber = layout.QdFlqvKUg(GetScrollPosition().Y) + 1;
+            int pageNumber = layout.GetPageAtHeight(GetScrollPosition().Y) + 1;
             if (!layout.apm(pageNumber - 1, GetCurrentPage() - 1))
                 SetCurrentPage(pageNumber, false);
         }
 
         private void UpdatePageNumbers()
         {
-            preview.x3Vymr45y(currentPage, layout.Count);
+            preview.OnPageChanged(currentPage, layout.Count);
         }
 
         private void FindForm_FormClosed(object sender, FormClosedEventArgs e)
@@ -224,13 +224,13 @@ namespace DockedPreviewTabs
             int index = layout.apl(GetScrollPosition().X + e.X, GetScrollPosition().Y + e.Y);
 
             ReportPage page = preparedPages.ahn(index);
-            Rectangle rect = layout.l1dqegRfg(index);
+            Rectangle rect = layout.GetPageBounds(index);
             SetCurrentPage(index + 1, false);
 
             // call the mouse down event of the active object
             Cursor = handMoveCursor;
             lastMousePoint = e.Location;
-            page.nmyHCSAes(false);
+            page.SetNeedRefresh(false);
             if (activeObject != null)
             {
                 activeObject.OnMouseDown(new MouseEventArgs(e.Button, e.Clicks,
@@ -260,13 +260,13 @@ namespace DockedPreviewTabs
 
             int index = layout.apl(GetScrollPosition().X + e.X, GetScrollPosition().Y + e.Y);
             ReportPage page = preparedPages.ahn(index);
-            Rectangle rect = layout.l1dqegRfg(index);
+            Rectangle rect = layout.GetPageBounds(index);
 
             // call the mouse move event of a child control
-            ReportComponentBase c = page.c8voGnRpP(
+            ReportComponentBase c = page.GetObjectAt(
                 new PointF((GetScrollPosition().X + e.X - rect.X) / GetZoom(),
                 (GetScrollPosition().Y + e.Y - rect.Y) / GetZoom()));
-            page.nmyHCSAes(false);
+            page.SetNeedRefresh(false);
 
             // call mouse enter / mouse leave events
             if (c != activeObject)
@@ -324,10 +324,10 @@ namespace DockedPreviewTabs
             // call the mouse up event of a child control
             int index = layout.apl(GetScrollPosition().X + e.X, GetScrollPosition().Y + e.Y);
             ReportPage page = preparedPages.ahn(index);
-            Rectangle rect = layout.l1dqegRfg(index);
+            Rectangle rect = layout.GetPageBounds(index);
 
-            page.nmyHCSAes(false);
-            GetReport().i0B8TaqbB(false);
+            page.SetNeedRefresh(false);
+            GetReport().SetNeedRefresh(false);
             if (activeObject != null)
             {
                 activeObject.OnMouseUp(new MouseEventArgs(e.Button, e.Clicks,
@@ -356,17 +356,17 @@ namespace DockedPreviewTabs
                         break;
 
                     case HyperlinkKind.Bookmark:
-                        BookmarkLocation b = preparedPages.MrekeXqS9().aqi(l.Value);
+                        BookmarkLocation b = preparedPages.GetBookmarks().aqi(l.Value);
                         if (b != null)
-                            ScrollToPageOffset(b.aql + 1, new PointF(0, b.GrlPg8BCj));
+                            ScrollToPageOffset(b.aql + 1, new PointF(0, b.Offset));
                         break;
 
                     case HyperlinkKind.DetailReport:
-                        using (Report r = l.XQWSs26jf(true))
+                        using (Report r = l.GetDetailReport(true))
                         {
                             r.Prepare();
-                            preview.VcC0ej0hi(r.PreparedPages, l.Value);
-                            r.UdstTLxZr(null);
+                            preview.AddPreviewTab(r.PreparedPages, l.Value);
+                            r.SetPreparedTarget(null);
                         }
                         break;
 
@@ -376,9 +376,9 @@ namespace DockedPreviewTabs
                         {
                             l.afr(GetReport());
                             PreparedPages gt = new PreparedPages(GetReport());
-                            GetReport().UdstTLxZr(gt);
+                            GetReport().SetPreparedTarget(gt);
                             GetReport().ajf(p);
-                            preview.VcC0ej0hi(gt, l.Value);
+                            preview.AddPreviewTab(gt, l.Value);
                         }
                         break;
                 }
@@ -536,7 +536,7 @@ namespace DockedPreviewTabs
             zoom = val;
 
             Application.DoEvents();
-            preview.XQ5ShbfAk(val);
+            preview.OnZoomChanged(val);
 
             RebuildLayout();
         }
@@ -550,10 +550,10 @@ namespace DockedPreviewTabs
                 layout.api(size, GetZoom());
             }
 
-            layout.GrlPg8BCj(ClientSize.Width - SystemInformation.VerticalScrollBarWidth);
+            layout.Arrange(ClientSize.Width - SystemInformation.VerticalScrollBarWidth);
             UpdatePageNumbers();
 
-            AutoScrollMinSize = layout.iQk1AExM0();
+            AutoScrollMinSize = layout.GetLayoutSize();
             VerticalScroll.SmallChange = VerticalScroll.LargeChange / 5;
             HorizontalScroll.SmallChange = HorizontalScroll.LargeChange / 5;
             SetCurrentPage(GetCurrentPage(), false);
@@ -565,7 +565,7 @@ namespace DockedPreviewTabs
             if (GetPageCount() == 0)
                 return;
 
-            RectangleF rect = layout.l1dqegRfg(pageNumber - 1);
+            RectangleF rect = layout.GetPageBounds(pageNumber - 1);
             ReportPage page = preparedPages.ahn(pageNumber - 1);
 
             SetScrollPosition(
@@ -583,7 +583,7 @@ namespace DockedPreviewTabs
             if (GetPageCount() == 0)
                 return false;
 
-            return preparedPages.R9cBqkdFb(GetCurrentPage());
+            return preparedPages.PrintPage(GetCurrentPage());
         }
 
         public void ShowSaveDialog()
@@ -719,7 +719,7 @@ namespace DockedPreviewTabs
                 return;
 
             FindForm dlg = new FindForm();
-            dlg.BrAXhuC5F(this);
+            dlg.SetPreviewTab(this);
             dlg.FormClosed += FindForm_FormClosed;
             dlg.Show();
         }
@@ -762,7 +762,7 @@ namespace DockedPreviewTabs
                     if (c is BandBase)
                     {
                         BandBase band = c as BandBase;
-                        if (band.ur() || band.cGw9tuolp())
+                        if (band.ur() || band.HasFill())
                         {
                             TextObject textBand = new TextObject();
                             textBand.Bounds = band.Bounds;
@@ -791,7 +791,7 @@ namespace DockedPreviewTabs
                 p.Overlay = overlay;
                 r.Pages.Add(p);
                 p.SetReport(r);
-                p.moTHdm4y0(false);
+                p.SetPrepared(false);
 
                 if (r.aje())
                 {
@@ -810,14 +810,14 @@ namespace DockedPreviewTabs
             ReportPage page = preparedPages.GetPage(GetCurrentPage() - 1);
             using (WatermarkForm dlg = new WatermarkForm())
             {
-                dlg.eU2Qu6T2v(page.Watermark);
+                dlg.SetWatermark(page.Watermark);
                 if (dlg.ShowDialog() == DialogResult.OK)
                 {
-                    if (dlg.uSGtPkExT())
-                        preparedPages.nmyHCSAes(dlg.nNrDv0gnF());
+                    if (dlg.AppliesToAllPages())
+                        preparedPages.ApplyWatermarkToAll(dlg.GetWatermark());
                     else
                     {
-                        page.Watermark = dlg.nNrDv0gnF();
+                        page.Watermark = dlg.GetWatermark();
                         preparedPages.ModifyPage(GetCurrentPage() - 1, page);
                     }
                     Refresh();
@@ -828,8 +828,8 @@ namespace DockedPreviewTabs
         public void RebuildPages()
         {
             layout.Clear();
-            preparedPages.x3Vymr45y();
-            GetReport().F0Il5SjbG();
+            preparedPages.ClearPageViews();
+            GetReport().PrepareAgain();
             RebuildLayout();
         }
 
@@ -845,7 +845,7 @@ namespace DockedPreviewTabs
                 if (dlg.ShowDialog() == DialogResult.OK)
                 {
                     Refresh();
-                    if (dlg.HkXnCBd5g())
+                    if (dlg.AppliesToReport())
                     {
                         ReportPage p = page.OriginalComponent as ReportPage;
                         p.Landscape = page.Landscape;

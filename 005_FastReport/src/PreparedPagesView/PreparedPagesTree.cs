@@ -95,9 +95,9 @@ namespace PreparedPagesView
       this.tree.Nodes.Clear();
       if (this.PreparedPages == null)
         return;
-      PageOutlineData outline = this.PreparedPages.xoFcZrgo0();
+      PageOutlineData outline = this.PreparedPages.GetOutlineData();
       this.tree.BeginUpdate();
-      this.AddNodes(outline.a2Hm4RYNR(), this.tree.Nodes);
+      this.AddNodes(outline.GetRootItem(), this.tree.Nodes);
       if (this.tree.Nodes.Count == 1)
         this.tree.Nodes[0].Expand();
       this.tree.EndUpdate();

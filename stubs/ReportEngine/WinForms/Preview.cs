@@ -113,13 +113,13 @@ namespace FastReport.Preview
             }
             report = value;
             string name = report.ReportInfo.Name != "" ? report.ReportInfo.Name : report.FileName != "" ? System.IO.Path.GetFileNameWithoutExtension(report.FileName) : "Report";
-            VcC0ej0hi(report.PreparedPages, name);
+            AddPreviewTab(report.PreparedPages, name);
         }
 
         internal PreparedPage CurrentPage => PageCount > 0 ? CurrentTab.GetPreparedPages()[PageNo - 1] : null;
 
         /// <summary>Adds a tab showing prepared pages, and shows it.</summary>
-        internal void VcC0ej0hi(PreparedPages pages, string text)
+        internal void AddPreviewTab(PreparedPages pages, string text)
         {
             TabPage page = new TabPage(text);
             PreviewTab tab = new PreviewTab(this, pages, text) { Dock = DockStyle.Fill };
@@ -148,7 +148,7 @@ namespace FastReport.Preview
             if (tab != null)
             {
                 zoom = tab.GetZoom();
-                x3Vymr45y(tab.GetCurrentPage(), tab.GetPageCount());
+                OnPageChanged(tab.GetCurrentPage(), tab.GetPageCount());
             }
         }
 
@@ -158,14 +158,14 @@ namespace FastReport.Preview
         internal float ahx() => zoom;
 
         /// <summary>A tab changed its zoom.</summary>
-        internal void XQ5ShbfAk(float value)
+        internal void OnZoomChanged(float value)
         {
             zoom = value;
             ShowStatus();
         }
 
         /// <summary>A tab changed its page or page count.</summary>
-        internal void x3Vymr45y(int page, int count)
+        internal void OnPageChanged(int page, int count)
         {
             pageNo = page;
             pageCount = count;

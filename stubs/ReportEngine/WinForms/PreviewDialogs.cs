@@ -34,7 +34,7 @@ namespace FastReport.Preview
         }
 
         /// <summary>The tab searched.</summary>
-        internal void BrAXhuC5F(DockedPreviewTabs.PreviewTab tab) => this.tab = tab;
+        internal void SetPreviewTab(DockedPreviewTabs.PreviewTab tab) => this.tab = tab;
 
         private void FindNext()
         {
@@ -65,7 +65,7 @@ namespace FastReport.Preview
         }
 
         /// <summary>Shows a copy of the watermark.</summary>
-        internal void eU2Qu6T2v(Watermark value)
+        internal void SetWatermark(Watermark value)
         {
             watermark = value.Clone();
             enabled.Checked = watermark.Enabled;
@@ -73,10 +73,10 @@ namespace FastReport.Preview
         }
 
         /// <summary>Whether the watermark goes on all pages.</summary>
-        internal bool uSGtPkExT() => allPages.Checked;
+        internal bool AppliesToAllPages() => allPages.Checked;
 
         /// <summary>The watermark as edited.</summary>
-        internal Watermark nNrDv0gnF()
+        internal Watermark GetWatermark()
         {
             watermark.Enabled = enabled.Checked;
             watermark.Text = text.Text;
@@ -122,7 +122,7 @@ namespace FastReport.Preview
         }
 
         /// <summary>Whether the report's page gets the settings and the report is prepared again.</summary>
-        internal bool HkXnCBd5g() => toReport.Checked;
+        internal bool AppliesToReport() => toReport.Checked;
 
         private void Apply()
         {

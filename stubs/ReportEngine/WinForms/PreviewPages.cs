@@ -39,7 +39,7 @@ namespace FastReport
         public string ReportParameter { get; set; } = "";
 
         /// <summary>The detail report, loaded from its file, with the link's value in its parameter.</summary>
-        internal Report XQWSs26jf(bool setParameter)
+        internal Report GetDetailReport(bool setParameter)
         {
             Report r = new Report();
             r.Load(DetailReportName);
@@ -95,7 +95,7 @@ namespace FastReport
         internal bool ur() => Border.Lines != BorderLines.None;
 
         /// <summary>Whether the band has a fill.</summary>
-        internal bool cGw9tuolp() => FillColor.A > 0;
+        internal bool HasFill() => FillColor.A > 0;
     }
 
     /// <summary>A band drawn over the whole printable area of a page.</summary>
@@ -160,10 +160,10 @@ namespace FastReport
 
         public void SetReport(Report report) => Parent = report;
 
-        internal void moTHdm4y0(bool prepared) => IsPrepared = prepared;
+        internal void SetPrepared(bool prepared) => IsPrepared = prepared;
 
         /// <summary>Asks for the page to be drawn again, or clears the request.</summary>
-        internal void nmyHCSAes(bool value) => needRefresh = value;
+        internal void SetNeedRefresh(bool value) => needRefresh = value;
 
         internal bool agq() => needRefresh;
 
@@ -197,7 +197,7 @@ namespace FastReport
         }
 
         /// <summary>Marks a search match: the object at that index of AllObjects.</summary>
-        internal void vhfOIZugD(FRPaintEventArgs e, int objectIndex, CharacterRange range)
+        internal void DrawSearchHighlight(FRPaintEventArgs e, int objectIndex, CharacterRange range)
         {
             if (!(AllObjects.ElementAtOrDefault(objectIndex) is ComponentBase obj))
                 return;
@@ -208,7 +208,7 @@ namespace FastReport
         }
 
         /// <summary>The topmost object at a point of the paper, or null.</summary>
-        internal ReportComponentBase c8voGnRpP(PointF point)
+        internal ReportComponentBase GetObjectAt(PointF point)
         {
             point.X -= MarginOffset.X;
             point.Y -= MarginOffset.Y;
@@ -246,17 +246,17 @@ namespace FastReport
         public GraphicCache GraphicCache => graphicCache ?? (graphicCache = new GraphicCache());
 
         /// <summary>Asks the preview to prepare the report again, or clears the request.</summary>
-        internal void i0B8TaqbB(bool value) => needRefresh = value;
+        internal void SetNeedRefresh(bool value) => needRefresh = value;
 
         internal bool ajc() => needRefresh;
 
         /// <summary>Prepares the report again.</summary>
-        internal void F0Il5SjbG() => Prepare();
+        internal void PrepareAgain() => Prepare();
 
         /// <summary>The prepared pages the next single-page preparing goes to; null for the report's own.</summary>
-        internal void UdstTLxZr(PreparedPages pages) => preparedTarget = pages;
+        internal void SetPreparedTarget(PreparedPages pages) => preparedTarget = pages;
 
-        /// <summary>Prepares only the given page, into the pages UdstTLxZr set.</summary>
+        /// <summary>Prepares only the given page, into the pages SetPreparedTarget set.</summary>
         internal void ajf(ReportPage page)
         {
             List<PreparedPage> saved = new List<PreparedPage>(PreparedPages);
@@ -363,14 +363,14 @@ namespace FastReport.Preview
         }
 
         /// <summary>Forgets the pages made for drawing, before the report is prepared again.</summary>
-        internal void x3Vymr45y()
+        internal void ClearPageViews()
         {
             foreach (PreparedPage p in this)
                 views.Remove(p);
         }
 
         /// <summary>Puts a watermark on every page.</summary>
-        internal void nmyHCSAes(Watermark watermark)
+        internal void ApplyWatermarkToAll(Watermark watermark)
         {
             foreach (PreparedPage p in this)
             {
@@ -380,7 +380,7 @@ namespace FastReport.Preview
         }
 
         /// <summary>Prints one page (from 1) on the report's printer.</summary>
-        internal bool R9cBqkdFb(int pageNo)
+        internal bool PrintPage(int pageNo)
         {
             if (report == null || pageNo < 1 || pageNo > Count)
                 return false;
@@ -391,7 +391,7 @@ namespace FastReport.Preview
         }
 
         /// <summary>The outline as the outline tree reads it.</summary>
-        internal PageOutlineData xoFcZrgo0() => new PageOutlineData(this);
+        internal PageOutlineData GetOutlineData() => new PageOutlineData(this);
     }
 
     /// <summary>The outline as a settings tree: an item for each entry, with its Text, Page (index) and Offset.</summary>
@@ -402,7 +402,7 @@ namespace FastReport.Preview
         public PageOutlineData(PreparedPages pages) { this.pages = pages; }
 
         /// <summary>The root item; its children are the top entries.</summary>
-        public XmlItem a2Hm4RYNR()
+        public XmlItem GetRootItem()
         {
             XmlItem root = new XmlItem { Name = "Outline" };
             foreach (OutlineEntry e in pages.Outline.Items)

@@ -79,7 +79,7 @@ namespace FastReport.Preview
     public class BookmarkLocation
     {
         public int aql;
-        public float GrlPg8BCj;
+        public float Offset;
     }
 
     /// <summary>The bookmarks of the prepared pages, by name.</summary>
@@ -102,7 +102,7 @@ namespace FastReport.Preview
         {
             if (name == null || !items.TryGetValue(name, out KeyValuePair<PreparedPage, float> place) || !pages.Contains(place.Key))
                 return null;
-            return new BookmarkLocation { aql = pages.IndexOf(place.Key), GrlPg8BCj = place.Value };
+            return new BookmarkLocation { aql = pages.IndexOf(place.Key), Offset = place.Value };
         }
     }
 
@@ -116,6 +116,6 @@ namespace FastReport.Preview
         public Bookmarks Bookmarks => bookmarks ?? (bookmarks = new Bookmarks(this));
 
         /// <summary>The bookmarks.</summary>
-        public Bookmarks MrekeXqS9() => Bookmarks;
+        public Bookmarks GetBookmarks() => Bookmarks;
     }
 }
