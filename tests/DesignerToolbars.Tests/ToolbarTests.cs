@@ -65,12 +65,12 @@ namespace DesignerToolbars.Tests
             {
                 f.Select(f.Text);
                 BorderToolbar toolbar = f.Plugin<BorderToolbar>();
-                toolbar.LineStyleSelector.JS3ekD6pk(LineStyle.Dash);
+                toolbar.LineStyleSelector.SetValue(LineStyle.Dash);
                 typeof(BorderToolbar).GetMethod("LineStyleChanged", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
                     .Invoke(toolbar, new object[] { toolbar.LineStyleSelector, EventArgs.Empty });
                 Assert.Equal(LineStyle.Dash, f.Text.Border.Style);
 
-                toolbar.FillColorItem.WrYlEdG0k(System.Drawing.Color.Yellow);
+                toolbar.FillColorItem.SetColor(System.Drawing.Color.Yellow);
                 toolbar.FillColorItem.RaiseClick();
                 Assert.Equal(System.Drawing.Color.Yellow, ((SolidFill)f.Text.Fill).Color);
             }

@@ -69,7 +69,7 @@ internal class BorderToolbar : ToolbarBase
 		base.Items.AddRange(new BaseItem[13]
 		{
 			TopItem, BottomItem, LeftItem, RightItem, AllItem, NoneItem, BorderEditorItem, FillColorItem, FillItem,
-			LineColorItem, LineWidthItem, LineStyleSelector, oINRr4g96()
+			LineColorItem, LineWidthItem, LineStyleSelector, CreateCustomizeItem()
 		});
 		Localize();
 	}
@@ -103,13 +103,13 @@ internal class BorderToolbar : ToolbarBase
 			BottomItem.Checked = (border.Lines & BorderLines.Bottom) != 0;
 			LeftItem.Checked = (border.Lines & BorderLines.Left) != 0;
 			RightItem.Checked = (border.Lines & BorderLines.Right) != 0;
-			LineColorItem.WrYlEdG0k(border.Color);
+			LineColorItem.SetColor(border.Color);
 			if (Designer.SelectedReportComponents.First.Fill is SolidFill)
 			{
-				FillColorItem.WrYlEdG0k((Designer.SelectedReportComponents.First.Fill as SolidFill).Color);
+				FillColorItem.SetColor((Designer.SelectedReportComponents.First.Fill as SolidFill).Color);
 			}
-			LineWidthItem.JS3ekD6pk(border.Width);
-			LineStyleSelector.JS3ekD6pk(border.Style);
+			LineWidthItem.SetValue(border.Width);
+			LineStyleSelector.SetValue(border.Style);
 		}
 	}
 
@@ -194,24 +194,24 @@ internal class BorderToolbar : ToolbarBase
 		base.Localize();
 		MyRes myRes = new MyRes(StringDecoder.iy("RABlAHMAaQBnAG4AZQByACwAVABvAG8AbABiAGEAcgAsAEIAbwByAGQAZQByAA=="));
 		base.Text = myRes.Get("");
-		M6rFMRphB(TopItem, myRes.Get(StringDecoder.iy("VABvAHAA")));
-		M6rFMRphB(BottomItem, myRes.Get(StringDecoder.iy("")));
-		M6rFMRphB(LeftItem, myRes.Get(StringDecoder.iy("TABlAGYAdAA=")));
-		M6rFMRphB(RightItem, myRes.Get(StringDecoder.iy("")));
-		M6rFMRphB(AllItem, myRes.Get(StringDecoder.iy("")));
-		M6rFMRphB(NoneItem, myRes.Get(StringDecoder.iy("TgBvAG4AZQA=")));
-		M6rFMRphB(FillColorItem, myRes.Get(StringDecoder.iy("")));
-		M6rFMRphB(FillItem, myRes.Get(StringDecoder.iy("")));
-		M6rFMRphB(LineColorItem, myRes.Get(StringDecoder.iy("TABpAG4AZQBDAG8AbABvAHIA")));
-		M6rFMRphB(LineWidthItem, myRes.Get(StringDecoder.iy("")));
-		M6rFMRphB(LineStyleSelector, myRes.Get(StringDecoder.iy("")));
-		M6rFMRphB(BorderEditorItem, myRes.Get(StringDecoder.iy("UAByAG8AcABzAA==")));
+		SetItemText(TopItem, myRes.Get(StringDecoder.iy("VABvAHAA")));
+		SetItemText(BottomItem, myRes.Get(StringDecoder.iy("")));
+		SetItemText(LeftItem, myRes.Get(StringDecoder.iy("TABlAGYAdAA=")));
+		SetItemText(RightItem, myRes.Get(StringDecoder.iy("")));
+		SetItemText(AllItem, myRes.Get(StringDecoder.iy("")));
+		SetItemText(NoneItem, myRes.Get(StringDecoder.iy("TgBvAG4AZQA=")));
+		SetItemText(FillColorItem, myRes.Get(StringDecoder.iy("")));
+		SetItemText(FillItem, myRes.Get(StringDecoder.iy("")));
+		SetItemText(LineColorItem, myRes.Get(StringDecoder.iy("TABpAG4AZQBDAG8AbABvAHIA")));
+		SetItemText(LineWidthItem, myRes.Get(StringDecoder.iy("")));
+		SetItemText(LineStyleSelector, myRes.Get(StringDecoder.iy("")));
+		SetItemText(BorderEditorItem, myRes.Get(StringDecoder.iy("UAByAG8AcABzAA==")));
 	}
 
 	public override void UpdateUIStyle()
 	{
 		base.UpdateUIStyle();
-		FillColorItem.hOBF8i2DI(Designer.UIStyle);
-		LineColorItem.hOBF8i2DI(Designer.UIStyle);
+		FillColorItem.SetUIStyle(Designer.UIStyle);
+		LineColorItem.SetUIStyle(Designer.UIStyle);
 	}
 }

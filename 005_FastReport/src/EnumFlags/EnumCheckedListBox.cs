@@ -11,7 +11,7 @@ namespace EnumFlags
         public EnumCheckedListBox()
         {
             this.BorderStyle = BorderStyle.None;
-            this.Font = AppFonts.TUlVORbTM();
+            this.Font = AppFonts.GetDefaultFont();
             this.CheckOnClick = true;
         }
 
@@ -44,7 +44,7 @@ namespace EnumFlags
                 {
                     base.Items.Add(names[j]);
                     base.SetItemChecked(base.Items.Count - 1, (i & value2) != 0);
-                    float f = AppFonts.RqC57RbXm(names[j]).Width;
+                    float f = AppFonts.MeasureText(names[j]).Width;
                     if (f > w)
                     {
                         w = f;
@@ -52,7 +52,7 @@ namespace EnumFlags
                 }
             }
             this.Width = ((int) w) + 20;
-            this.Height = (base.Items.Count + 1) * (AppFonts.A18uqMLP4() + 1);
+            this.Height = (base.Items.Count + 1) * (AppFonts.GetDefaultFontHeight() + 1);
         }
     }
 }

@@ -67,18 +67,18 @@ namespace FloatTreeIndex
 			}
 			else
 			{
-				float diff = value - node.OXVnPd21J;
+				float diff = value - node.Value;
 				if (diff < -this.tolerance)
 				{
-					if (node.CMvF2h4Uk == null)
+					if (node.Left == null)
 					{
-						node.CMvF2h4Uk = new bj.TreeNode(value);
+						node.Left = new bj.TreeNode(value);
 						node.Zkt1XNQMO = 1;
 						this.nodeCount++;
 					}
 					else
 					{
-						node.Zkt1XNQMO = this.Insert(ref node.CMvF2h4Uk, value);
+						node.Zkt1XNQMO = this.Insert(ref node.Left, value);
 						if (node.Zkt1XNQMO > node.op + 2)
 						{
 							this.RotateRight(ref node);
@@ -87,15 +87,15 @@ namespace FloatTreeIndex
 				}
 				else if (diff > this.tolerance)
 				{
-					if (node.Dx5R3pWoa == null)
+					if (node.Right == null)
 					{
-						node.Dx5R3pWoa = new bj.TreeNode(value);
+						node.Right = new bj.TreeNode(value);
 						node.op = 1;
 						this.nodeCount++;
 					}
 					else
 					{
-						node.op = this.Insert(ref node.Dx5R3pWoa, value);
+						node.op = this.Insert(ref node.Right, value);
 						if (node.Zkt1XNQMO + 2 < node.op)
 						{
 							this.RotateLeft(ref node);
@@ -108,41 +108,41 @@ namespace FloatTreeIndex
 
 		private void RotateLeft(ref bj.TreeNode node)
 		{
-			bj.TreeNode right = node.Dx5R3pWoa;
-			bj.TreeNode rightLeft = right.CMvF2h4Uk;
-			right.CMvF2h4Uk = node;
-			node.Dx5R3pWoa = rightLeft;
-			node.op = ((node.Dx5R3pWoa != null) ? (node.Dx5R3pWoa.Zkt1XNQMO + node.Dx5R3pWoa.op + 1) : 0);
+			bj.TreeNode right = node.Right;
+			bj.TreeNode rightLeft = right.Left;
+			right.Left = node;
+			node.Right = rightLeft;
+			node.op = ((node.Right != null) ? (node.Right.Zkt1XNQMO + node.Right.op + 1) : 0);
 			right.Zkt1XNQMO = node.Zkt1XNQMO + node.op + 1;
 			node = right;
 		}
 
 		private void RotateRight(ref bj.TreeNode node)
 		{
-			bj.TreeNode left = node.CMvF2h4Uk;
-			bj.TreeNode leftRight = left.Dx5R3pWoa;
-			left.Dx5R3pWoa = node;
-			node.CMvF2h4Uk = leftRight;
-			node.Zkt1XNQMO = ((node.CMvF2h4Uk != null) ? (node.CMvF2h4Uk.Zkt1XNQMO + node.CMvF2h4Uk.op + 1) : 0);
+			bj.TreeNode left = node.Left;
+			bj.TreeNode leftRight = left.Right;
+			left.Right = node;
+			node.Left = leftRight;
+			node.Zkt1XNQMO = ((node.Left != null) ? (node.Left.Zkt1XNQMO + node.Left.op + 1) : 0);
 			left.op = node.Zkt1XNQMO + node.op + 1;
 			node = left;
 		}
 
 		private void Flatten(bj.TreeNode node)
 		{
-			if (node.CMvF2h4Uk != null)
+			if (node.Left != null)
 			{
-				this.Flatten(node.CMvF2h4Uk);
+				this.Flatten(node.Left);
 			}
-			if (this.period > 0f && this.flatIndex > 0 && (node.OXVnPd21J - this.lastValue > this.period + this.tolerance))
+			if (this.period > 0f && this.flatIndex > 0 && (node.Value - this.lastValue > this.period + this.tolerance))
 			{
 				float value = this.lastValue;
-				while (value < node.OXVnPd21J - this.period)
+				while (value < node.Value - this.period)
 				{
 					value += this.period;
 					this.Insert(ref this.root, value);
 				}
-				this.lastValue = node.OXVnPd21J;
+				this.lastValue = node.Value;
 			}
 			else if (this.flatIndex < this.flatNodes.Length)
 			{
@@ -151,11 +151,11 @@ namespace FloatTreeIndex
 				int slot = this.flatIndex;
 				this.flatIndex = slot + 1;
 				nodes[slot] = node;
-				this.lastValue = node.OXVnPd21J;
+				this.lastValue = node.Value;
 			}
-			if (node.Dx5R3pWoa != null)
+			if (node.Right != null)
 			{
-				this.Flatten(node.Dx5R3pWoa);
+				this.Flatten(node.Right);
 			}
 		}
 
@@ -186,15 +186,15 @@ namespace FloatTreeIndex
 			{
 				return -1;
 			}
-			if (Math.Abs(value - node.OXVnPd21J) <= this.tolerance)
+			if (Math.Abs(value - node.Value) <= this.tolerance)
 			{
 				return node.GNasBAlQT;
 			}
-			if (value < node.OXVnPd21J)
+			if (value < node.Value)
 			{
-				return this.FindNode(node.CMvF2h4Uk, value);
+				return this.FindNode(node.Left, value);
 			}
-			return this.FindNode(node.Dx5R3pWoa, value);
+			return this.FindNode(node.Right, value);
 		}
 
 		public void AddRange(List<float> values)

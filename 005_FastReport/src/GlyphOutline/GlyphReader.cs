@@ -16,7 +16,7 @@ namespace GlyphOutline
 
         internal override void __n401ad7fe6030ccba381689f4(IntPtr fontPtr)
         {
-            glyphTable = wu(fontPtr, (int)ilx3lkJsO.QCCnBymUW);
+            glyphTable = wu(fontPtr, (int)tableEntry.QCCnBymUW);
         }
 
         internal ArrayList GetComponentIndices(int glyphIndex, int fontIndex)
@@ -24,11 +24,11 @@ namespace GlyphOutline
             ArrayList result = new ArrayList();
             IntPtr offset = wu(glyphTable, glyphIndex);
             GlyphHeader glyf = (GlyphHeader)Marshal.PtrToStructure(offset, typeof(GlyphHeader));
-            glyf.ContourCount = Y8MRvF8mX(glyf.ContourCount);
-            glyf.XMin = Y8MRvF8mX(glyf.XMin);
-            glyf.YMin = Y8MRvF8mX(glyf.YMin);
-            glyf.XMax = Y8MRvF8mX(glyf.XMax);
-            glyf.YMax = Y8MRvF8mX(glyf.YMax);
+            glyf.ContourCount = SwapInt16(glyf.ContourCount);
+            glyf.XMin = SwapInt16(glyf.XMin);
+            glyf.YMin = SwapInt16(glyf.YMin);
+            glyf.XMax = SwapInt16(glyf.XMax);
+            glyf.YMax = SwapInt16(glyf.YMax);
 
             if (glyf.ContourCount < 0) // composite glyph
             {
@@ -86,11 +86,11 @@ namespace GlyphOutline
         {
             IntPtr ptr = wu(glyphTable, glyphIndex);
             glyf = (GlyphHeader)Marshal.PtrToStructure(ptr, typeof(GlyphHeader));
-            glyf.ContourCount = Y8MRvF8mX(glyf.ContourCount);
-            glyf.XMin = Y8MRvF8mX(glyf.XMin);
-            glyf.YMin = Y8MRvF8mX(glyf.YMin);
-            glyf.XMax = Y8MRvF8mX(glyf.XMax);
-            glyf.YMax = Y8MRvF8mX(glyf.YMax);
+            glyf.ContourCount = SwapInt16(glyf.ContourCount);
+            glyf.XMin = SwapInt16(glyf.XMin);
+            glyf.YMin = SwapInt16(glyf.YMin);
+            glyf.XMax = SwapInt16(glyf.XMax);
+            glyf.YMax = SwapInt16(glyf.YMax);
 
             // read glyph description
             ushort i;
@@ -158,7 +158,7 @@ namespace GlyphOutline
                 {
                     if (!next_in_byte)
                     {
-                        next += Y8MRvF8mX(Marshal.ReadInt16(start));
+                        next += SwapInt16(Marshal.ReadInt16(start));
                         start = wu(start, 2);
                     }
                 }
@@ -180,7 +180,7 @@ namespace GlyphOutline
                 {
                     if (!next_in_byte)
                     {
-                        next += Y8MRvF8mX(Marshal.ReadInt16(start));
+                        next += SwapInt16(Marshal.ReadInt16(start));
                         start = wu(start, 2);
                     }
                 }

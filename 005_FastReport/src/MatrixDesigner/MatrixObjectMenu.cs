@@ -29,12 +29,12 @@ namespace MatrixDesigner
             this.miCellsSideBySide.AutoCheckOnClick = true;
             this.miStyle = base.CreateMenuItem(Res.GetImage(0x57), res.Get(StringDecoder.io("")), null);
             this.miStyle.BeginGroup = true;
-            int index = base.Items.IndexOf(base.LsE5m7tTB);
+            int index = base.Items.IndexOf(base.miRepeatHeaders);
             base.Items.Insert(index, this.miAutoSize);
             base.Items.Insert(index + 1, this.miShowTitle);
             base.Items.Insert(index + 3, this.miCellsSideBySide);
             base.Items.Insert(index + 4, this.miStyle);
-            base.LsE5m7tTB.BeginGroup = false;
+            base.miRepeatHeaders.BeginGroup = false;
             base.miCanBreak.Visible = false;
             base.miGrowToBottom.Visible = false;
             this.miAutoSize.Checked = this.matrix.AutoSize;
@@ -56,10 +56,10 @@ namespace MatrixDesigner
             bi.Checked = this.matrix.Style == "";
             bi.AutoCheckOnClick = true;
             this.miStyle.SubItems.Add(bi);
-            for (int i = 0; i < this.matrix.E3SNkV0HU().Count; i++)
+            for (int i = 0; i < this.matrix.GetStyleSheet().Count; i++)
             {
-                string styleName = this.matrix.E3SNkV0HU()[i].Name;
-                bi = base.CreateMenuItem(this.matrix.E3SNkV0HU().baWKLCKfB(i), Res.Get(StringDecoder.io("") + styleName), new EventHandler(this.miStyle_Click));
+                string styleName = this.matrix.GetStyleSheet()[i].Name;
+                bi = base.CreateMenuItem(this.matrix.GetStyleSheet().baWKLCKfB(i), Res.Get(StringDecoder.io("") + styleName), new EventHandler(this.miStyle_Click));
                 bi.Tag = styleName;
                 bi.Checked = this.matrix.Style == styleName;
                 bi.AutoCheckOnClick = true;

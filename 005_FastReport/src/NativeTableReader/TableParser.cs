@@ -65,7 +65,7 @@ namespace NativeTableReader
 
 		internal override void __n401ad7fe6030ccba381689f4(IntPtr data)
 		{
-			this.tableBase = this.wu(data, (int)this.ilx3lkJsO.QCCnBymUW);
+			this.tableBase = this.wu(data, (int)this.tableEntry.QCCnBymUW);
 			this.rootHeader = (TableParser.RootHeader)Marshal.PtrToStructure(this.tableBase, typeof(TableParser.RootHeader));
 			this.SwapRootHeader();
 		}

@@ -86,7 +86,7 @@ namespace NumberToWords
 			return primaryTokens[number];
 		}
 
-		protected override string YpcCJhid9W(bool flag, long number)
+		protected override string GetMiddleToken(bool flag, long number)
 		{
 			return middleTokens[number];
 		}
@@ -106,7 +106,7 @@ namespace NumberToWords
 			return stringPattern;
 		}
 
-		protected override SyntaxPattern stnCycd5Nq()
+		protected override SyntaxPattern GetExtraPattern()
 		{
 			return extraPattern;
 		}

@@ -19,7 +19,7 @@ namespace PopupEditing
             editor = new NumericEditor();
             // Called before the editor is added to the popup.
             editor.PHg79EETn(false);
-            editor.Aufs7gVkQ += new EventHandler(OnEditorValueChanged);
+            editor.ValueChanged += new EventHandler(OnEditorValueChanged);
             Controls.Add(editor);
             Font = ownerForm.Font;
             // Sizes the popup to fit the editor exactly.
@@ -45,7 +45,7 @@ namespace PopupEditing
 
         public void SetValue(int a)
         {
-            editor.CGuxT2vER(a);
+            editor.SetValue(a);
         }
 
         /// <summary>

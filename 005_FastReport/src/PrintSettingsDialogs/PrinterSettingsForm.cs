@@ -265,7 +265,7 @@ namespace PrintSettingsDialogs
 
         private void btnSettings_Click(object sender, EventArgs e)
         {
-            DialogHelpers.PrinterDialogHelper.MddV5hkCQ(printerSettings);
+            DialogHelpers.PrinterDialogHelper.ShowPrinterDialog(printerSettings);
         }
 
         private void pnCollate_Paint(object sender, PaintEventArgs e)
@@ -305,7 +305,7 @@ namespace PrintSettingsDialogs
                 if (bitmap != null)
                     bitmap.Dispose();
             }
-            SizeF textSize = DefaultSettings.FontHelper.TRfEpWtnV("S");
+            SizeF textSize = DefaultSettings.FontHelper.MeasureText("S");
 
             graphics.DrawString(cbxPrintMode.Items[e.Index].ToString(), cbxPrintMode.Font, SystemBrushes.WindowText,
                 e.Bounds.X + 70, e.Bounds.Y + (e.Bounds.Height - textSize.Height) / 2);
@@ -412,7 +412,7 @@ namespace PrintSettingsDialogs
                         default:
                             if (ch < '0' || ch > '9')
                             {
-                                ErrorReporting.MessageBoxHelper.McWPtP5FF(Res.Get(EncodedStrings.gv("RgBvAHIAbQBzACwAUAByAGkAbgB0AGUAcgBTAGUAdAB1AHAALABFAHIAcgBvAHIA")) + EncodedStrings.gv("DQAKAA==") + Res.Get(EncodedStrings.gv("RgBvAHIAbQBzACwAUAByAGkAbgB0AGUAcgBTAGUAdAB1AHAALABIAGkAbgB0AA==")));
+                                ErrorReporting.MessageBoxHelper.ShowError(Res.Get(EncodedStrings.gv("RgBvAHIAbQBzACwAUAByAGkAbgB0AGUAcgBTAGUAdAB1AHAALABFAHIAcgBvAHIA")) + EncodedStrings.gv("DQAKAA==") + Res.Get(EncodedStrings.gv("RgBvAHIAbQBzACwAUAByAGkAbgB0AGUAcgBTAGUAdAB1AHAALABIAGkAbgB0AA==")));
                                 tbNumbers.Focus();
                                 e.Cancel = true;
                                 return;

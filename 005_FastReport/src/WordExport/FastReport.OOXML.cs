@@ -173,7 +173,7 @@ namespace WordExport // ooXml exporters
 							foreach (TextLayout.TextSpan span in run.YltbLd9GB())
 								foreach (TextLayout.TextGlyph glyph in span.arr())
 								{
-									using (System.Drawing.Font glyphFont = glyph.RqC57RbXm())
+									using (System.Drawing.Font glyphFont = glyph.GetFont())
 										DrawText(glyphFont, glyph.RMKOMA6s1().h9q7RnuBx(), glyph.YltbLd9GB(), true);
 								}
 					}
@@ -637,7 +637,7 @@ namespace WordExport // ooXml exporters
 								foreach (TextLayout.TextSpan span in run.YltbLd9GB())
 									foreach (TextLayout.TextGlyph glyph in span.arr())
 									{
-										using (System.Drawing.Font glyphFont = glyph.RqC57RbXm())
+										using (System.Drawing.Font glyphFont = glyph.GetFont())
 											DrawText(glyphFont, glyph.RMKOMA6s1().h9q7RnuBx(), glyph.YltbLd9GB(), true);
 									}
 						}

@@ -9,13 +9,13 @@ namespace OmQGuKaPTJ1VtR7Ys3K
     internal static partial class AppFonts
     {
         /// <summary>The default font.</summary>
-        public static Font TUlVORbTM() => TextMetrics.DefaultFont;
+        public static Font GetDefaultFont() => TextMetrics.DefaultFont;
 
         /// <summary>The size of a text in the default font.</summary>
-        public static SizeF RqC57RbXm(string text) => TextMetrics.MeasureText(text);
+        public static SizeF MeasureText(string text) => TextMetrics.MeasureText(text);
 
         /// <summary>The height of a line of the default font.</summary>
-        public static int A18uqMLP4() => TextMetrics.DefaultFontHeight;
+        public static int GetDefaultFontHeight() => TextMetrics.DefaultFontHeight;
     }
 }
 
@@ -24,6 +24,6 @@ namespace DefaultSettings
     internal static partial class FontHelper
     {
         /// <summary>The size of a text in the default font.</summary>
-        public static SizeF TRfEpWtnV(string text) => TextMetrics.MeasureText(text);
+        public static SizeF MeasureText(string text) => TextMetrics.MeasureText(text);
     }
 }

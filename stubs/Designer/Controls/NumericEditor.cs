@@ -18,7 +18,7 @@ namespace az
         }
 
         /// <summary>Raised when the value changes.</summary>
-        public event EventHandler Aufs7gVkQ
+        public event EventHandler ValueChanged
         {
             add => valueChanged += value;
             remove => valueChanged -= value;
@@ -36,6 +36,6 @@ namespace az
         }
 
         /// <summary>Sets the value.</summary>
-        public void CGuxT2vER(int value) => numeric.Value = value;
+        public void SetValue(int value) => numeric.Value = value;
     }
 }

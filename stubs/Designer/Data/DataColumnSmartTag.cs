@@ -45,7 +45,7 @@ namespace FastReport
     public partial class TextObject
     {
         /// <summary>The column a text shows when it is one [column] expression, else empty.</summary>
-        internal string rrIc0U2Lf(string text)
+        internal string ParseDataColumn(string text)
         {
             text = text.Trim();
             return text.Length > 2 && text[0] == '[' && text[text.Length - 1] == ']' && text.IndexOf('[', 1) < 0
@@ -53,6 +53,6 @@ namespace FastReport
         }
 
         /// <summary>The text that shows a column.</summary>
-        internal string vm1RqO5Z7(string column) => "[" + column + "]";
+        internal string FormatDataColumn(string column) => "[" + column + "]";
     }
 }

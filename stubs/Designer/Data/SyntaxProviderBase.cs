@@ -28,11 +28,11 @@ namespace NumberToWords
     internal abstract class SyntaxProviderBase : NumberToWordsBase
     {
         protected abstract string GetPrimaryToken(bool flag, long number);
-        protected abstract string YpcCJhid9W(bool flag, long number);
+        protected abstract string GetMiddleToken(bool flag, long number);
         protected abstract string GetSecondaryToken(bool flag, long number);
         protected abstract SyntaxPattern GetIdentifierPattern();
         protected abstract SyntaxPattern GetStringPattern();
-        protected abstract SyntaxPattern stnCycd5Nq();
+        protected abstract SyntaxPattern GetExtraPattern();
         protected abstract SyntaxPattern GetNumberPattern();
         protected abstract KeywordEntry GetKeywordEntry(string key);
         protected abstract string GetCommentStart();
@@ -42,11 +42,11 @@ namespace NumberToWords
         protected abstract string GetAndSeparator();
 
         protected sealed override string GetSmallNumber(bool male, long number) => GetPrimaryToken(male, number);
-        protected sealed override string GetFeminineNumber(bool male, long number) => YpcCJhid9W(male, number);
+        protected sealed override string GetFeminineNumber(bool male, long number) => GetMiddleToken(male, number);
         protected sealed override string GetHundredsWord(bool male, long number) => GetSecondaryToken(male, number);
         protected sealed override WordInfo GetMasculineForm() => GetIdentifierPattern();
         protected sealed override WordInfo GetFeminineForm() => GetStringPattern();
-        protected sealed override WordInfo GetNeuterForm() => stnCycd5Nq();
+        protected sealed override WordInfo GetNeuterForm() => GetExtraPattern();
         protected sealed override WordInfo GetPluralForm() => GetNumberPattern();
         protected sealed override CurrencyInfo FindCurrency(string currencyName) => GetKeywordEntry(currencyName);
         protected sealed override string GetMinusSign() => GetCommentStart();

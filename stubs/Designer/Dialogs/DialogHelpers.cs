@@ -8,7 +8,7 @@ namespace ErrorReporting
     internal static class MessageBoxHelper
     {
         /// <summary>Shows an error message.</summary>
-        public static void McWPtP5FF(string message) => Dialogs.MessageBoxService.ShowError(message);
+        public static void ShowError(string message) => Dialogs.MessageBoxService.ShowError(message);
     }
 }
 
@@ -17,7 +17,7 @@ namespace DialogHelpers
     internal static class PrinterDialogHelper
     {
         /// <summary>Shows the settings dialog of the printer that the settings name; OK keeps the changes in them.</summary>
-        public static DialogResult MddV5hkCQ(PrinterSettings settings)
+        public static DialogResult ShowPrinterDialog(PrinterSettings settings)
         {
             using (PrintDialog dialog = new PrintDialog { PrinterSettings = settings, UseEXDialog = true })
                 return dialog.ShowDialog();

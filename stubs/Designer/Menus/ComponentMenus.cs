@@ -219,13 +219,13 @@ namespace TableBaseMenus
     internal class DesignerExtensionBase : FastReport.Design.StandardDesigner.BreakableComponentMenu
     {
         /// <summary>Repeat the header rows on each page.</summary>
-        public ButtonItem LsE5m7tTB;
+        public ButtonItem miRepeatHeaders;
 
         public DesignerExtensionBase(FastReport.Design.Designer designer) : base(designer)
         {
-            LsE5m7tTB = CreateFlagItem<TableBase>(Res.Get("ComponentMenu,TableObject,RepeatHeaders"), t => t.RepeatHeaders, (t, v) => t.RepeatHeaders = v);
-            LsE5m7tTB.BeginGroup = true;
-            Items.Insert(Items.IndexOf(miCanGrow), LsE5m7tTB);
+            miRepeatHeaders = CreateFlagItem<TableBase>(Res.Get("ComponentMenu,TableObject,RepeatHeaders"), t => t.RepeatHeaders, (t, v) => t.RepeatHeaders = v);
+            miRepeatHeaders.BeginGroup = true;
+            Items.Insert(Items.IndexOf(miCanGrow), miRepeatHeaders);
         }
     }
 }

@@ -84,17 +84,17 @@ namespace PictureSizing
         public PictureSizeHelper(FastReport.Design.Designer designer) { this.designer = designer; }
 
         /// <summary>Collects the selected pictures that may be modified.</summary>
-        public void OHrE7LfB3()
+        public void CollectSelectedPictures()
         {
             pictures.Clear();
             pictures.AddRange(designer.SelectedObjects.OfType<PictureObject>().Where(p => !p.HasRestriction(Restrictions.DontModify)));
         }
 
         /// <summary>Whether there are pictures to set.</summary>
-        public bool kV28YPdNR() => pictures.Count > 0;
+        public bool HasPictures() => pictures.Count > 0;
 
         /// <summary>The first of the pictures.</summary>
-        public PictureObject nk5y99y7W() => pictures[0];
+        public PictureObject GetFirstPicture() => pictures[0];
 
         /// <summary>Sets the size mode of the pictures.</summary>
         public void tUrbFAwAP(PictureBoxSizeMode mode)

@@ -30,10 +30,10 @@ namespace FastReport.Design.StandardDesigner
         }
 
         /// <summary>The item that shows or hides the toolbar's other items.</summary>
-        protected BaseItem oINRr4g96() => new CustomizeItem(this);
+        protected BaseItem CreateCustomizeItem() => new CustomizeItem(this);
 
         /// <summary>Sets an item's text, shown as its tooltip.</summary>
-        protected void M6rFMRphB(BaseItem item, string text) => item.Text = text;
+        protected void SetItemText(BaseItem item, string text) => item.Text = text;
 
         public virtual void SelectionChanged() { }
         public virtual void UpdateContent() { }
@@ -183,11 +183,11 @@ namespace ColorItems
         public ColorItem(int imageIndex, Color color)
         {
             this.imageIndex = imageIndex;
-            WrYlEdG0k(color);
+            SetColor(color);
         }
 
         /// <summary>Sets the color, drawn as a bar under the item's picture.</summary>
-        public void WrYlEdG0k(Color value)
+        public void SetColor(Color value)
         {
             color = value;
             Bitmap image = new Bitmap(Res.GetImage(imageIndex));
@@ -203,7 +203,7 @@ namespace ColorItems
         public Color itkSEOps4() => color;
 
         /// <summary>Takes the designer's style; the stand-in draws all styles alike.</summary>
-        public void hOBF8i2DI(UIStyle style) { }
+        public void SetUIStyle(UIStyle style) { }
 
         protected override ToolStripItem CreateHost()
         {
@@ -221,7 +221,7 @@ namespace ColorItems
 
         private void Pick(Color c)
         {
-            WrYlEdG0k(c);
+            SetColor(c);
             RaiseClick();
         }
     }
@@ -238,7 +238,7 @@ namespace LineWidthItems
         /// <summary>A width was picked.</summary>
         public event EventHandler bpo;
 
-        public void JS3ekD6pk(float value) => width = value;
+        public void SetValue(float value) => width = value;
 
         public float siFMQKDPB() => width;
 
@@ -271,7 +271,7 @@ namespace LineStyleItems
         /// <summary>A style was picked.</summary>
         public event EventHandler bpm;
 
-        public void JS3ekD6pk(FastReport.LineStyle value) => style = value;
+        public void SetValue(FastReport.LineStyle value) => style = value;
 
         public FastReport.LineStyle siFMQKDPB() => style;
 

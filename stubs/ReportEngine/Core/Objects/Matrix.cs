@@ -77,7 +77,7 @@ namespace FastReport.Matrix
         protected override string BaseName => "Matrix";
 
         /// <summary>The styles the matrix can take.</summary>
-        public MatrixStyleSheet E3SNkV0HU() => styleSheet;
+        public MatrixStyleSheet GetStyleSheet() => styleSheet;
 
         public override bool AddChild(Base child)
         {

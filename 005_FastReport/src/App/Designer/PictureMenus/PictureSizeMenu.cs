@@ -28,7 +28,7 @@ namespace App.Designer.PictureMenus
 			: base(designer)
 		{
 			this.pictureHelper = new PictureSizeHelper(base.Designer);
-			this.pictureHelper.OHrE7LfB3();
+			this.pictureHelper.CollectSelectedPictures();
 			MyRes myRes = new MyRes(EncodedStrings.gv("QwBvAG0AcABvAG4AZQBuAHQATQBlAG4AdQAsAFAAaQBjAHQAdQByAGUATwBiAGoAZQBjAHQA"));
 			this.SizeModeItem = CreateMenuItem(myRes.Get(EncodedStrings.gv("UwBpAHoAZQBNAG8AZABlAA==")));
 			this.SizeModeItem.BeginGroup = true;
@@ -40,7 +40,7 @@ namespace App.Designer.PictureMenus
 			int num = base.Items.IndexOf(miCut);
 			base.Items.Insert(num, this.SizeModeItem);
 			this.SizeModeItem.SubItems.AddRange(new BaseItem[5] { AutoSizeItem, CenterImageItem, NormalItem, StretchImageItem, ZoomItem });
-			bool enabled = this.pictureHelper.kV28YPdNR();
+			bool enabled = this.pictureHelper.HasPictures();
 			this.AutoSizeItem.Enabled = enabled;
 			this.CenterImageItem.Enabled = enabled;
 			this.NormalItem.Enabled = enabled;
@@ -48,7 +48,7 @@ namespace App.Designer.PictureMenus
 			this.ZoomItem.Enabled = enabled;
 			if (enabled)
 			{
-				System.Windows.Forms.PictureBoxSizeMode sizeMode = this.pictureHelper.nk5y99y7W().SizeMode;
+				System.Windows.Forms.PictureBoxSizeMode sizeMode = this.pictureHelper.GetFirstPicture().SizeMode;
 				this.AutoSizeItem.Checked = sizeMode == System.Windows.Forms.PictureBoxSizeMode.AutoSize;
 				this.CenterImageItem.Checked = sizeMode == System.Windows.Forms.PictureBoxSizeMode.CenterImage;
 				this.NormalItem.Checked = sizeMode == System.Windows.Forms.PictureBoxSizeMode.Normal;

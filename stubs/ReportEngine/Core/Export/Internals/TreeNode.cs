@@ -4,16 +4,16 @@ namespace bj
 {
     internal class TreeNode
     {
-        internal float OXVnPd21J;
-        internal TreeNode CMvF2h4Uk;
-        internal TreeNode Dx5R3pWoa;
+        internal float Value;
+        internal TreeNode Left;
+        internal TreeNode Right;
         internal int Zkt1XNQMO;
         internal int op;
         internal int GNasBAlQT;
 
         internal TreeNode(float value)
         {
-            OXVnPd21J = value;
+            Value = value;
         }
     }
 }
