@@ -60,11 +60,11 @@ internal class BorderToolbar : ToolbarBase
 		LineWidthItem = new WidthItem();
 		LineWidthItem.Name = StringDecoder.iy("");
 		LineWidthItem.Image = Res.GetImage(71);
-		LineWidthItem.bpo += new EventHandler(LineWidthChanged);
+		LineWidthItem.WidthSelected += new EventHandler(LineWidthChanged);
 		LineStyleSelector = new LineStyleItem();
 		LineStyleSelector.Name = StringDecoder.iy("");
 		LineStyleSelector.Image = Res.GetImage(85);
-		LineStyleSelector.bpm += new EventHandler(LineStyleChanged);
+		LineStyleSelector.StyleSelected += new EventHandler(LineStyleChanged);
 		BorderEditorItem = CreateButton(StringDecoder.iy(""), Res.GetImage(40), BorderEditorClick);
 		base.Items.AddRange(new BaseItem[13]
 		{
@@ -149,12 +149,12 @@ internal class BorderToolbar : ToolbarBase
 
 	private void LineColorClick(object sender, EventArgs e)
 	{
-		Designer.SelectedReportComponents.SetLineColor(LineColorItem.itkSEOps4());
+		Designer.SelectedReportComponents.SetLineColor(LineColorItem.GetColor());
 	}
 
 	private void FillColorClick(object sender, EventArgs e)
 	{
-		Designer.SelectedReportComponents.SetColor(FillColorItem.itkSEOps4());
+		Designer.SelectedReportComponents.SetColor(FillColorItem.GetColor());
 	}
 
 	private void FillClick(object sender, EventArgs e)
@@ -164,12 +164,12 @@ internal class BorderToolbar : ToolbarBase
 
 	private void LineWidthChanged(object sender, EventArgs e)
 	{
-		Designer.SelectedReportComponents.SetWidth(LineWidthItem.siFMQKDPB());
+		Designer.SelectedReportComponents.SetWidth(LineWidthItem.GetValue());
 	}
 
 	private void LineStyleChanged(object sender, EventArgs e)
 	{
-		Designer.SelectedReportComponents.SetLineStyle(LineStyleSelector.siFMQKDPB());
+		Designer.SelectedReportComponents.SetLineStyle(LineStyleSelector.GetValue());
 	}
 
 	private void BorderEditorClick(object sender, EventArgs e)

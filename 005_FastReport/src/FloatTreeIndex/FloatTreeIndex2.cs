@@ -30,7 +30,7 @@ namespace FloatTreeIndex
 			}
 		}
 
-		public bj.TreeNode Root
+		public TreeNode Root
 		{
 			get
 			{
@@ -38,7 +38,7 @@ namespace FloatTreeIndex
 			}
 		}
 
-		public bj.TreeNode[] FlatNodes
+		public TreeNode[] FlatNodes
 		{
 			get
 			{
@@ -58,11 +58,11 @@ namespace FloatTreeIndex
 			}
 		}
 
-		private int Insert(ref bj.TreeNode node, float value)
+		private int Insert(ref TreeNode node, float value)
 		{
 			if (node == null)
 			{
-				node = new bj.TreeNode(value);
+				node = new TreeNode(value);
 				this.nodeCount++;
 			}
 			else
@@ -72,14 +72,14 @@ namespace FloatTreeIndex
 				{
 					if (node.Left == null)
 					{
-						node.Left = new bj.TreeNode(value);
-						node.Zkt1XNQMO = 1;
+						node.Left = new TreeNode(value);
+						node.LeftCount = 1;
 						this.nodeCount++;
 					}
 					else
 					{
-						node.Zkt1XNQMO = this.Insert(ref node.Left, value);
-						if (node.Zkt1XNQMO > node.op + 2)
+						node.LeftCount = this.Insert(ref node.Left, value);
+						if (node.LeftCount > node.RightCount + 2)
 						{
 							this.RotateRight(ref node);
 						}
@@ -89,46 +89,46 @@ namespace FloatTreeIndex
 				{
 					if (node.Right == null)
 					{
-						node.Right = new bj.TreeNode(value);
-						node.op = 1;
+						node.Right = new TreeNode(value);
+						node.RightCount = 1;
 						this.nodeCount++;
 					}
 					else
 					{
-						node.op = this.Insert(ref node.Right, value);
-						if (node.Zkt1XNQMO + 2 < node.op)
+						node.RightCount = this.Insert(ref node.Right, value);
+						if (node.LeftCount + 2 < node.RightCount)
 						{
 							this.RotateLeft(ref node);
 						}
 					}
 				}
 			}
-			return node.Zkt1XNQMO + node.op + 1;
+			return node.LeftCount + node.RightCount + 1;
 		}
 
-		private void RotateLeft(ref bj.TreeNode node)
+		private void RotateLeft(ref TreeNode node)
 		{
-			bj.TreeNode right = node.Right;
-			bj.TreeNode rightLeft = right.Left;
+			TreeNode right = node.Right;
+			TreeNode rightLeft = right.Left;
 			right.Left = node;
 			node.Right = rightLeft;
-			node.op = ((node.Right != null) ? (node.Right.Zkt1XNQMO + node.Right.op + 1) : 0);
-			right.Zkt1XNQMO = node.Zkt1XNQMO + node.op + 1;
+			node.RightCount = ((node.Right != null) ? (node.Right.LeftCount + node.Right.RightCount + 1) : 0);
+			right.LeftCount = node.LeftCount + node.RightCount + 1;
 			node = right;
 		}
 
-		private void RotateRight(ref bj.TreeNode node)
+		private void RotateRight(ref TreeNode node)
 		{
-			bj.TreeNode left = node.Left;
-			bj.TreeNode leftRight = left.Right;
+			TreeNode left = node.Left;
+			TreeNode leftRight = left.Right;
 			left.Right = node;
 			node.Left = leftRight;
-			node.Zkt1XNQMO = ((node.Left != null) ? (node.Left.Zkt1XNQMO + node.Left.op + 1) : 0);
-			left.op = node.Zkt1XNQMO + node.op + 1;
+			node.LeftCount = ((node.Left != null) ? (node.Left.LeftCount + node.Left.RightCount + 1) : 0);
+			left.RightCount = node.LeftCount + node.RightCount + 1;
 			node = left;
 		}
 
-		private void Flatten(bj.TreeNode node)
+		private void Flatten(TreeNode node)
 		{
 			if (node.Left != null)
 			{
@@ -146,8 +146,8 @@ namespace FloatTreeIndex
 			}
 			else if (this.flatIndex < this.flatNodes.Length)
 			{
-				node.GNasBAlQT = this.flatIndex;
-				bj.TreeNode[] nodes = this.flatNodes;
+				node.FlatIndex = this.flatIndex;
+				TreeNode[] nodes = this.flatNodes;
 				int slot = this.flatIndex;
 				this.flatIndex = slot + 1;
 				nodes[slot] = node;
@@ -168,7 +168,7 @@ namespace FloatTreeIndex
 		{
 			for (int i = 0; i != this.nodeCount; i = this.nodeCount)
 			{
-				this.flatNodes = new bj.TreeNode[this.nodeCount];
+				this.flatNodes = new TreeNode[this.nodeCount];
 				this.flatIndex = 0;
 				i = this.nodeCount;
 				this.Flatten(this.root);
@@ -180,7 +180,7 @@ namespace FloatTreeIndex
 			return this.FindNode(this.root, value);
 		}
 
-		public int FindNode(bj.TreeNode node, float value)
+		public int FindNode(TreeNode node, float value)
 		{
 			if (node == null)
 			{
@@ -188,7 +188,7 @@ namespace FloatTreeIndex
 			}
 			if (Math.Abs(value - node.Value) <= this.tolerance)
 			{
-				return node.GNasBAlQT;
+				return node.FlatIndex;
 			}
 			if (value < node.Value)
 			{
@@ -226,9 +226,9 @@ namespace FloatTreeIndex
 
 		private int flatIndex;
 
-		private bj.TreeNode root;
+		private TreeNode root;
 
-		private bj.TreeNode[] flatNodes;
+		private TreeNode[] flatNodes;
 
 		private float tolerance;
 

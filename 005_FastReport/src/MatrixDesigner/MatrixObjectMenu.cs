@@ -59,7 +59,7 @@ namespace MatrixDesigner
             for (int i = 0; i < this.matrix.GetStyleSheet().Count; i++)
             {
                 string styleName = this.matrix.GetStyleSheet()[i].Name;
-                bi = base.CreateMenuItem(this.matrix.GetStyleSheet().baWKLCKfB(i), Res.Get(StringDecoder.io("") + styleName), new EventHandler(this.miStyle_Click));
+                bi = base.CreateMenuItem(this.matrix.GetStyleSheet().GetImage(i), Res.Get(StringDecoder.io("") + styleName), new EventHandler(this.miStyle_Click));
                 bi.Tag = styleName;
                 bi.Checked = this.matrix.Style == styleName;
                 bi.AutoCheckOnClick = true;

@@ -18,7 +18,7 @@ namespace PopupEditing
         {
             editor = new NumericEditor();
             // Called before the editor is added to the popup.
-            editor.PHg79EETn(false);
+            editor.SetBorder(false);
             editor.ValueChanged += new EventHandler(OnEditorValueChanged);
             Controls.Add(editor);
             Font = ownerForm.Font;
@@ -40,7 +40,7 @@ namespace PopupEditing
 
         public int GetValue()
         {
-            return editor.lr();
+            return editor.GetValue();
         }
 
         public void SetValue(int a)

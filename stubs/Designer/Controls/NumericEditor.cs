@@ -25,10 +25,10 @@ namespace az
         }
 
         /// <summary>Whether the box draws its border.</summary>
-        public void PHg79EETn(bool border) => numeric.BorderStyle = border ? BorderStyle.Fixed3D : BorderStyle.None;
+        public void SetBorder(bool border) => numeric.BorderStyle = border ? BorderStyle.Fixed3D : BorderStyle.None;
 
         /// <summary>The value: what was typed, once it reads as a whole number.</summary>
-        public int lr()
+        public int GetValue()
         {
             if (int.TryParse(numeric.Text, out int typed))
                 numeric.Value = typed;

@@ -97,7 +97,7 @@ namespace PictureSizing
         public PictureObject GetFirstPicture() => pictures[0];
 
         /// <summary>Sets the size mode of the pictures.</summary>
-        public void tUrbFAwAP(PictureBoxSizeMode mode)
+        public void SetSizeMode(PictureBoxSizeMode mode)
         {
             foreach (PictureObject p in pictures)
                 p.SizeMode = mode;

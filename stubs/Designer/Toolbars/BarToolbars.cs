@@ -200,7 +200,7 @@ namespace ColorItems
             Image = image;
         }
 
-        public Color itkSEOps4() => color;
+        public Color GetColor() => color;
 
         /// <summary>Takes the designer's style; the stand-in draws all styles alike.</summary>
         public void SetUIStyle(UIStyle style) { }
@@ -236,11 +236,11 @@ namespace LineWidthItems
         private float width = 1;
 
         /// <summary>A width was picked.</summary>
-        public event EventHandler bpo;
+        public event EventHandler WidthSelected;
 
         public void SetValue(float value) => width = value;
 
-        public float siFMQKDPB() => width;
+        public float GetValue() => width;
 
         protected override ToolStripItem CreateHost()
         {
@@ -254,7 +254,7 @@ namespace LineWidthItems
                 host.DropDownItems.Add(new ToolStripMenuItem(w.ToString(), null, (s, e) =>
                 {
                     width = w;
-                    bpo?.Invoke(this, EventArgs.Empty);
+                    WidthSelected?.Invoke(this, EventArgs.Empty);
                 }) { Tag = w });
             return host;
         }
@@ -269,11 +269,11 @@ namespace LineStyleItems
         private FastReport.LineStyle style;
 
         /// <summary>A style was picked.</summary>
-        public event EventHandler bpm;
+        public event EventHandler StyleSelected;
 
         public void SetValue(FastReport.LineStyle value) => style = value;
 
-        public FastReport.LineStyle siFMQKDPB() => style;
+        public FastReport.LineStyle GetValue() => style;
 
         protected override ToolStripItem CreateHost()
         {
@@ -287,7 +287,7 @@ namespace LineStyleItems
                 host.DropDownItems.Add(new ToolStripMenuItem(ls.ToString(), null, (s, e) =>
                 {
                     style = ls;
-                    bpm?.Invoke(this, EventArgs.Empty);
+                    StyleSelected?.Invoke(this, EventArgs.Empty);
                 }) { Tag = ls });
             return host;
         }

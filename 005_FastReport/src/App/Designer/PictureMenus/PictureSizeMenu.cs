@@ -59,31 +59,31 @@ namespace App.Designer.PictureMenus
 
 		private void OnAutoSizeClick(object sender, EventArgs e)
 		{
-			this.pictureHelper.tUrbFAwAP(System.Windows.Forms.PictureBoxSizeMode.AutoSize);
+			this.pictureHelper.SetSizeMode(System.Windows.Forms.PictureBoxSizeMode.AutoSize);
 			base.Change();
 		}
 
 		private void OnCenterImageClick(object sender, EventArgs e)
 		{
-			this.pictureHelper.tUrbFAwAP(System.Windows.Forms.PictureBoxSizeMode.CenterImage);
+			this.pictureHelper.SetSizeMode(System.Windows.Forms.PictureBoxSizeMode.CenterImage);
 			base.Change();
 		}
 
 		private void OnNormalClick(object sender, EventArgs e)
 		{
-			this.pictureHelper.tUrbFAwAP(System.Windows.Forms.PictureBoxSizeMode.Normal);
+			this.pictureHelper.SetSizeMode(System.Windows.Forms.PictureBoxSizeMode.Normal);
 			base.Change();
 		}
 
 		private void OnStretchImageClick(object sender, EventArgs e)
 		{
-			this.pictureHelper.tUrbFAwAP(System.Windows.Forms.PictureBoxSizeMode.StretchImage);
+			this.pictureHelper.SetSizeMode(System.Windows.Forms.PictureBoxSizeMode.StretchImage);
 			base.Change();
 		}
 
 		private void OnZoomClick(object sender, EventArgs e)
 		{
-			this.pictureHelper.tUrbFAwAP(System.Windows.Forms.PictureBoxSizeMode.Zoom);
+			this.pictureHelper.SetSizeMode(System.Windows.Forms.PictureBoxSizeMode.Zoom);
 			base.Change();
 		}
 	}
