@@ -183,6 +183,7 @@ namespace IT.Address.UC {
 
         protected override void Reset_Internal() {
             base.Reset_Internal();
+            listBox_Streets.DataSource = null;
             listBox_Streets.Items.Clear();
             text_Selected.Text = null;
         }
