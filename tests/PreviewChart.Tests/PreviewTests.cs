@@ -90,9 +90,9 @@ namespace PreviewChart.Tests
         [Fact]
         public void BookmarkLink_Click_GoesToTheBookmarkedPage()
         {
-            BookmarkLocation place = report.PreparedPages.GetBookmarks().aqi("Gamma");
-            Assert.Equal(2, place.aql);
-            Assert.Null(report.PreparedPages.GetBookmarks().aqi("Delta"));
+            BookmarkLocation place = report.PreparedPages.GetBookmarks().Find("Gamma");
+            Assert.Equal(2, place.PageIndex);
+            Assert.Null(report.PreparedPages.GetBookmarks().Find("Delta"));
 
             // the pointer over the link on page 1, at zoom 1, then a click
             Tab.SetZoom(1);

@@ -26,7 +26,7 @@ namespace DockedPreviewTabs
         }
 
         /// <summary>Adds a page of the given size (pixels at zoom 1).</summary>
-        public void api(SizeF size, float zoom)
+        public void AddPage(SizeF size, float zoom)
         {
             sizes.Add(new Size((int)(size.Width * zoom), (int)(size.Height * zoom)));
         }
@@ -70,7 +70,7 @@ namespace DockedPreviewTabs
         }
 
         /// <summary>The first page seen from a height on.</summary>
-        public int apk(int y)
+        public int GetFirstVisiblePage(int y)
         {
             for (int i = 0; i < bounds.Count; i++)
                 if (bounds[i].Bottom >= y)
@@ -88,13 +88,13 @@ namespace DockedPreviewTabs
         }
 
         /// <summary>The page at a point; the nearest one by height when the point is in a gap.</summary>
-        public int apl(int x, int y)
+        public int GetPageAt(int x, int y)
         {
             return GetPageAtHeight(y);
         }
 
         /// <summary>Whether two pages share a row; pages stand one a row here.</summary>
-        public bool apm(int index1, int index2)
+        public bool AreOnSameRow(int index1, int index2)
         {
             return index1 == index2;
         }

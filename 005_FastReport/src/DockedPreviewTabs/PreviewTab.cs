@@ -41,7 +41,7 @@ namespace DockedPreviewTabs
             layout = new PageLayout();
             handCursor = ResourceLoader.GetCursor(StringDecoder.ia("SABhAG4AZAAuAGMAdQByAA=="));
             handMoveCursor = ResourceLoader.GetCursor(StringDecoder.ia("SABhAG4AZABNAG8AdgBlAC4AYwB1AHIA"));
-            SetZoom(preview.ahx());
+            SetZoom(preview.GetZoom());
             GoToFirstPage();
             SetStyle(ControlStyles.Opaque | ControlStyles.AllPaintingInWmPaint | ControlStyles.OptimizedDoubleBuffer, true);
             DockableAreas = DockAreas.Document;
@@ -86,7 +86,7 @@ namespace DockedPreviewTabs
                 return;
             }
 
-            int start = layout.apk(GetScrollPosition().Y);
+            int start = layout.GetFirstVisiblePage(GetScrollPosition().Y);
             int end = layout.GetLastVisiblePage(GetScrollPosition().Y + ClientSize.Height);
 
             // fill the background outside the visible pages
@@ -118,7 +118,7 @@ namespace DockedPreviewTabs
                     rect = layout.GetPageBounds(i);
                     rect.Offset(-GetScrollPosition().X, -GetScrollPosition().Y);
 
-                    ReportPage page = preparedPages.ahn(i);
+                    ReportPage page = preparedPages.GetCachedPage(i);
 
                     g.ResetTransform();
                     g.TranslateTransform(rect.Left, rect.Top);
@@ -173,7 +173,7 @@ namespace DockedPreviewTabs
         private void UpdateCurrentPage()
         {
             int pageNumber = layout.GetPageAtHeight(GetScrollPosition().Y) + 1;
-            if (!layout.apm(pageNumber - 1, GetCurrentPage() - 1))
+            if (!layout.AreOnSameRow(pageNumber - 1, GetCurrentPage() - 1))
                 SetCurrentPage(pageNumber, false);
         }
 
@@ -221,9 +221,9 @@ namespace DockedPreviewTabs
                 return;
 
             // click - activate the page
-            int index = layout.apl(GetScrollPosition().X + e.X, GetScrollPosition().Y + e.Y);
+            int index = layout.GetPageAt(GetScrollPosition().X + e.X, GetScrollPosition().Y + e.Y);
 
-            ReportPage page = preparedPages.ahn(index);
+            ReportPage page = preparedPages.GetCachedPage(index);
             Rectangle rect = layout.GetPageBounds(index);
             SetCurrentPage(index + 1, false);
 
@@ -247,7 +247,7 @@ namespace DockedPreviewTabs
                 Refresh();
             }
 
-            if (page.agq())
+            if (page.NeedsRefresh())
                 Refresh();
         }
 
@@ -258,8 +258,8 @@ namespace DockedPreviewTabs
             if (GetPageCount() == 0)
                 return;
 
-            int index = layout.apl(GetScrollPosition().X + e.X, GetScrollPosition().Y + e.Y);
-            ReportPage page = preparedPages.ahn(index);
+            int index = layout.GetPageAt(GetScrollPosition().X + e.X, GetScrollPosition().Y + e.Y);
+            ReportPage page = preparedPages.GetCachedPage(index);
             Rectangle rect = layout.GetPageBounds(index);
 
             // call the mouse move event of a child control
@@ -298,7 +298,7 @@ namespace DockedPreviewTabs
                 link = c.Hyperlink.Value;
             }
             Cursor = cur == Cursors.Default ? handCursor : cur;
-            preview.aid(link);
+            preview.ShowLinkInStatus(link);
 
             // process scroll
             if (e.Button == MouseButtons.Left)
@@ -308,7 +308,7 @@ namespace DockedPreviewTabs
                 lastMousePoint = e.Location;
             }
 
-            if (page.agq())
+            if (page.NeedsRefresh())
                 Refresh();
         }
 
@@ -322,8 +322,8 @@ namespace DockedPreviewTabs
             Cursor = handCursor;
 
             // call the mouse up event of a child control
-            int index = layout.apl(GetScrollPosition().X + e.X, GetScrollPosition().Y + e.Y);
-            ReportPage page = preparedPages.ahn(index);
+            int index = layout.GetPageAt(GetScrollPosition().X + e.X, GetScrollPosition().Y + e.Y);
+            ReportPage page = preparedPages.GetCachedPage(index);
             Rectangle rect = layout.GetPageBounds(index);
 
             page.SetNeedRefresh(false);
@@ -356,9 +356,9 @@ namespace DockedPreviewTabs
                         break;
 
                     case HyperlinkKind.Bookmark:
-                        BookmarkLocation b = preparedPages.GetBookmarks().aqi(l.Value);
+                        BookmarkLocation b = preparedPages.GetBookmarks().Find(l.Value);
                         if (b != null)
-                            ScrollToPageOffset(b.aql + 1, new PointF(0, b.Offset));
+                            ScrollToPageOffset(b.PageIndex + 1, new PointF(0, b.Offset));
                         break;
 
                     case HyperlinkKind.DetailReport:
@@ -374,10 +374,10 @@ namespace DockedPreviewTabs
                         ReportPage p = GetReport().FindObject(l.DetailPageName) as ReportPage;
                         if (p != null)
                         {
-                            l.afr(GetReport());
+                            l.SetReportParameter(GetReport());
                             PreparedPages gt = new PreparedPages(GetReport());
                             GetReport().SetPreparedTarget(gt);
-                            GetReport().ajf(p);
+                            GetReport().PreparePage(p);
                             preview.AddPreviewTab(gt, l.Value);
                         }
                         break;
@@ -387,11 +387,11 @@ namespace DockedPreviewTabs
             }
 
             // refresh display
-            if (page.agq())
+            if (page.NeedsRefresh())
                 Refresh();
 
             // reload preview
-            if (GetReport().ajc())
+            if (GetReport().NeedsRefresh())
             {
                 bool saved = Config.ReportSettings.ShowProgress;
                 Config.ReportSettings.ShowProgress = false;
@@ -547,7 +547,7 @@ namespace DockedPreviewTabs
             for (int i = 0; i < preparedPages.Count; i++)
             {
                 SizeF size = preparedPages.GetPageSize(i);
-                layout.api(size, GetZoom());
+                layout.AddPage(size, GetZoom());
             }
 
             layout.Arrange(ClientSize.Width - SystemInformation.VerticalScrollBarWidth);
@@ -566,7 +566,7 @@ namespace DockedPreviewTabs
                 return;
 
             RectangleF rect = layout.GetPageBounds(pageNumber - 1);
-            ReportPage page = preparedPages.ahn(pageNumber - 1);
+            ReportPage page = preparedPages.GetCachedPage(pageNumber - 1);
 
             SetScrollPosition(
                 new Point(
@@ -762,7 +762,7 @@ namespace DockedPreviewTabs
                     if (c is BandBase)
                     {
                         BandBase band = c as BandBase;
-                        if (band.ur() || band.HasFill())
+                        if (band.HasBorder() || band.HasFill())
                         {
                             TextObject textBand = new TextObject();
                             textBand.Bounds = band.Bounds;
@@ -793,7 +793,7 @@ namespace DockedPreviewTabs
                 p.SetReport(r);
                 p.SetPrepared(false);
 
-                if (r.aje())
+                if (r.DesignModal())
                 {
                     p = r.Pages[0] as ReportPage;
                     preparedPages.ModifyPage(GetCurrentPage() - 1, p);

@@ -155,7 +155,7 @@ namespace FastReport.Preview
         private void ShowOutline(bool visible) => outline.Visible = splitter.Visible = visible;
 
         /// <summary>The zoom a new tab starts with.</summary>
-        internal float ahx() => zoom;
+        internal float GetZoom() => zoom;
 
         /// <summary>A tab changed its zoom.</summary>
         internal void OnZoomChanged(float value)
@@ -173,7 +173,7 @@ namespace FastReport.Preview
         }
 
         /// <summary>Shows the link under the pointer; an empty one shows the page again.</summary>
-        internal void aid(string link)
+        internal void ShowLinkInStatus(string link)
         {
             if (string.IsNullOrEmpty(link))
                 ShowStatus();

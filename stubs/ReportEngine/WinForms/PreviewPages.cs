@@ -44,12 +44,12 @@ namespace FastReport
             Report r = new Report();
             r.Load(DetailReportName);
             if (setParameter)
-                afr(r);
+                SetReportParameter(r);
             return r;
         }
 
         /// <summary>Passes the link's value to a report in its parameter.</summary>
-        internal void afr(Report report)
+        internal void SetReportParameter(Report report)
         {
             if (ReportParameter != "")
                 report.SetParameterValue(ReportParameter, Value);
@@ -92,7 +92,7 @@ namespace FastReport
     public abstract partial class BandBase
     {
         /// <summary>Whether the band has a border.</summary>
-        internal bool ur() => Border.Lines != BorderLines.None;
+        internal bool HasBorder() => Border.Lines != BorderLines.None;
 
         /// <summary>Whether the band has a fill.</summary>
         internal bool HasFill() => FillColor.A > 0;
@@ -165,7 +165,7 @@ namespace FastReport
         /// <summary>Asks for the page to be drawn again, or clears the request.</summary>
         internal void SetNeedRefresh(bool value) => needRefresh = value;
 
-        internal bool agq() => needRefresh;
+        internal bool NeedsRefresh() => needRefresh;
 
         private PointF MarginOffset => new PointF(LeftMargin * Units.Millimeters, TopMargin * Units.Millimeters);
 
@@ -248,7 +248,7 @@ namespace FastReport
         /// <summary>Asks the preview to prepare the report again, or clears the request.</summary>
         internal void SetNeedRefresh(bool value) => needRefresh = value;
 
-        internal bool ajc() => needRefresh;
+        internal bool NeedsRefresh() => needRefresh;
 
         /// <summary>Prepares the report again.</summary>
         internal void PrepareAgain() => Prepare();
@@ -257,7 +257,7 @@ namespace FastReport
         internal void SetPreparedTarget(PreparedPages pages) => preparedTarget = pages;
 
         /// <summary>Prepares only the given page, into the pages SetPreparedTarget set.</summary>
-        internal void ajf(ReportPage page)
+        internal void PreparePage(ReportPage page)
         {
             List<PreparedPage> saved = new List<PreparedPage>(PreparedPages);
             List<PageBase> hidden = Pages.Where(p => p != page && p.Visible).ToList();
@@ -280,7 +280,7 @@ namespace FastReport
         }
 
         /// <summary>Opens this report in the designer; true when it was designed.</summary>
-        internal bool aje() => Design(true);
+        internal bool DesignModal() => Design(true);
     }
 }
 
@@ -307,7 +307,7 @@ namespace FastReport.Preview
         private readonly ConditionalWeakTable<PreparedPage, ReportPage> views = new ConditionalWeakTable<PreparedPage, ReportPage>();
 
         /// <summary>The page as a report page, made once and kept for drawing and hit-testing.</summary>
-        internal ReportPage ahn(int index) => views.GetValue(this[index], p => GetPage(IndexOf(p)));
+        internal ReportPage GetCachedPage(int index) => views.GetValue(this[index], p => GetPage(IndexOf(p)));
 
         /// <summary>A copy of a prepared page as a report page: the margins of its report page, its objects in one band under them.</summary>
         public ReportPage GetPage(int index)

@@ -78,7 +78,7 @@ namespace FastReport.Preview
     /// <summary>A named place: the index of its prepared page and its offset there.</summary>
     public class BookmarkLocation
     {
-        public int aql;
+        public int PageIndex;
         public float Offset;
     }
 
@@ -98,11 +98,11 @@ namespace FastReport.Preview
         }
 
         /// <summary>The place of a bookmark, or null when no page among the prepared pages has it.</summary>
-        public BookmarkLocation aqi(string name)
+        public BookmarkLocation Find(string name)
         {
             if (name == null || !items.TryGetValue(name, out KeyValuePair<PreparedPage, float> place) || !pages.Contains(place.Key))
                 return null;
-            return new BookmarkLocation { aql = pages.IndexOf(place.Key), Offset = place.Value };
+            return new BookmarkLocation { PageIndex = pages.IndexOf(place.Key), Offset = place.Value };
         }
     }
 
