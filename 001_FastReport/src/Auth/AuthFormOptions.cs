@@ -169,8 +169,8 @@ namespace FastReport.Auth
       this.lbCaptionServer.Text = res.Get("Caption");
       // Items are replaced in place and never added, so the combo must already hold exactly two
       // items.
-      this.comboBoxServerServer.Items[0] = (object) res.Get("comboBoxServer");
-      this.comboBoxServerServer.Items[1] = (object) res.Get("comboBoxCustom");
+      this.comboBoxServerServer.Items[0] = res.Get("comboBoxServer");
+      this.comboBoxServerServer.Items[1] = res.Get("comboBoxCustom");
       this.tab2.Text = res.Get("");
     }
 
@@ -219,7 +219,7 @@ namespace FastReport.Auth
     {
       if (!this.RightToLeftLayout)
           return;
-      this.RightToLeftInternal((Control) this);
+      this.RightToLeftInternal(this);
     }
 
     private void UpdateInfo()
@@ -283,7 +283,7 @@ namespace FastReport.Auth
         {
           this.lbUpdate.Visible = false;
           this.lbTime.Visible = true;
-          this.lbTime.Text = string.Format(this.expiresFormat, (object) instance.User.ExpiresIn.ToShortTimeString());
+          this.lbTime.Text = string.Format(this.expiresFormat, instance.User.ExpiresIn.ToShortTimeString());
         }
       }
       else
@@ -365,23 +365,23 @@ namespace FastReport.Auth
       ((System.ComponentModel.ISupportInitialize) this.pbAvatar).BeginInit();
       this.tab2.SuspendLayout();
       this.SuspendLayout();
-      this.tc1.Controls.Add((Control) this.tab2);
+      this.tc1.Controls.Add(this.tab2);
       this.tc1.ItemSize = new Size(82, 18);
-      this.tc1.Controls.SetChildIndex((Control) this.tab2, 0);
-      this.tc1.Controls.SetChildIndex((Control) this.tab1, 0);
-      this.tab1.Controls.Add((Control) this.lbCaption);
-      this.tab1.Controls.Add((Control) this.lbCreateOne);
-      this.tab1.Controls.Add((Control) this.lbNoAccount);
-      this.tab1.Controls.Add((Control) this.btnSignIn);
-      this.tab1.Controls.Add((Control) this.lbUpdate);
-      this.tab1.Controls.Add((Control) this.lbTime);
-      this.tab1.Controls.Add((Control) this.pbAvatar);
-      this.tab1.Controls.Add((Control) this.lbText);
-      this.tab1.Controls.Add((Control) this.lbSignOut);
-      this.tab1.Controls.Add((Control) this.lbManage);
-      this.tab1.Controls.Add((Control) this.lbUsername);
-      this.tab1.Controls.Add((Control) this.lbEmail);
-      this.tab1.Controls.Add((Control) this.lbMessage);
+      this.tc1.Controls.SetChildIndex(this.tab2, 0);
+      this.tc1.Controls.SetChildIndex(this.tab1, 0);
+      this.tab1.Controls.Add(this.lbCaption);
+      this.tab1.Controls.Add(this.lbCreateOne);
+      this.tab1.Controls.Add(this.lbNoAccount);
+      this.tab1.Controls.Add(this.btnSignIn);
+      this.tab1.Controls.Add(this.lbUpdate);
+      this.tab1.Controls.Add(this.lbTime);
+      this.tab1.Controls.Add(this.pbAvatar);
+      this.tab1.Controls.Add(this.lbText);
+      this.tab1.Controls.Add(this.lbSignOut);
+      this.tab1.Controls.Add(this.lbManage);
+      this.tab1.Controls.Add(this.lbUsername);
+      this.tab1.Controls.Add(this.lbEmail);
+      this.tab1.Controls.Add(this.lbMessage);
       this.tab1.Text = "FastReport ID";
       this.pbAvatar.Location = new Point(15, 55);
       this.pbAvatar.Name = "pbAvatar";
@@ -489,14 +489,14 @@ namespace FastReport.Auth
       this.btnSignIn.Text = "SignIn";
       this.btnSignIn.UseVisualStyleBackColor = true;
       this.btnSignIn.Click += new EventHandler(this.btnSignIn_Click);
-      this.tab2.Controls.Add((Control) this.label1Server);
-      this.tab2.Controls.Add((Control) this.label2Server);
-      this.tab2.Controls.Add((Control) this.comboBoxServerServer);
-      this.tab2.Controls.Add((Control) this.lbCaptionServer);
-      this.tab2.Controls.Add((Control) this.lbMessageServer);
-      this.tab2.Controls.Add((Control) this.lbTextServer);
-      this.tab2.Controls.Add((Control) this.textBoxApiKeyServer);
-      this.tab2.Controls.Add((Control) this.textBoxCustomHostServer);
+      this.tab2.Controls.Add(this.label1Server);
+      this.tab2.Controls.Add(this.label2Server);
+      this.tab2.Controls.Add(this.comboBoxServerServer);
+      this.tab2.Controls.Add(this.lbCaptionServer);
+      this.tab2.Controls.Add(this.lbMessageServer);
+      this.tab2.Controls.Add(this.lbTextServer);
+      this.tab2.Controls.Add(this.textBoxApiKeyServer);
+      this.tab2.Controls.Add(this.textBoxCustomHostServer);
       this.tab2.Location = new Point(4, 22);
       this.tab2.Name = "tab2";
       this.tab2.Size = new Size(368, 250);
@@ -518,8 +518,8 @@ namespace FastReport.Auth
       this.comboBoxServerServer.DropDownStyle = ComboBoxStyle.DropDownList;
       this.comboBoxServerServer.Items.AddRange(new object[2]
       {
-        (object) "str 1",
-        (object) "str 2"
+        "str 1",
+        "str 2"
       });
       this.comboBoxServerServer.Location = new Point(17, 61);
       this.comboBoxServerServer.Name = "comboBoxServerServer";

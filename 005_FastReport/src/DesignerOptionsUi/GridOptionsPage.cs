@@ -62,16 +62,16 @@ namespace DesignerOptionsUi
       this.gbCornerMarkers.SuspendLayout();
       this.tpOther.SuspendLayout();
       this.SuspendLayout();
-      this.tc1.Controls.Add((Control) this.tpOther);
+      this.tc1.Controls.Add(this.tpOther);
       this.tc1.Margin = new Padding(6);
       this.tc1.Size = new Size(564, 420);
-      this.tc1.Controls.SetChildIndex((Control) this.tpOther, 0);
-      this.tc1.Controls.SetChildIndex((Control) this.tab1, 0);
-      this.tab1.Controls.Add((Control) this.gbCornerMarkers);
-      this.tab1.Controls.Add((Control) this.gbFrameMarker);
-      this.tab1.Controls.Add((Control) this.gbGrid);
-      this.tab1.Controls.Add((Control) this.gbUnits);
-      this.tab1.Controls.Add((Control) this.cbSaveZOrder);
+      this.tc1.Controls.SetChildIndex(this.tpOther, 0);
+      this.tc1.Controls.SetChildIndex(this.tab1, 0);
+      this.tab1.Controls.Add(this.gbCornerMarkers);
+      this.tab1.Controls.Add(this.gbFrameMarker);
+      this.tab1.Controls.Add(this.gbGrid);
+      this.tab1.Controls.Add(this.gbUnits);
+      this.tab1.Controls.Add(this.cbSaveZOrder);
       this.tab1.Location = new Point(4, 30);
       this.tab1.Margin = new Padding(6);
       this.tab1.Padding = new Padding(6);
@@ -196,10 +196,10 @@ namespace DesignerOptionsUi
       this.cbSaveZOrder.TabIndex = 4;
       this.cbSaveZOrder.Text = "checkBox1";
       this.cbSaveZOrder.UseVisualStyleBackColor = true;
-      this.gbUnits.Controls.Add((Control) this.rbHundrethsOfInch);
-      this.gbUnits.Controls.Add((Control) this.rbMillimeters);
-      this.gbUnits.Controls.Add((Control) this.rbCentimeters);
-      this.gbUnits.Controls.Add((Control) this.rbInches);
+      this.gbUnits.Controls.Add(this.rbHundrethsOfInch);
+      this.gbUnits.Controls.Add(this.rbMillimeters);
+      this.gbUnits.Controls.Add(this.rbCentimeters);
+      this.gbUnits.Controls.Add(this.rbInches);
       this.gbUnits.Location = new Point(24, 18);
       this.gbUnits.Margin = new Padding(4);
       this.gbUnits.Name = "groupBox1";
@@ -208,11 +208,11 @@ namespace DesignerOptionsUi
       this.gbUnits.TabIndex = 9;
       this.gbUnits.TabStop = false;
       this.gbUnits.Text = "groupBox1";
-      this.gbGrid.Controls.Add((Control) this.cbPaintDots);
-      this.gbGrid.Controls.Add((Control) this.cbSnap);
-      this.gbGrid.Controls.Add((Control) this.tbGridSize);
-      this.gbGrid.Controls.Add((Control) this.lblGridSize);
-      this.gbGrid.Controls.Add((Control) this.cbSnapToGrid);
+      this.gbGrid.Controls.Add(this.cbPaintDots);
+      this.gbGrid.Controls.Add(this.cbSnap);
+      this.gbGrid.Controls.Add(this.tbGridSize);
+      this.gbGrid.Controls.Add(this.lblGridSize);
+      this.gbGrid.Controls.Add(this.cbSnapToGrid);
       this.gbGrid.Location = new Point(282, 18);
       this.gbGrid.Margin = new Padding(4);
       this.gbGrid.Name = "groupBox4";
@@ -221,8 +221,8 @@ namespace DesignerOptionsUi
       this.gbGrid.TabIndex = 10;
       this.gbGrid.TabStop = false;
       this.gbGrid.Text = "LayoutSettings,Grid";
-      this.gbFrameMarker.Controls.Add((Control) this.rbCorners);
-      this.gbFrameMarker.Controls.Add((Control) this.rbRectangle);
+      this.gbFrameMarker.Controls.Add(this.rbCorners);
+      this.gbFrameMarker.Controls.Add(this.rbRectangle);
       this.gbFrameMarker.Location = new Point(24, 204);
       this.gbFrameMarker.Margin = new Padding(4);
       this.gbFrameMarker.Name = "groupBox5";
@@ -231,8 +231,8 @@ namespace DesignerOptionsUi
       this.gbFrameMarker.TabIndex = 11;
       this.gbFrameMarker.TabStop = false;
       this.gbFrameMarker.Text = "FrameMarker";
-      this.gbCornerMarkers.Controls.Add((Control) this.rbObjects);
-      this.gbCornerMarkers.Controls.Add((Control) this.rbBands);
+      this.gbCornerMarkers.Controls.Add(this.rbObjects);
+      this.gbCornerMarkers.Controls.Add(this.rbBands);
       this.gbCornerMarkers.Location = new Point(282, 204);
       this.gbCornerMarkers.Margin = new Padding(4);
       this.gbCornerMarkers.Name = "groupBox6";
@@ -241,8 +241,8 @@ namespace DesignerOptionsUi
       this.gbCornerMarkers.TabIndex = 12;
       this.gbCornerMarkers.TabStop = false;
       this.gbCornerMarkers.Text = "groupBox6";
-      this.tpOther.Controls.Add((Control) this.cbEnableEditingReturn);
-      this.tpOther.Controls.Add((Control) this.cbEnableAddingReturn);
+      this.tpOther.Controls.Add(this.cbEnableEditingReturn);
+      this.tpOther.Controls.Add(this.cbEnableAddingReturn);
       this.tpOther.Location = new Point(4, 30);
       this.tpOther.Name = "tpOther";
       this.tpOther.Padding = new Padding(3);
@@ -369,7 +369,7 @@ namespace DesignerOptionsUi
       // Called directly with null arguments because setting Checked above fires the handler only
       // when the value actually changes; this call fills the grid size box even if the stored unit
       // was already checked.
-      this.rbUnits_CheckedChanged((object) null, (EventArgs) null);
+      this.rbUnits_CheckedChanged(null, null);
       this.cbSnap.Checked = DesignerWorkspace.WorkspaceOptions.Snap;
       this.cbSnapToGrid.Checked = DesignerWorkspace.WorkspaceOptions.SnapToGrid;
       this.cbPaintDots.Checked = DesignerWorkspace.WorkspaceOptions.Grid.Dotted;
