@@ -235,10 +235,12 @@ namespace DesignerDialogs.Tests
             report.RegisterData(data, "Items");
             report.Prepare();
 
-            using (DBFExport export = new DBFExport())
+            // an earlier export loaded its field names from a file; the box is unchecked now
+            using (DBFExport export = new DBFExport { LoadFieldNamesFromFile = true })
             {
                 WhenShown<DbfExportForm>(dialog =>
                 {
+                    Get<CheckBox>(dialog, "cbLoadFieldNames").Checked = false;
                     Get<CheckBox>(dialog, "cbDataOnly").Checked = true;
                     Get<ComboBox>(dialog, "cbxEncoding").SelectedIndex = 0;
                     Get<Button>(dialog, "btnOk").PerformClick();
@@ -246,6 +248,7 @@ namespace DesignerDialogs.Tests
                 Assert.True(export.ShowDialog());
                 Assert.True(export.DataOnly);
                 Assert.Equal(Encoding.Default, export.Encoding);
+                Assert.False(export.LoadFieldNamesFromFile);
                 export.Export(report, Path.Combine(dir, "stock.dbf"));
             }
 

@@ -156,6 +156,8 @@ if (cbLoadFieldNames.Checked && fieldNamesFileSelected)
 dbf.LoadFieldNamesFromFile = true;
 dbf.FieldNamesFileName = fieldNamesFileName;
 }
+else if (!cbLoadFieldNames.Checked)
+dbf.LoadFieldNamesFromFile = false;
 }
 public override void Localize() 
  {
