@@ -37,5 +37,14 @@ namespace DesignerData.Tests
             // the word before negative numbers is an empty hidden string
             Assert.Equal(thirteen, en.ToWords(-13));
         }
+
+        [Fact]
+        public void ArabicAmountsReadTheirFractionAsSubunits()
+        {
+            string twelve = FastReport.Functions.NumToWordsAr.ToWordsAr(12, "دينار", "فلس") + " و ";
+            // half a dinar is fifty fils, five hundredths five fils
+            Assert.Equal(twelve + FastReport.Functions.NumToWordsAr.GetNumberString(50, "فلس", true), FastReport.Functions.NumToWordsAr.ToWordsAr(12.5, "دينار", "فلس"));
+            Assert.Equal(twelve + FastReport.Functions.NumToWordsAr.GetNumberString(5, "فلس", true), FastReport.Functions.NumToWordsAr.ToWordsAr(12.05, "دينار", "فلس"));
+        }
     }
 }

@@ -22,7 +22,7 @@ namespace FastReport.Functions
                 return "";
             
             // The invariant-culture text is used to read the fraction digits after the '.', so a
-            // culture decimal comma cannot hide them.
+            // culture decimal comma cannot hide them. A single digit counts tens of subunits (.5 is 50).
             string nbr = Convert.ToString(value, System.Globalization.CultureInfo.InvariantCulture);
             double dblVal = Convert.ToDouble(value);
             // Truncates toward zero, so -12.5 gives -12 here and the sign is dropped below.
@@ -31,7 +31,7 @@ namespace FastReport.Functions
             // Any amount that differs from its truncated value, negative ones such as -12.5
             // included, gets a fraction part.
             if (dblVal != iInt)
-                iPrt = Convert.ToInt64(nbr.Substring(nbr.IndexOf(".") + 1));
+                iPrt = Convert.ToInt64(nbr.Substring(nbr.IndexOf(".") + 1).PadRight(2, '0'));
             if (dblVal < 0)
                 dblVal = dblVal * -1;
             if (iInt < 0)
