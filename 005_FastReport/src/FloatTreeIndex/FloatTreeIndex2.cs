@@ -166,7 +166,7 @@ namespace FloatTreeIndex
 
 		public void Rebuild()
 		{
-			for (int i = 0; i != this.nodeCount; i = this.nodeCount)
+			for (int i = 0; i != this.nodeCount; )
 			{
 				this.flatNodes = new TreeNode[this.nodeCount];
 				this.flatIndex = 0;
