@@ -50,7 +50,7 @@ namespace ArrayUtilities
  }
 }
 [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]public static void FillRange<T>(T[] array, int index, int count, T value) {
- for (int i = index; i < count; i++) {
+ for (int i = index; i < index + count; i++) {
   array[i] = value;
  }
 }
