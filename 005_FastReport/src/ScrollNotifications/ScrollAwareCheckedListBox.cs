@@ -16,16 +16,16 @@ namespace ScrollNotifications
             uint wParam;
             if (m.Msg == WM_HSCROLL)
             {
-                if (VerticalScroll != null)
+                if (HorizontalScroll != null)
                 {
                     wParam = (uint)m.WParam.ToInt32();
-                    VerticalScroll(this, new ScrollEventArgs(ToScrollEventType(wParam & 65535), (int)(wParam >> 16)));
+                    HorizontalScroll(this, new ScrollEventArgs(ToScrollEventType(wParam & 65535), (int)(wParam >> 16)));
                 }
             }
-            else if (m.Msg == WM_VSCROLL && HorizontalScroll != null)
+            else if (m.Msg == WM_VSCROLL && VerticalScroll != null)
             {
                 wParam = (uint)m.WParam.ToInt32();
-                HorizontalScroll(this, new ScrollEventArgs(ToScrollEventType(wParam & 65535), (int)(wParam >> 16)));
+                VerticalScroll(this, new ScrollEventArgs(ToScrollEventType(wParam & 65535), (int)(wParam >> 16)));
             }
         }
 
