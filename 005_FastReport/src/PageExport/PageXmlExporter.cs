@@ -731,7 +731,7 @@ namespace PageExport
             if (export.ocbPpMuul)
                 unicode = EncodedTextDecoder.jd("IABVAG4AaQBjAG8AZABlAFMAdAByAGkAbgBnAD0A") + bsu(EscapeXml(text));
 
-            if (obj.TextFill is SolidFill)
+            if (!(obj.TextFill is LinearGradientFill))
             {
                 writer.WriteLine(EncodedTextDecoder.jd("") + Color2String(color) +
                     EncodedTextDecoder.jd("IABGAG8AbgB0AFUAcgBpAD0A") + bsu(font.FileName) +
