@@ -74,6 +74,8 @@ namespace PageTilingDialogs
             item.SetProp(StringDecoder.Decode("UABhAHAAZQByAEgAZQBpAGcAaAB0AA=="), FormatValue(x));
             if (cbLandscape.Checked)
                 item.SetProp(StringDecoder.Decode("TABhAG4AZABzAGMAYQBwAGUA"), StringDecoder.Decode("dAByAHUAZQA="));
+            else
+                item.SetProp(StringDecoder.Decode("TABhAG4AZABzAGMAYQBwAGUA"), "false");
             item.SetProp(StringDecoder.Decode("TABlAGYAdABNAGEAcgBnAGkAbgA="), FormatValue(y));
             item.SetProp(StringDecoder.Decode("VABvAHAATQBhAHIAZwBpAG4A"), FormatValue(z));
             item.SetProp(StringDecoder.Decode("RABhAHQAYQBDAG8AbAB1AG0AbgBzAA=="), u.ToString());
