@@ -321,7 +321,7 @@ namespace PrintSettingsDialogs
             foreach (PaperSize paperSize in printerSettings.PaperSizes)
             {
                 cbxPrintOnSheet.Items.Add(paperSize.PaperName);
-                if (paperSize == defaultSize)
+                if (paperSize.RawKind == defaultSize.RawKind)
                     defaultIndex = cbxPrintOnSheet.Items.Count - 1;
             }
 
