@@ -10,6 +10,7 @@ namespace WordExport // ooXml exporters
 		private System.Text.StringBuilder sb;
 		private System.Collections.Generic.Dictionary<string, ImageEntry> cachedCheckboxes;
 		private int imageCount;
+		private System.Globalization.NumberFormatInfo ni = System.Globalization.CultureInfo.InvariantCulture.NumberFormat;
 
 		public WordMlWriter(FastReport.Export.OoXML.OOExportBase OoXML)
 		{
@@ -590,13 +591,13 @@ namespace WordExport // ooXml exporters
 
 			if (component.Border.Lines == FastReport.BorderLines.All)
 			{
-				stroke = StringDecoder.io("") + QuotedColor(component.Border.Color) + StringDecoder.io("") + F3tKdbHXn(component.Border.Width.ToString());
+				stroke = StringDecoder.io("") + QuotedColor(component.Border.Color) + StringDecoder.io("") + F3tKdbHXn(component.Border.Width.ToString(ni));
 			}
 
 			sb.AppendLine(StringDecoder.io("PAB3ADoAcgA+AA=="));
 			sb.AppendLine(StringDecoder.io(""));
 			sb.AppendLine(StringDecoder.io("PAB3ADoAcABpAGMAdAA+AA==")); // <w:pict>
-			sb.AppendLine(StringDecoder.io("PAB2ADoAcgBlAGMAdAAgAGkAZAA9AA==") + F3tKdbHXn(component.Name) + StringDecoder.io("IABzAHQAeQBsAGUAPQAiAHAAbwBzAGkAdABpAG8AbgA6AGEAYgBzAG8AbAB1AHQAZQA7AG0AYQByAGcAaQBuAC0AbABlAGYAdAA6AA==") + component.AbsLeft + StringDecoder.io("cAB0ADsAbQBhAHIAZwBpAG4ALQB0AG8AcAA6AA==") + component.AbsTop + StringDecoder.io("") + component.Width + StringDecoder.io("OwBoAGUAaQBnAGgAdAA6AA==") + component.Height + StringDecoder.io("") + vertAlign + StringDecoder.io("IgAgAA==") + noFill + StringDecoder.io("cwB0AHIAbwBrAGUAZAA9AA==") + F3tKdbHXn(component.Border.Lines == FastReport.BorderLines.All ? StringDecoder.io("dAA=") : StringDecoder.io("ZgA=")) + fillColor + stroke + StringDecoder.io("PgA=")); // <v:rect>
+			sb.AppendLine(StringDecoder.io("PAB2ADoAcgBlAGMAdAAgAGkAZAA9AA==") + F3tKdbHXn(component.Name) + StringDecoder.io("IABzAHQAeQBsAGUAPQAiAHAAbwBzAGkAdABpAG8AbgA6AGEAYgBzAG8AbAB1AHQAZQA7AG0AYQByAGcAaQBuAC0AbABlAGYAdAA6AA==") + component.AbsLeft.ToString(ni) + StringDecoder.io("cAB0ADsAbQBhAHIAZwBpAG4ALQB0AG8AcAA6AA==") + component.AbsTop.ToString(ni) + StringDecoder.io("") + component.Width.ToString(ni) + StringDecoder.io("OwBoAGUAaQBnAGgAdAA6AA==") + component.Height.ToString(ni) + StringDecoder.io("") + vertAlign + StringDecoder.io("IgAgAA==") + noFill + StringDecoder.io("cwB0AHIAbwBrAGUAZAA9AA==") + F3tKdbHXn(component.Border.Lines == FastReport.BorderLines.All ? StringDecoder.io("dAA=") : StringDecoder.io("ZgA=")) + fillColor + stroke + StringDecoder.io("PgA=")); // <v:rect>
 			if (fill != null)
 				sb.AppendLine(fill);
 
@@ -738,7 +739,7 @@ namespace WordExport // ooXml exporters
 		{
 			sb.AppendLine(StringDecoder.io("PAB3ADoAcgA+AA=="));
 			sb.AppendLine(StringDecoder.io("PAB3ADoAcABpAGMAdAA+AA==")); // <w:pict>
-			sb.AppendLine(StringDecoder.io("PAB2ADoAcwBoAGEAcABlACAAdAB5AHAAZQA9ACIAIwBfAHgAMAAwADAAMABfAHQAMwAyACIAIABzAHQAeQBsAGUAPQAiAHAAbwBzAGkAdABpAG8AbgA6AGEAYgBzAG8AbAB1AHQAZQA7AG0AYQByAGcAaQBuAC0AbABlAGYAdAA6AA==") + line.AbsLeft + StringDecoder.io("cAB0ADsAbQBhAHIAZwBpAG4ALQB0AG8AcAA6AA==") + line.AbsTop + StringDecoder.io("") + line.Width + StringDecoder.io("") + line.Height + StringDecoder.io("cAB0ACIAIABvADoAYwBvAG4AbgBlAGMAdABvAHIAdAB5AHAAZQA9ACIAcwB0AHIAYQBpAGcAaAB0ACIAIABzAHQAcgBvAGsAZQBjAG8AbABvAHIAPQA=") + QuotedColor(line.Border.Color) + StringDecoder.io("") + line.Width + StringDecoder.io("cAB0ACIAPgA="));
+			sb.AppendLine(StringDecoder.io("PAB2ADoAcwBoAGEAcABlACAAdAB5AHAAZQA9ACIAIwBfAHgAMAAwADAAMABfAHQAMwAyACIAIABzAHQAeQBsAGUAPQAiAHAAbwBzAGkAdABpAG8AbgA6AGEAYgBzAG8AbAB1AHQAZQA7AG0AYQByAGcAaQBuAC0AbABlAGYAdAA6AA==") + line.AbsLeft.ToString(ni) + StringDecoder.io("cAB0ADsAbQBhAHIAZwBpAG4ALQB0AG8AcAA6AA==") + line.AbsTop.ToString(ni) + StringDecoder.io("") + line.Width.ToString(ni) + StringDecoder.io("") + line.Height.ToString(ni) + StringDecoder.io("cAB0ACIAIABvADoAYwBvAG4AbgBlAGMAdABvAHIAdAB5AHAAZQA9ACIAcwB0AHIAYQBpAGcAaAB0ACIAIABzAHQAcgBvAGsAZQBjAG8AbABvAHIAPQA=") + QuotedColor(line.Border.Color) + StringDecoder.io("") + line.Border.Width.ToString(ni) + StringDecoder.io("cAB0ACIAPgA="));
 			string startArrow = null;
 			string endArrow = null;
 			switch (line.StartCap.Style)
@@ -772,45 +773,45 @@ namespace WordExport // ooXml exporters
 			switch (shape.Shape)
 			{
 				case FastReport.ShapeKind.Rectangle:
-					sb.AppendLine(StringDecoder.io("PAB2ADoAcgBlAGMAdAAgAHMAdAB5AGwAZQA9ACIAcABvAHMAaQB0AGkAbwBuADoAYQBiAHMAbwBsAHUAdABlADsAbQBhAHIAZwBpAG4ALQBsAGUAZgB0ADoA") + shape.AbsLeft
-									+ StringDecoder.io("cAB0ADsAbQBhAHIAZwBpAG4ALQB0AG8AcAA6AA==") + shape.AbsTop +
-									StringDecoder.io("") + shape.Width +
-									StringDecoder.io("") + shape.Height +
+					sb.AppendLine(StringDecoder.io("PAB2ADoAcgBlAGMAdAAgAHMAdAB5AGwAZQA9ACIAcABvAHMAaQB0AGkAbwBuADoAYQBiAHMAbwBsAHUAdABlADsAbQBhAHIAZwBpAG4ALQBsAGUAZgB0ADoA") + shape.AbsLeft.ToString(ni)
+									+ StringDecoder.io("cAB0ADsAbQBhAHIAZwBpAG4ALQB0AG8AcAA6AA==") + shape.AbsTop.ToString(ni) +
+									StringDecoder.io("") + shape.Width.ToString(ni) +
+									StringDecoder.io("") + shape.Height.ToString(ni) +
 									StringDecoder.io("cAB0ACIA"));
 					break;
 				case FastReport.ShapeKind.Diamond:
-					sb.AppendLine(StringDecoder.io("PAB2ADoAcwBoAGEAcABlACAAdAB5AHAAZQA9ACIAIwBfAHgAMAAwADAAMABfAHQANAAiACAAcwB0AHkAbABlAD0AIgBwAG8AcwBpAHQAaQBvAG4AOgBhAGIAcwBvAGwAdQB0AGUAOwBtAGEAcgBnAGkAbgAtAGwAZQBmAHQAOgA=") + shape.AbsLeft
-										+ StringDecoder.io("cAB0ADsAbQBhAHIAZwBpAG4ALQB0AG8AcAA6AA==") + shape.AbsTop +
-										StringDecoder.io("") + shape.Width +
-										StringDecoder.io("") + shape.Height +
+					sb.AppendLine(StringDecoder.io("PAB2ADoAcwBoAGEAcABlACAAdAB5AHAAZQA9ACIAIwBfAHgAMAAwADAAMABfAHQANAAiACAAcwB0AHkAbABlAD0AIgBwAG8AcwBpAHQAaQBvAG4AOgBhAGIAcwBvAGwAdQB0AGUAOwBtAGEAcgBnAGkAbgAtAGwAZQBmAHQAOgA=") + shape.AbsLeft.ToString(ni)
+										+ StringDecoder.io("cAB0ADsAbQBhAHIAZwBpAG4ALQB0AG8AcAA6AA==") + shape.AbsTop.ToString(ni) +
+										StringDecoder.io("") + shape.Width.ToString(ni) +
+										StringDecoder.io("") + shape.Height.ToString(ni) +
 										StringDecoder.io("cAB0ACIA"));
 					break;
 				case FastReport.ShapeKind.Ellipse:
-					sb.AppendLine(StringDecoder.io("PAB2ADoAbwB2AGEAbAAgAHMAdAB5AGwAZQA9ACIAcABvAHMAaQB0AGkAbwBuADoAYQBiAHMAbwBsAHUAdABlADsAbQBhAHIAZwBpAG4ALQBsAGUAZgB0ADoA") + shape.AbsLeft
-									+ StringDecoder.io("cAB0ADsAbQBhAHIAZwBpAG4ALQB0AG8AcAA6AA==") + shape.AbsTop +
-									StringDecoder.io("") + shape.Width +
-									StringDecoder.io("") + shape.Height +
+					sb.AppendLine(StringDecoder.io("PAB2ADoAbwB2AGEAbAAgAHMAdAB5AGwAZQA9ACIAcABvAHMAaQB0AGkAbwBuADoAYQBiAHMAbwBsAHUAdABlADsAbQBhAHIAZwBpAG4ALQBsAGUAZgB0ADoA") + shape.AbsLeft.ToString(ni)
+									+ StringDecoder.io("cAB0ADsAbQBhAHIAZwBpAG4ALQB0AG8AcAA6AA==") + shape.AbsTop.ToString(ni) +
+									StringDecoder.io("") + shape.Width.ToString(ni) +
+									StringDecoder.io("") + shape.Height.ToString(ni) +
 									StringDecoder.io("cAB0ACIA"));
 					break;
 				case FastReport.ShapeKind.RoundRectangle:
-					sb.AppendLine(StringDecoder.io("PAB2ADoAcgBvAHUAbgBkAHIAZQBjAHQAIABzAHQAeQBsAGUAPQAiAHAAbwBzAGkAdABpAG8AbgA6AGEAYgBzAG8AbAB1AHQAZQA7AG0AYQByAGcAaQBuAC0AbABlAGYAdAA6AA==") + shape.AbsLeft
-										+ StringDecoder.io("cAB0ADsAbQBhAHIAZwBpAG4ALQB0AG8AcAA6AA==") + shape.AbsTop +
-										StringDecoder.io("") + shape.Width +
-										StringDecoder.io("") + shape.Height +
+					sb.AppendLine(StringDecoder.io("PAB2ADoAcgBvAHUAbgBkAHIAZQBjAHQAIABzAHQAeQBsAGUAPQAiAHAAbwBzAGkAdABpAG8AbgA6AGEAYgBzAG8AbAB1AHQAZQA7AG0AYQByAGcAaQBuAC0AbABlAGYAdAA6AA==") + shape.AbsLeft.ToString(ni)
+										+ StringDecoder.io("cAB0ADsAbQBhAHIAZwBpAG4ALQB0AG8AcAA6AA==") + shape.AbsTop.ToString(ni) +
+										StringDecoder.io("") + shape.Width.ToString(ni) +
+										StringDecoder.io("") + shape.Height.ToString(ni) +
 										StringDecoder.io("cAB0ACIAIABhAHIAYwBzAGkAegBlAD0AIgAxADAAOQAyADMAZgAiAA==")); // Rounding arc
 					break;
 				case FastReport.ShapeKind.Triangle:
-					sb.AppendLine(StringDecoder.io("PAB2ADoAcwBoAGEAcABlACAAdAB5AHAAZQA9ACIAIwBfAHgAMAAwADAAMABfAHQANQAiACAAcwB0AHkAbABlAD0AIgBwAG8AcwBpAHQAaQBvAG4AOgBhAGIAcwBvAGwAdQB0AGUAOwBtAGEAcgBnAGkAbgAtAGwAZQBmAHQAOgA=") + shape.AbsLeft
-										+ StringDecoder.io("cAB0ADsAbQBhAHIAZwBpAG4ALQB0AG8AcAA6AA==") + shape.AbsTop +
-										StringDecoder.io("") + shape.Width +
-										StringDecoder.io("") + shape.Height +
+					sb.AppendLine(StringDecoder.io("PAB2ADoAcwBoAGEAcABlACAAdAB5AHAAZQA9ACIAIwBfAHgAMAAwADAAMABfAHQANQAiACAAcwB0AHkAbABlAD0AIgBwAG8AcwBpAHQAaQBvAG4AOgBhAGIAcwBvAGwAdQB0AGUAOwBtAGEAcgBnAGkAbgAtAGwAZQBmAHQAOgA=") + shape.AbsLeft.ToString(ni)
+										+ StringDecoder.io("cAB0ADsAbQBhAHIAZwBpAG4ALQB0AG8AcAA6AA==") + shape.AbsTop.ToString(ni) +
+										StringDecoder.io("") + shape.Width.ToString(ni) +
+										StringDecoder.io("") + shape.Height.ToString(ni) +
 										StringDecoder.io("cAB0ACIA"));
 					break;
 				default:
 					throw new System.Exception(StringDecoder.io("VQBuAHMAdQBwAHAAbwByAHQAZQBkACAAcwBoAGEAcABlACAAawBpAG4AZAA=")); // Unsupported shape kind
 			}
 
-			sb.AppendLine(StringDecoder.io("") + shape.Border.Width + StringDecoder.io("cAB0ACIAIAAvAD4A"));
+			sb.AppendLine(StringDecoder.io("") + shape.Border.Width.ToString(ni) + StringDecoder.io("cAB0ACIAIAAvAD4A"));
 			sb.AppendLine(StringDecoder.io(""));
 			sb.AppendLine(StringDecoder.io(""));
 		}
